@@ -97,7 +97,7 @@ namespace FENVERIA
 				tempFile = Path.Combine(tempPath, poiFile);
 				try
 				{
-					poiEntry.Extract(tempPath, true);
+					poiEntry.Extract(tempPath, ExtractExistingFileAction.OverwriteSilently);
 				}
 				catch (Exception)
 				{

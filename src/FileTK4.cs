@@ -57,7 +57,7 @@ namespace FENVERIA
                 TKPoi p = new TKPoi();
                 PoiDecodeResult r = p.Decode(curLine);
 
-                if (r != PoiDecodeResult.Pdr_OK)
+                if (r != PoiDecodeResult.Ok)
                 {
                     continue;
                 }

@@ -120,7 +120,7 @@ namespace FENVERIA
             montype.Columns.Add(new DataColumn("ComDevName", System.Type.GetType("System.String")));
 
 
-            List<Tuple<string, string>> ports = Utils.GetComPorts();
+            Tuple<string, string>[] ports = Utils.GetComPorts();
 
             foreach (var pair in ports)
             {

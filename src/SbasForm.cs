@@ -120,12 +120,12 @@ namespace FENVERIA
             if (!options.Read(path))
                 return false;   // failed to read file
             // read all defaults
-            cfg.sbasEnabled = options.GetValue<bool>("SBAS", "sbasEnabled", false);
-            cfg.useDataInTestMode = options.GetValue<bool>("SBAS", "useDataInTestMode", false);
-            cfg.useGEOs = options.GetValue<bool>("SBAS", "useGEOs", false);
-            cfg.useDifferentialCorrections = options.GetValue<bool>("SBAS", "useDifferentialCorrections", false);
-            cfg.useIntegrityInformation = options.GetValue<bool>("SBAS", "useIntegrityInformation", false);
-            cfg.sbasChannels = options.GetValue<int>("SBAS", "sbasChannels", 1);
+            cfg.sbasEnabled = options.GetValue("SBAS", "sbasEnabled", false);
+            cfg.useDataInTestMode = options.GetValue("SBAS", "useDataInTestMode", false);
+            cfg.useGEOs = options.GetValue("SBAS", "useGEOs", false);
+            cfg.useDifferentialCorrections = options.GetValue("SBAS", "useDifferentialCorrections", false);
+            cfg.useIntegrityInformation = options.GetValue("SBAS", "useIntegrityInformation", false);
+            cfg.sbasChannels = options.GetValue("SBAS", "sbasChannels", 1);
             // Stored as an enum name, so an unknown or missing value becomes AUTOSCAN.
             cfg.scanmode = (SBAS_Prn)options.GetValueEnum("SBAS", "scanmode", typeof(SBAS_Prn), SBAS_Prn.AUTOSCAN);
             return true;

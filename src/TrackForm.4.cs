@@ -24,7 +24,7 @@ namespace FENVERIA {
       btnFileSaveAsAllTracks   .Enabled = (ts != null) && (ts.Count > 1);
       // Plain save needs a known format and a file name; data read from a device has neither, so
       // it can only be saved with "save as".
-      btnSaveTrack             .Enabled = (ts != null) && (ts.Format != TrackStorageFormat.NoTrackFormat) && (ts.Filename.Length > 0) && fileSaveNeeded;
+      btnSaveTrack             .Enabled = (ts != null) && (ts.Format != TrackFormat.Unset) && (ts.Filename.Length > 0) && fileSaveNeeded;
       btnGuessTimezoneForTrack .Enabled = curTrack != null;
       mbAutoSplit.Enabled       = (ts != null) && (ts.Count > 0);
       mbShowGoogleMaps.Checked  = (googleMaps != null);

@@ -687,7 +687,7 @@ namespace FENVERIA {
 				}
 			else if (tcType == TrackColType.FixMode) {
 				foreach (TrackPoint tp in curTrack) {
-					if (tp.fixMode != TrackPoint.GpxFixMode.None) {
+					if (tp.fixMode != TrackPoint.FixMode.Unknown) {
 						return true;
 						}
 					}

@@ -128,7 +128,7 @@ namespace FENVERIA
 
       // init result array with corresponding names if found...
       Tuple<string,string>[] cpNamesFriendly = new Tuple<string, string>[cpNames.Count];
-      // The result keeps the sorted order. Item1 is the port name and Item2 is the friendly name,
+      // The result keeps the sorted order. Value1 is the port name and Value2 is the friendly name,
       // or "" when none was found.
       for( int i = 0; i<cpNames.Count; i++ )
       {

@@ -1,0 +1,14 @@
+// SKELETON: to be written
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace FENVERIA
+{
+  public class AboutForm : Form
+  {
+    public AboutForm()
+    {
+    }
+  }
+}
