@@ -543,6 +543,10 @@ namespace FENVERIA {
 					min = this.curTrack.SpeedMin;
 					max = this.curTrack.SpeedMax;
 					}
+				else if (this.adapType == TrackColType.Velocity) {
+					min = this.curTrack.VelocityMin;
+					max = this.curTrack.VelocityMax;
+					}
 				else {
 					min = 0;
 					max = 0;
@@ -591,6 +595,9 @@ namespace FENVERIA {
 							}
 						else if (this.adapType == TrackColType.RelSpeed) {
 							point.Y = this.curTrack[idx].relSpeed;
+							}
+						else if (this.adapType == TrackColType.Velocity) {
+							point.Y = this.curTrack[idx].velocity;
 							}
 						else {
 							point.Y = 0;
@@ -815,6 +822,8 @@ namespace FENVERIA {
 			curTrack.TrackStatOpts.FromOptions(OptionManager.Opts());
 			ReLoadTrack(curTrack);
 			UpdateGoogle();
+			// UpdateFields only adds track numbers, so the number of the removed track is dropped here.
+			cbTrackNo.Items.RemoveAt(ts.Count);
 
 			this.dgvTrack.ClearSelection();
 			DgvSelectionChanged();
