@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace FENVERIA.Tests
+{
+  /// <summary>
+  /// The Track Tool dialogs, run through TrackForm's own handlers: the dialog is shown by the
+  /// handler and filled and accepted from a timer.
+  /// </summary>
+  public class TrackDialogTests
+  {
+    const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+    // A TrackForm showing one GPX track; each point is "HH:mm:ss" or "HH:mm:ss altitude".
+    static TrackForm OpenTrack(params string[] points)
+    {
+      string pts = "";
+      for (int i = 0; i < points.Length; i++)
+      {
+        string[] p = points[i].Split(' ');
+        pts += String.Format("<trkpt lat=\"48.{0:D4}\" lon=\"11.{0:D4}\"><ele>{1}</ele><time>2010-05-01T{2}Z</time></trkpt>",
+          i + 1, p.Length > 1 ? p[1] : "500", p[0]);
+      }
+      string file = Path.Combine(Path.GetTempPath(), "trackdialogtest.gpx");
+      File.WriteAllText(file, "<?xml version=\"1.0\"?><gpx version=\"1.1\" xmlns=\"http://www.topografix.com/GPX/1/1\"><trk><trkseg>"
+        + pts + "</trkseg></trk></gpx>");
+      List<string> errors, warnings;
+      TrackSet ts = FileGPX.Decode(file, out errors, out warnings);
+      File.Delete(file);
+      return new TrackForm(new WSG100Device(), ts);
+    }
+
+    static object Get(object o, string field)
+    {
+      return o.GetType().GetField(field, Any).GetValue(o);
+    }
+
+    static void Call(object o, string method)
+    {
+      o.GetType().GetMethod(method, Any).Invoke(o, new object[] { null, EventArgs.Empty });
+    }
+
+    // Runs the TrackForm handler; the dialog of type T it shows is handed to fill, which accepts it.
+    static void RunDialog<T>(TrackForm tf, string handler, Action<T> fill) where T : Form
+    {
+      Timer timer = new Timer();
+      timer.Interval = 50;
+      timer.Tick += delegate
+      {
+        T dlg = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+        if (dlg != null)
+        {
+          timer.Stop();
+          fill(dlg);
+          if (dlg.DialogResult == DialogResult.None)
+            dlg.Close();   // not accepted: fail, do not hang
+        }
+      };
+      timer.Start();
+      Call(tf, handler);
+      timer.Dispose();
+    }
+
+    static Track CurTrack(TrackForm tf)
+    {
+      return (Track)Get(tf, "curTrack");
+    }
+
+    [Theory]
+    [InlineData(1, 2)]   // a 2 h gap splits the track
+    [InlineData(4, 1)]   // no gap of 4 h: nothing to split
+    public void AutoSplitSplitsAtGapsLongerThanDeltaTime(int hours, int tracks)
+    {
+      using (TrackForm tf = OpenTrack("10:00:00", "10:00:10", "12:00:10", "12:00:20"))
+      {
+        RunDialog<AutoSplitForm>(tf, "BtnAutoSplitTrack_Click", dlg =>
+        {
+          dlg.DeltaTime = TimeSpan.FromHours(hours);
+          dlg.AllTracks = false;
+          Call(dlg, "btnSplit_Click");
+        });
+        TrackSet ts = (TrackSet)Get(tf, "ts");
+        Assert.Equal(tracks, ts.Count);
+        Assert.Equal(4, Enumerable.Range(0, ts.Count).Sum(i => ts[i].Count));
+        Assert.Equal(TimeSpan.FromHours(hours).ToString(), OptionManager.GetVal("TrackForm", "AutoSplitDeltaTime", ""));
+      }
+    }
+
+    [Theory]
+    [InlineData("rbSpread", 3, 500)]
+    [InlineData("rbRemove", 2, 1000)]
+    public void TimestampCorrectionSpreadsOrRemovesDuplicates(string choice, int count, int secondPointMs)
+    {
+      using (TrackForm tf = OpenTrack("10:00:00", "10:00:00", "10:00:01"))
+      {
+        RunDialog<TsCorrectForm>(tf, "btnTimestampCorrection_Click", dlg =>
+        {
+          ((RadioButton)Get(dlg, choice)).Checked = true;
+          Call(dlg, "btnOk_Click");
+        });
+        Track track = CurTrack(tf);
+        Assert.Equal(count, track.Count);
+        Assert.Equal(secondPointMs, (track[1].dateTime - track[0].dateTime).TotalMilliseconds);
+      }
+    }
+
+    [Fact]
+    public void UncheckedColumnLeavesTheGrid()
+    {
+      OptionManager.SetVal("TrackForm", "TrackListColumns", "");
+      using (TrackForm tf = OpenTrack("10:00:00", "10:00:10"))
+      {
+        RunDialog<ChooseColumnsForm>(tf, "mbChooseColumns_Click", dlg =>
+        {
+          ((CheckBox)Get(dlg, "cbAutoHide")).Checked = false;
+          CheckedListBox clb = (CheckedListBox)Get(dlg, "clbColumns");
+          for (int i = 0; i < clb.Items.Count; i++)
+            clb.SetItemChecked(i, ((TrackCol)clb.Items[i]).Type != TrackColType.Altitude);
+          Call(dlg, "btnOk_Click");
+        });
+        DataGridView dgv = (DataGridView)Get(tf, "dgvTrack");
+        List<TrackColType> shown = dgv.Columns.Cast<DataGridViewColumn>().Select(c => (TrackColType)c.Tag).ToList();
+        Assert.DoesNotContain(TrackColType.Altitude, shown);
+        Assert.Contains(TrackColType.Latitude, shown);
+        Assert.Contains("Altitude&False", OptionManager.GetVal("TrackForm", "TrackListColumns", ""));
+      }
+    }
+
+    [Fact]
+    public void StatisticsOptionsReachTrackStatAndOptions()
+    {
+      OptionManager.AddOptions(new TrackStatOpts(TrackStatGridMode.NoGrid, false, 5, 10, 5, 0.5, 5).ToOptions());
+      using (TrackForm tf = OpenTrack("10:00:00 100", "10:00:10 103", "10:00:20 106", "10:00:30 109"))
+      {
+        Assert.Equal(6, CurTrack(tf).GetStat().AltUp);   // steps of 3 m add up to one 6 m step
+        RunDialog<TrackFormOptions>(tf, "BtnOptions_Click", dlg =>
+        {
+          ((NumericUpDown)Get(dlg, "nudAltThreshold")).Value = 1;
+          ((NumericUpDown)Get(dlg, "nudPauseSpeed")).Value = 2.5m;
+          Call(dlg, "btnOk_Click");
+        });
+        Assert.Equal(9, CurTrack(tf).GetStat().AltUp);
+        TrackStatOpts stored = new TrackStatOpts(true);
+        stored.FromOptions(OptionManager.Opts());
+        Assert.Equal(1u, stored.altThreshold);
+        Assert.Equal(2.5, stored.pauseSpeed);
+      }
+    }
+
+    [Theory]
+    // Unsorted samples, a header line and a bracketed date; the point at 10:00:04 is interpolated
+    [InlineData("2010-05-01 10:00:10;130\nDate;Heartrate\n[2010-05-01 10:00:00];120\n", "120,124,130")]
+    // An empty file keeps the dialog open; it is cancelled and nothing changes
+    [InlineData("", "-1,-1,-1")]
+    public void HeartRateFileIsMergedIntoTrackPoints(string content, string rates)
+    {
+      string file = Path.Combine(Path.GetTempPath(), "trackdialogtest-hr.csv");
+      File.WriteAllText(file, content);
+      using (TrackForm tf = OpenTrack("10:00:00", "10:00:04", "10:00:10"))
+      {
+        RunDialog<HeartRateFileForm>(tf, "mbAddHeartRateData_Click", dlg =>
+        {
+          ((TextBox)Get(dlg, "tbFile")).Text = file;
+          ((RadioButton)Get(dlg, "rbInterpolate")).Checked = true;
+          Call(dlg, "btnImport_Click");
+          if (dlg.DialogResult != DialogResult.OK)
+          {
+            Assert.Null(dlg.HeartRateData());
+            Assert.NotEqual("", ((Label)Get(dlg, "lblStatus")).Text);
+            Call(dlg, "btnCancel_Click");
+          }
+        });
+        Track track = CurTrack(tf);
+        Assert.Equal(rates, String.Join(",", Enumerable.Range(0, track.Count).Select(i => track[i].heartRate)));
+      }
+      File.Delete(file);
+    }
+  }
+}
