@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace FENVERIA.Tests
+{
+  public class MainDialogTests : IDisposable
+  {
+    const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+    readonly string dir = Path.Combine(Path.GetTempPath(), "fenveria-h6-" + Guid.NewGuid().ToString("N"));
+
+    public MainDialogTests() { Directory.CreateDirectory(dir); }
+    public void Dispose() { Directory.Delete(dir, true); }
+
+    static object Call(object o, string name, params object[] args)
+    {
+      try { return o.GetType().GetMethod(name, Any).Invoke(o, args); }
+      catch (TargetInvocationException e) { throw e.InnerException; }
+    }
+    static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
+
+    [Fact]
+    public void ProgramReadsSettingsFileAtStartAndWritesItAtExit()
+    {
+      string cfg = Path.Combine(dir, "fenveria.cfg"), tmx = Path.Combine(dir, "TMX");
+      OptionManager om = new OptionManager();
+      om.SetValue("Main", "BaseDir", tmx);
+      om.Save(cfg);
+      // Closes the main window once its message loop runs idle.
+      EventHandler close = (s, e) => { foreach (Form f in Application.OpenForms) if (f is MainForm) { f.Close(); break; } };
+      Application.Idle += close;
+      try
+      {
+        // A path starting with '/' must follow "/cfg=" (CmdArgParser reads "/x" as a switch).
+        typeof(MainForm).Assembly.GetType("FENVERIA.Program").GetMethod("Main", Any)
+          .Invoke(null, new object[] { new string[] { "/cfg=" + cfg } });
+      }
+      finally
+      {
+        Application.Idle -= close;
+        OptionManager.ConfigFile = null;
+      }
+      // The base folder came from the file; the folders made under it were saved back to it.
+      om = new OptionManager();
+      Assert.True(om.Read(cfg));
+      Assert.Equal(Path.Combine(tmx, "GPX"), om.GetValue("Main", "DirGPX", ""));
+      Assert.True(Directory.Exists(Path.Combine(tmx, "GPX")));
+    }
+
+    [Theory]
+    [InlineData("userLogSettingsToolStripMenuItem", typeof(LogForm))]
+    [InlineData("waypointToolToolStripMenuItem1", typeof(PoiForm))]
+    [InlineData("commandToolToolStripMenuItem", typeof(CommandTool))]
+    [InlineData("navigationSettingsToolStripMenuItem1", typeof(NavSetForm))]
+    [InlineData("TsBtnAbout", typeof(AboutForm))]
+    [InlineData("btnReleaseNotes", typeof(ReleaseNotesForm))]
+    public void DialogOpensFromMainFormMenu(string menuItem, Type dialog)
+    {
+      Form seen = null;
+      using (MainForm mf = new MainForm())
+      using (Timer t = new Timer())
+      {
+        t.Interval = 100;
+        t.Tick += (s, e) =>
+        {
+          foreach (Form f in Application.OpenForms)
+            if (f.GetType() == dialog && f.Visible) { seen = f; break; }
+          if (seen != null) { t.Stop(); seen.Close(); }
+        };
+        t.Start();
+        Get<ToolStripMenuItem>(mf, menuItem).PerformClick();
+      }
+      Assert.NotNull(seen);
+    }
+
+    [Fact]
+    public void WaypointsFromTk4SortedAndSavedAsGpxReadBackTheSame()
+    {
+      string tk4 = Path.Combine(dir, "in.tk4"), gpx = Path.Combine(dir, "out.gpx");
+      File.WriteAllText(tk4, "@AL,10,1,47.5000000,8.2500000,420,3,Alpha\r\n@AL,10,1,-33.9000000,151.2000000,12,7,Bravo\r\n");
+      using (PoiForm pf = new PoiForm(new WSG100Device()))
+      {
+        pf.Show();
+        ListView lv = Get<ListView>(pf, "lvPois");
+        Assert.True((bool)Call(pf, "ReadFromFile", tk4));
+        Call(pf, "lvPois_ColumnClick", lv, new ColumnClickEventArgs(1));   // latitude
+        Assert.Equal("Bravo", lv.Items[0].SubItems[4].Text);
+        Assert.True((bool)Call(pf, "SaveToFile", gpx));
+        Call(pf, "lvPois_ColumnClick", lv, new ColumnClickEventArgs(4));   // name
+        Assert.Equal("Alpha", lv.Items[0].SubItems[4].Text);
+        lv.Items[0].Selected = true;
+        Call(pf, "btnDelete_Click", pf, EventArgs.Empty);
+        Assert.Equal("Bravo", ((TKPoi)((ListViewItem)Assert.Single(lv.Items)).Tag).name);
+        pf.Close();
+      }
+      List<TKPoi> want = FileTK4.Decode(File.ReadAllBytes(tk4)), got;
+      want.Reverse();   // saved in the latitude order shown
+      using (Stream fs = File.OpenRead(gpx))
+        got = FileGPX.GetWaypoints(fs);
+      Assert.Equal(want.Count, got.Count);
+      for (int i = 0; i < want.Count; i++)
+      {
+        Assert.Equal(want[i].name, got[i].name);
+        Assert.Equal(want[i].pos.LatDeg(), got[i].pos.LatDeg(), 6);
+        Assert.Equal(want[i].pos.LngDeg(), got[i].pos.LngDeg(), 6);
+        Assert.Equal(want[i].altitude, got[i].altitude);
+        Assert.Equal(want[i].symbol, got[i].symbol);
+      }
+    }
+
+    [Fact]
+    public void UserLogSettingsFileWrittenAndReadBackAndKeptInOptions()
+    {
+      string path = Path.Combine(dir, "log.uls");
+      OptionManager.Opts().RemoveSection(UserLogSettings.OmSectionName);
+      using (LogForm lf = new LogForm(new WSG100Device()))
+      {
+        Assert.Equal(200m, Get<NumericUpDown>(lf, "nudSpeedMax").Value);   // default
+        Get<NumericUpDown>(lf, "nudSpeedMax").Value = 150;
+        Get<NumericUpDown>(lf, "nudMeters").Value = 35;
+        Assert.True((bool)Call(lf, "SaveToFile", path));
+      }
+      using (LogForm lf = new LogForm(new WSG100Device()))
+      {
+        Assert.Equal(200m, Get<NumericUpDown>(lf, "nudSpeedMax").Value);
+        Assert.True((bool)Call(lf, "ReadFromFile", path));
+        Assert.Equal(150m, Get<NumericUpDown>(lf, "nudSpeedMax").Value);
+        Assert.Equal(35m, Get<NumericUpDown>(lf, "nudMeters").Value);
+        Assert.False((bool)Call(lf, "ReadFromFile", Path.Combine(dir, "missing.uls")));
+        lf.Show();
+        lf.Close();
+      }
+      using (LogForm lf = new LogForm(new WSG100Device()))
+        Assert.Equal(150m, Get<NumericUpDown>(lf, "nudSpeedMax").Value);
+    }
+
+    [Fact]
+    public void ReleaseNotesAndAboutShowTheirText()
+    {
+      using (ReleaseNotesForm rf = new ReleaseNotesForm())
+      {
+        Assert.StartsWith("FENVERIA release notes", Properties.Resources.ReleaseNotes);
+        Assert.Equal(Properties.Resources.ReleaseNotes, Get<TextBox>(rf, "tbNotes").Text);
+      }
+      using (AboutForm af = new AboutForm())
+      {
+        Assert.Equal("FENVERIA", Get<Label>(af, "labName").Text);
+        Assert.Matches(@"^Version \d+\.\d+\.\d+\.\d+$", Get<Label>(af, "labVersion").Text);
+      }
+    }
+  }
+}
