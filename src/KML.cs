@@ -251,93 +251,93 @@ namespace FENVERIA
             public void FromOptions(OptionManager om, string section)
             {
                 pictureWidth
-                    = OptionManager.GetVal(section, "PictureWidth", 480);
+                    = om.GetValue(section, "PictureWidth", 480);
 
                 tilt
-                    = OptionManager.GetVal(section, "Tilt", 0);
+                    = om.GetValue(section, "Tilt", 0);
                 altitude
-                    = OptionManager.GetVal(section, "Altitude", 1000);
+                    = om.GetValue(section, "Altitude", 1000);
                 resizePictures
-                    = OptionManager.GetVal(section, "ResizePictures", true);
-                posFormat = (CoordFormat)OptionManager.GetValEnum(section,
+                    = om.GetValue(section, "ResizePictures", true);
+                posFormat = (CoordFormat)om.GetValueEnum(section,
                     "PosFormat", typeof(CoordFormat), CoordFormat.DegMinSec);
                 simpleTrackpointTitles
-                    = OptionManager.GetVal(section, "SimpleTrackpointTitles", false);
+                    = om.GetValue(section, "SimpleTrackpointTitles", false);
 
                 trackLineWidth
-                    = OptionManager.GetVal(section, "TrackLineWidth", 5);
+                    = om.GetValue(section, "TrackLineWidth", 5);
                 trackColor
-                    = OptionManager.GetVal(section, "TrackColor", "cc3388");
+                    = om.GetValue(section, "TrackColor", "cc3388");
                 initialNormalTrack =
-                    OptionManager.GetVal(section, "InitialNormalTrack", true);
+                    om.GetValue(section, "InitialNormalTrack", true);
 
                 incSpeedTrack =
-                    OptionManager.GetVal(section, "IncSpeedTrack", true);
+                    om.GetValue(section, "IncSpeedTrack", true);
                 incKmPosts =
-                    OptionManager.GetVal(section, "IncKmPosts", true);
+                    om.GetValue(section, "IncKmPosts", true);
                 incMiPosts =
-                    OptionManager.GetVal(section, "IncMiPosts", true);
+                    om.GetValue(section, "IncMiPosts", true);
                 incTimePosts =
-                    OptionManager.GetVal(section, "IncTimePosts", true);
+                    om.GetValue(section, "IncTimePosts", true);
                 incAltAboveTrack =
-                    OptionManager.GetVal(section, "IncAltAboveTrack", true);
+                    om.GetValue(section, "IncAltAboveTrack", true);
                 incSpeedAboveTrack =
-                    OptionManager.GetVal(section, "IncSpeedAboveTrack", true);
+                    om.GetValue(section, "IncSpeedAboveTrack", true);
                 incPdopAboveTrack =
-                    OptionManager.GetVal(section, "IncPdopAboveTrack", false);
+                    om.GetValue(section, "IncPdopAboveTrack", false);
                 incHdopAboveTrack =
-                    OptionManager.GetVal(section, "IncHdopAboveTrack", false);
+                    om.GetValue(section, "IncHdopAboveTrack", false);
                 incVdopAboveTrack =
-                    OptionManager.GetVal(section, "IncVdopAboveTrack", false);
+                    om.GetValue(section, "IncVdopAboveTrack", false);
                 incSivAboveTrack =
-                    OptionManager.GetVal(section, "IncSivAboveTrack", false);
+                    om.GetValue(section, "IncSivAboveTrack", false);
                 incHeartRateAboveTrack =
-                    OptionManager.GetVal(section, "IncHeartRateAboveTrack", false);
+                    om.GetValue(section, "IncHeartRateAboveTrack", false);
                 pdopAboveTrackMin =
-                    OptionManager.GetVal(section, "PdopAboveTrackMin", 99);
+                    om.GetValue(section, "PdopAboveTrackMin", 99);
                 pdopAboveTrackMax =
-                    OptionManager.GetVal(section, "PdopAboveTrackMax", 0);
+                    om.GetValue(section, "PdopAboveTrackMax", 0);
                 hdopAboveTrackMin =
-                    OptionManager.GetVal(section, "HdopAboveTrackMin", 99);
+                    om.GetValue(section, "HdopAboveTrackMin", 99);
                 hdopAboveTrackMax =
-                    OptionManager.GetVal(section, "HdopAboveTrackMax", 0);
+                    om.GetValue(section, "HdopAboveTrackMax", 0);
                 vdopAboveTrackMin =
-                    OptionManager.GetVal(section, "VdopAboveTrackMin", 99);
+                    om.GetValue(section, "VdopAboveTrackMin", 99);
                 vdopAboveTrackMax =
-                    OptionManager.GetVal(section, "VdopAboveTrackMax", 0);
+                    om.GetValue(section, "VdopAboveTrackMax", 0);
                 sivAboveTrackMin =
-                    OptionManager.GetVal(section, "SivAboveTrackMin", 0);
+                    om.GetValue(section, "SivAboveTrackMin", 0);
                 sivAboveTrackMax =
-                    OptionManager.GetVal(section, "SivAboveTrackMax", 12);
+                    om.GetValue(section, "SivAboveTrackMax", 12);
                 heartRateAboveTrackMin =
-                    OptionManager.GetVal(section, "HeartRateAboveTrackMin", 0);
+                    om.GetValue(section, "HeartRateAboveTrackMin", 0);
                 heartRateAboveTrackMax =
-                    OptionManager.GetVal(section, "HeartRateAboveTrackMax", 200);
+                    om.GetValue(section, "HeartRateAboveTrackMax", 200);
 
                 altAboveTrackMeters =
-                    OptionManager.GetVal(section, "AltAboveTrackMeters", 100);
+                    om.GetValue(section, "AltAboveTrackMeters", 100);
                 speedAboveTrackMeters =
-                    OptionManager.GetVal(section, "SpeedAboveTrackMeters", 100);
+                    om.GetValue(section, "SpeedAboveTrackMeters", 100);
                 pdopAboveTrackMeters =
-                    OptionManager.GetVal(section, "PdopAboveTrackMeters", 100);
+                    om.GetValue(section, "PdopAboveTrackMeters", 100);
                 hdopAboveTrackMeters =
-                    OptionManager.GetVal(section, "HdopAboveTrackMeters", 100);
+                    om.GetValue(section, "HdopAboveTrackMeters", 100);
                 vdopAboveTrackMeters =
-                    OptionManager.GetVal(section, "VdopAboveTrackMeters", 100);
+                    om.GetValue(section, "VdopAboveTrackMeters", 100);
                 sivAboveTrackMeters =
-                    OptionManager.GetVal(section, "SivAboveTrackMeters", 100);
+                    om.GetValue(section, "SivAboveTrackMeters", 100);
                 heartRateAboveTrackMeters =
-                    OptionManager.GetVal(section, "HeartRateAboveTrackMeters", 100);
+                    om.GetValue(section, "HeartRateAboveTrackMeters", 100);
 
                 timePostMinutes =
-                    OptionManager.GetVal(section, "TimePostsMinutes", 10);
+                    om.GetValue(section, "TimePostsMinutes", 10);
                 kmPostsKilometers =
-                    OptionManager.GetVal(section, "KmPostsKilometers", 1);
+                    om.GetValue(section, "KmPostsKilometers", 1);
                 miPostsMiles =
-                    OptionManager.GetVal(section, "MiPostsMiles", 1);
+                    om.GetValue(section, "MiPostsMiles", 1);
 
                 string def = "20;40;60;80;100;120";
-                string str = OptionManager.GetVal(section,
+                string str = om.GetValue(section,
                     "SpeedTrackLimits", def);
                 // An empty string falls back to the defaults. Splitting it would give one empty
                 // token, and Double.Parse would throw on that.
@@ -351,7 +351,7 @@ namespace FENVERIA
                 }
 
                 def = "D400FF;0008FF;00D0FF;00FF00;FFE100;FF5900";
-                str = OptionManager.GetVal(section,
+                str = om.GetValue(section,
                     "SpeedTrackColors", def);
                 // An empty colour string also falls back to the six default band colours.
                 if (str.Equals(string.Empty)) str = def;
@@ -360,12 +360,12 @@ namespace FENVERIA
                 {
                     sptrColors.Add(c);
                 }
-                str = OptionManager.GetVal(section,
+                str = om.GetValue(section,
                     "SpeedTrackDefColor", "FF0000");
                 // The default colour always goes last, after the band colours. The legend and the
                 // speed track read it there.
                 sptrColors.Add(str);
-                sptrLineWidth = OptionManager.GetVal(section,
+                sptrLineWidth = om.GetValue(section,
                     "SpeedTrackLineWidth", 5);
             }
             /// <summary>
@@ -380,7 +380,7 @@ namespace FENVERIA
             }
             public bool FromFile(string path)
             {
-                return FromFile(path, UserLogSettings.OmSectionName);
+                return FromFile(path, OmSectionName);
             }
         }
         
