@@ -170,6 +170,8 @@ namespace FENVERIA
 
         private void btnReadFromDevice_Click(object sender, EventArgs e)
         {
+            // Confirms a typed value (see btnWriteToDevice_Click), so the values read replace its text.
+            nud_ValueChanged(null, EventArgs.Empty);
             labStatus.Text = "";
             // Lets the status label repaint before the blocking device call on the UI thread.
             Application.DoEvents();
@@ -189,6 +191,9 @@ namespace FENVERIA
         }
         private void btnWriteToDevice_Click(object sender, EventArgs e)
         {
+            // A menu item takes no focus, so a value typed into a field is not yet confirmed;
+            // reading the fields confirms it and copies them into cfg.
+            nud_ValueChanged(null, EventArgs.Empty);
             labStatus.Text = "";
             Application.DoEvents();
             if (!this.evmetix.IsOpen()) return;
@@ -215,6 +220,8 @@ namespace FENVERIA
         }
         private void btnFileRead_Click(object sender, EventArgs e)
         {
+            // Confirms a typed value (see btnWriteToDevice_Click), so the values read replace its text.
+            nud_ValueChanged(null, EventArgs.Empty);
             string startpath = OptionManager.GetVal("LogForm", "OpenFileDir", "");
             if ((startpath == "") && ((startpath = OptionManager.GetVal("Main", "BaseDir", "")) == ""))
                 startpath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
@@ -237,6 +244,8 @@ namespace FENVERIA
         }
         private void btnFileWrite_Click(object sender, EventArgs e)
         {
+            // Confirms a typed value, see btnWriteToDevice_Click.
+            nud_ValueChanged(null, EventArgs.Empty);
             string startpath = OptionManager.GetVal("LogForm", "SaveFileDir", "");
             if ((startpath == "") && ((startpath = OptionManager.GetVal("Main", "BaseDir", "")) == ""))
                 startpath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);

@@ -258,6 +258,8 @@ namespace FENVERIA
 
         private void btnReadFromDevice_Click(object sender, EventArgs e)
         {
+            // Confirms a typed value (see btnWriteToDevice_Click), so the values read replace its text.
+            field_ValueChanged(null, EventArgs.Empty);
             labStatus.Text = "";
             // Lets the status label repaint before the blocking device call on the UI thread.
             Application.DoEvents();
@@ -276,6 +278,9 @@ namespace FENVERIA
         }
         private void btnWriteToDevice_Click(object sender, EventArgs e)
         {
+            // A menu item takes no focus, so a value typed into a field is not yet confirmed;
+            // reading the fields confirms it and copies them into cfg.
+            field_ValueChanged(null, EventArgs.Empty);
             // Settings are always written to flash so they survive a power cycle.
             bool save_to_flash = true;  // always
             labStatus.Text = "";
@@ -304,6 +309,8 @@ namespace FENVERIA
         }
         private void btnFileRead_Click(object sender, EventArgs e)
         {
+            // Confirms a typed value (see btnWriteToDevice_Click), so the values read replace its text.
+            field_ValueChanged(null, EventArgs.Empty);
             string startpath = OptionManager.GetVal("NavSetForm", "OpenFileDir", "");
             if ((startpath == "") && ((startpath = OptionManager.GetVal("Main", "BaseDir", "")) == ""))
                 startpath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
@@ -329,6 +336,8 @@ namespace FENVERIA
         }
         private void btnFileWrite_Click(object sender, EventArgs e)
         {
+            // Confirms a typed value, see btnWriteToDevice_Click.
+            field_ValueChanged(null, EventArgs.Empty);
             string startpath = OptionManager.GetVal("NavSetForm", "SaveFileDir", "");
             if ((startpath == "") && ((startpath = OptionManager.GetVal("Main", "BaseDir", "")) == ""))
                 startpath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
