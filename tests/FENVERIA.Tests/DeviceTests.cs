@@ -242,10 +242,19 @@ namespace FENVERIA.Tests
       }
     }
 
-    [Fact]
-    public void WaypointsAreWrittenAndReadBack()
+    // The rows of PoiForm's waypoint list
+    private static string[] PoiRows(PoiForm pf)
     {
-      WSG100Device dev = OpenDevice();
+      return ((ListView)Get(pf, "lvPois")).Items.Cast<ListViewItem>()
+        .Select(it => string.Join("|", it.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(si => si.Text))).ToArray();
+    }
+
+    [Fact]
+    public void WaypointsAreWrittenAndReadBackThroughPoiForm()
+    {
+      MainForm mf = OpenMainForm();
+      WSG100Device dev = (WSG100Device)Get(mf, "wsg1000");
+      PoiForm write = new PoiForm(dev), read = new PoiForm(dev);
       try
       {
         List<TKPoi> pois = new List<TKPoi>
@@ -253,14 +262,19 @@ namespace FENVERIA.Tests
           new TKPoi { pos = new Position(48.1234567, 11.5), altitude = 520, symbol = 3, name = "Home" },
           new TKPoi { pos = new Position(-33.5, -70.25), altitude = 12, symbol = 0, name = "Far away" }
         };
-        Assert.True(dev.WritePois(pois));
-        List<TKPoi> read;
-        Assert.True(dev.ReadPois(out read));
-        Assert.Equal(pois.Select(p => p.Encode(false)), read.Select(p => p.Encode(false)));
+        write.GetType().GetMethod("SetPois", Any).Invoke(write, new object[] { pois });
+        NextBurst(mf);
+        Click(write, "btnWriteToDevice_Click");
+        Assert.EndsWith("Ready.", ((ToolStripStatusLabel)Get(write, "labStatus")).Text);
+        NextBurst(mf);
+        Click(read, "btnReadFromDevice_Click");
+        Assert.Equal(new[] { "0|48.1234567|11.5000000|520|Home|3", "1|-33.5000000|-70.2500000|12|Far away|0" }, PoiRows(read));
       }
       finally
       {
-        dev.CloseDevice();
+        write.Dispose();
+        read.Dispose();
+        CloseMainForm(mf);
       }
     }
 
@@ -324,60 +338,95 @@ namespace FENVERIA.Tests
       }
     }
 
-    [Fact]
-    public void Nav2AndUserLogSettingsAreWrittenAndReadBack()
+    // The values a form's NumericUpDowns and CheckBoxes show (a checked box as 1), by field name
+    private static Dictionary<string, decimal> Values(Form f, IEnumerable<string> names)
     {
-      WSG100Device dev = OpenDevice();
+      return names.ToDictionary(n => n, n => Get(f, n) is CheckBox cb ? (cb.Checked ? 1 : 0) : decimal.Parse(((Control)Get(f, n)).Text));
+    }
+
+    // Sets the controls of a settings form as MainForm creates it with its device (numbers typed
+    // into the boxes, not yet confirmed), writes them with its Write-to-device handler and reads
+    // them into a fresh form with Read-from-device
+    private static void SettingsAreWrittenAndReadBack(Func<WSG100Device, Form> create, Dictionary<string, decimal> values)
+    {
+      MainForm mf = OpenMainForm();
+      WSG100Device dev = (WSG100Device)Get(mf, "wsg1000");
+      Form write = create(dev), read = create(dev);
       try
       {
-        NAV2_Config nav = new NAV2_Config
+        foreach (KeyValuePair<string, decimal> kv in values)
         {
-          platform = 3, minSVInitial = 4, minSVs = 4, maxSVs = 12, fixMode = 2, fixedAltitude = 100,
-          minCN0Initial = 25, minCN0After = 10, minELE = 10, dgpsto = 30, maxDR = 5, raimCheck = true,
-          pdop = 20, tdop = 15, pacc = 50, tacc = 200, staticThres = 3
-        };
-        Assert.True(dev.WriteNAV2(nav, true));
-        NAV2_Config navRead;
-        Assert.True(dev.ReadNAV2(out navRead));
-        Assert.Equal(Fields(nav), Fields(navRead));
-
-        UserLogSettings ls = new UserLogSettings
-        {
-          mode = 2, speedMin = 3, speedMax = 150, degrees = 7, speedLow = 15, speedMid = 40, speedHigh = 90,
-          timeMinLow = 2, timeLowMid = 4, timeMidHigh = 8, timeHighMax = 16, seconds = 10, meters = 25
-        };
-        Assert.True(dev.WriteLogModeParams(ls));
-        UserLogSettings lsRead;
-        Assert.True(dev.ReadLogModeParams(out lsRead));
-        Assert.Equal(Fields(ls), Fields(lsRead));
+          if (Get(write, kv.Key) is CheckBox cb)
+            cb.Checked = kv.Value != 0;
+          else
+          {
+            // As a key press does: the box's text and the mark of a user edit
+            ((NumericUpDown)Get(write, kv.Key)).Controls.OfType<TextBox>().Single().Text = kv.Value.ToString();
+            typeof(UpDownBase).GetProperty("UserEdit", Any).SetValue(Get(write, kv.Key), true);
+          }
+        }
+        Assert.NotEqual(values, Values(read, values.Keys));
+        NextBurst(mf);
+        Click(write, "btnWriteToDevice_Click");
+        Assert.EndsWith("Ready.", ((ToolStripStatusLabel)Get(write, "labStatus")).Text);
+        NextBurst(mf);
+        Click(read, "btnReadFromDevice_Click");
+        Assert.Equal(values, Values(read, values.Keys));
       }
       finally
       {
-        dev.CloseDevice();
+        write.Dispose();
+        read.Dispose();
+        CloseMainForm(mf);
       }
     }
 
     [Fact]
-    public void CommandGetsItsReply()
+    public void Nav2SettingsAreWrittenAndReadBackThroughNavSetForm()
     {
-      WSG100Device dev = OpenDevice();
-      List<string> lines = new List<string>();
-      dev.cmdDataReadyCallback += delegate
+      SettingsAreWrittenAndReadBack(dev => new NavSetForm(dev), new Dictionary<string, decimal>
       {
-        string s;
-        while ((s = dev.ReadLineNoWait()) != null)
-          lock (lines) lines.Add(s);
-      };
+        { "cbRaimCheck", 1 }, { "cbAlmanachNav", 1 }, { "nudPlatform", 3 }, { "nudFixMode", 2 },
+        { "nudFixedAltitude", -100 }, { "nudMinSVInitial", 4 }, { "nudMinSVs", 5 }, { "nudMaxSVs", 12 },
+        { "nudMinCN0Initial", 25 }, { "nudMinCN0After", 10 }, { "nudMinELE", 7 }, { "nudPdop", 20 },
+        { "nudTdop", 15 }, { "nudPacc", 50 }, { "nudTacc", 200 }, { "nudStaticThres", 3 }, { "nudDgpsto", 30 },
+        { "nudMaxDR", 6 }
+      });
+    }
+
+    [Fact]
+    public void UserLogSettingsAreWrittenAndReadBackThroughLogForm()
+    {
+      SettingsAreWrittenAndReadBack(dev => new LogForm(dev), new Dictionary<string, decimal>
+      {
+        { "nudMode", 2 }, { "nudSpeedMin", 3 }, { "nudSpeedLow", 15 }, { "nudSpeedMid", 40 }, { "nudSpeedHigh", 90 },
+        { "nudSpeedMax", 150 }, { "nudTimeMinLow", 2 }, { "nudTimeLowMid", 4 }, { "nudTimeMidHigh", 8 },
+        { "nudTimeHighMax", 16 }, { "nudDegrees", 11 }, { "nudSeconds", 10 }, { "nudMeters", 25 }
+      });
+    }
+
+    [Fact]
+    public void CommandTypedInCommandToolGetsItsReply()
+    {
+      MainForm mf = OpenMainForm();
+      CommandTool ct = new CommandTool((WSG100Device)Get(mf, "wsg1000"));
       try
       {
-        Assert.True(dev.EnterCommandMode());
-        dev.WriteLine("@AL,8,2");
-        Assert.True(Pump(() => { lock (lines) return lines.Count > 0; }, 2000));
-        Assert.Equal("@AL,8,2,1.23", lines[0]);
+        ct.Show();
+        NextBurst(mf);
+        Click(ct, "btnEnterCommandMode_Click");
+        Assert.Equal("Command mode", ((ToolStripStatusLabel)Get(ct, "labStatus")).Text);
+        ((TextBox)Get(ct, "tbCommand")).Text = "@AL,8,2";
+        Click(ct, "btnSend_Click");
+        TextBox output = (TextBox)Get(ct, "tbOutput");
+        Assert.True(Pump(() => output.Lines.Length > 2, 2000));
+        Assert.Equal(new[] { "> @AL,8,2", "@AL,8,2,1.23", "" }, output.Lines);
       }
       finally
       {
-        dev.CloseDevice();
+        Click(ct, "btnClose_Click");
+        ct.Dispose();
+        CloseMainForm(mf);
       }
     }
 
