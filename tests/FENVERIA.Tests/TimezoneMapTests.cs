@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -50,9 +51,9 @@ namespace FENVERIA.Tests
     }
   }
 
-  public class TimezoneMapTests : IClassFixture<GeonamesStandIn>
+  public class TimezoneMapTests
   {
-    private static TrackForm FormWithTrack(double lat, double lng, DateTime start)
+    internal static TrackForm FormWithTrack(double lat, double lng, DateTime start)
     {
       Track track = new Track();
       for (int i = 0; i < 2; i++)
@@ -67,40 +68,9 @@ namespace FENVERIA.Tests
       return new TrackForm(new WSG100Device(), ts);
     }
 
-    private static void Invoke(TrackForm form, string method, params object[] args)
+    internal static void Invoke(TrackForm form, string method, params object[] args)
     {
       typeof(TrackForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
-    }
-
-    // Tools > Guess timezone: the start's zone at the start time, daylight saving included; the
-    // answer box is closed with Yes. Open sea has no zone: the error box comes and the offset stays.
-    [Theory]
-    [InlineData(52.52, 13.405, 7, 120)]
-    [InlineData(52.52, 13.405, 1, 60)]
-    [InlineData(0.0, -140.0, 7, 330)]
-    public void GuessTimezoneSetsOffsetOfTrackStart(double lat, double lng, int month, int minutes)
-    {
-      using (TrackForm form = FormWithTrack(lat, lng, new DateTime(2023, month, 15, 10, 0, 0, DateTimeKind.Utc)))
-      using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
-      {
-        Track track = (Track)typeof(TrackForm).GetField("curTrack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-        track.TimeZoneOffset = TimeSpan.FromMinutes(330);
-        int boxes = 0;
-        timer.Interval = 200;
-        timer.Tick += delegate
-        {
-          foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-            if (f != form)
-            {
-              boxes++;
-              f.DialogResult = DialogResult.Yes;
-            }
-        };
-        timer.Start();
-        Invoke(form, "BtnGuessTimezoneForTrack_Click", null, EventArgs.Empty);
-        Assert.Equal(1, boxes);
-        Assert.Equal(TimeSpan.FromMinutes(minutes), track.TimeZoneOffset);
-      }
     }
 
     // The map page is written from the embedded template with the track's points and the
@@ -125,6 +95,41 @@ namespace FENVERIA.Tests
       finally
       {
         Directory.Delete(dir, true);
+      }
+    }
+  }
+
+  public class TimezoneGuessTests : IClassFixture<GeonamesStandIn>
+  {
+    // Tools > Guess timezone: the start's zone at the start time, daylight saving included; the
+    // answer box is closed with Yes. Open sea has no zone: the error box comes and the offset stays.
+    [Theory]
+    [InlineData(52.52, 13.405, 7, 120)]
+    [InlineData(52.52, 13.405, 1, 60)]
+    [InlineData(0.0, -140.0, 7, 330)]
+    public void GuessTimezoneSetsOffsetOfTrackStart(double lat, double lng, int month, int minutes)
+    {
+      using (TrackForm form = TimezoneMapTests.FormWithTrack(lat, lng, new DateTime(2023, month, 15, 10, 0, 0, DateTimeKind.Utc)))
+      using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+      {
+        Track track = (Track)typeof(TrackForm).GetField("curTrack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        track.TimeZoneOffset = TimeSpan.FromMinutes(330);
+        List<Form> before = Application.OpenForms.Cast<Form>().ToList();
+        int boxes = 0;
+        timer.Interval = 200;
+        timer.Tick += delegate
+        {
+          foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            if (f != form && !before.Contains(f))
+            {
+              boxes++;
+              f.DialogResult = DialogResult.Yes;
+            }
+        };
+        timer.Start();
+        TimezoneMapTests.Invoke(form, "BtnGuessTimezoneForTrack_Click", null, EventArgs.Empty);
+        Assert.Equal(1, boxes);
+        Assert.Equal(TimeSpan.FromMinutes(minutes), track.TimeZoneOffset);
       }
     }
   }
