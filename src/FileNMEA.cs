@@ -103,6 +103,7 @@ namespace FENVERIA
             TrackPoint tp = null;      // point of the current epoch
             DateTime tod = DateTime.MinValue, date = DateTime.MinValue;
             bool hasFix = false;
+            string seen = "";         // RMC/GGA sentences of the current epoch
 
             for (int n = 0; n <= lines.Length; n++)
             {
@@ -133,9 +134,9 @@ namespace FENVERIA
                     }
                 }
 
-                // A new time (or the end of the file) closes the epoch; without a fix its point is
-                // dropped.
-                if (tp != null && (f == null || t != tod))
+                // A new time, a second RMC or GGA of the same time (points that share a time stamp)
+                // or the end of the file closes the epoch; without a fix its point is dropped.
+                if (tp != null && (f == null || t != tod || (timed && seen.Contains(f[0]))))
                 {
                     if (hasFix)
                     {
@@ -153,7 +154,9 @@ namespace FENVERIA
                     tp = new TrackPoint();
                     tod = t;
                     hasFix = false;
+                    seen = "";
                 }
+                if (timed) seen += f[0];
 
                 double lat, lng;
                 if (timed)
