@@ -43,7 +43,6 @@ namespace FENVERIA
       //
       // clbColumns
       //
-      this.clbColumns.CheckOnClick = true;
       this.clbColumns.FormattingEnabled = true;
       this.clbColumns.Location = new System.Drawing.Point(12, 12);
       this.clbColumns.Name = "clbColumns";
