@@ -115,20 +115,20 @@ namespace FENVERIA.Tests
         Track track = (Track)typeof(TrackForm).GetField("curTrack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         track.TimeZoneOffset = TimeSpan.FromMinutes(330);
         List<Form> before = Application.OpenForms.Cast<Form>().ToList();
-        int boxes = 0;
+        HashSet<Form> boxes = new HashSet<Form>();
         timer.Interval = 200;
         timer.Tick += delegate
         {
           foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
             if (f != form && !before.Contains(f))
             {
-              boxes++;
+              boxes.Add(f);
               f.DialogResult = DialogResult.Yes;
             }
         };
         timer.Start();
         TimezoneMapTests.Invoke(form, "BtnGuessTimezoneForTrack_Click", null, EventArgs.Empty);
-        Assert.Equal(1, boxes);
+        Assert.Single(boxes);
         Assert.Equal(TimeSpan.FromMinutes(minutes), track.TimeZoneOffset);
       }
     }
