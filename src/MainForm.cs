@@ -680,10 +680,11 @@ namespace FENVERIA
         public void ShowText(String s)
         {
             // Data arrives through the device callback, possibly on a thread other than the UI
-            // thread. Invoke marshals the update to the UI thread and blocks until it is done.
+            // thread. BeginInvoke marshals the update to the UI thread without waiting, so the
+            // receive thread goes on while the UI thread waits for a device answer.
             if (this.InvokeRequired)
             {
-                this.Invoke(new MethodInvoker(delegate()
+                this.BeginInvoke(new MethodInvoker(delegate()
                 {
                     UpdateNMEA(s);
                 }

@@ -313,10 +313,13 @@ namespace FENVERIA.Tests
       }
     }
 
+    // Over the main window, as its menu opens the tool. While the UI thread is busy, a burst's
+    // tree update waits for it, and the device's answers must still arrive
     [Fact]
     public void SbasSettingsAreWrittenAndReadBackThroughSbasForm()
     {
-      WSG100Device dev = OpenDevice();
+      MainForm mf = OpenMainForm();
+      WSG100Device dev = (WSG100Device)Get(mf, "wsg1000");
       SbasForm write = new SbasForm(dev), read = new SbasForm(dev);
       try
       {
@@ -325,6 +328,8 @@ namespace FENVERIA.Tests
         cfg.sbasChannels = 2;
         cfg.scanmode = SBAS_Prn.PRN120 | SBAS_Prn.PRN124 | SBAS_Prn.PRN126 | SBAS_Prn.PRN131;
         string written = Fields(cfg);
+        Thread.Sleep(1500);
+        Assert.True(dev.ReadSBAS(out SBAS_Config _));
         Click(write, "btnWriteToDevice_Click");
         Assert.EndsWith("Ready.", ((ToolStripStatusLabel)Get(write, "labStatus")).Text);
         Click(read, "btnReadFromDevice_Click");
@@ -334,7 +339,7 @@ namespace FENVERIA.Tests
       {
         write.Dispose();
         read.Dispose();
-        dev.CloseDevice();
+        CloseMainForm(mf);
       }
     }
 
