@@ -321,7 +321,6 @@ namespace FENVERIA
             this.tbInfoDevice.Location = new System.Drawing.Point(48, 7);
             this.tbInfoDevice.MaxLength = 19;
             this.tbInfoDevice.Name = "tbInfoDevice";
-            this.tbInfoDevice.ReadOnly = true;
             this.tbInfoDevice.Size = new System.Drawing.Size(143, 20);
             this.tbInfoDevice.TabIndex = 15;
             // 

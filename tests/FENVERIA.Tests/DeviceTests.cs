@@ -165,6 +165,7 @@ namespace FENVERIA.Tests
       try
       {
         NextBurst(mf);
+        Assert.False(((TextBox)Get(mf, "tbInfoDevice")).ReadOnly);
         ((TextBox)Get(mf, "tbInfoDevice")).Text = "Rider";
         Click(mf, "BtnSetDeviceName_Click");
         // The box shows the name read back after the write
