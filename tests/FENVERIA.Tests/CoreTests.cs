@@ -7,22 +7,12 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
+using static FENVERIA.Tests.Reflect;
 
 namespace FENVERIA.Tests
 {
   public class CoreTests
   {
-    const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-    static object Call(object o, string method, params object[] args)
-    {
-      return o.GetType().GetMethod(method, Any).Invoke(o, args);
-    }
-
-    static T Get<T>(object o, string field)
-    {
-      return (T)o.GetType().GetField(field, Any).GetValue(o);
-    }
 
     static double Num(string s)
     {

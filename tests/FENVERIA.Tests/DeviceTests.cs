@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
+using static FENVERIA.Tests.Reflect;
 
 namespace FENVERIA.Tests
 {
@@ -15,7 +16,6 @@ namespace FENVERIA.Tests
   // logger, WSG1000-LOADER the logger in its firmware-update loader.
   public class DeviceTests : IDisposable
   {
-    private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
     private readonly string dir = Path.Combine(Path.GetTempPath(), "fenveria-dev-" + Guid.NewGuid().ToString("N"));
 
     public DeviceTests()
@@ -30,16 +30,6 @@ namespace FENVERIA.Tests
     public void Dispose()
     {
       Directory.Delete(dir, true);
-    }
-
-    private static object Get(object o, string field)
-    {
-      return o.GetType().GetField(field, Any).GetValue(o);
-    }
-
-    private static void Click(object form, string handler)
-    {
-      form.GetType().GetMethod(handler, Any).Invoke(form, new object[] { null, EventArgs.Empty });
     }
 
     private static bool Pump(Func<bool> done, int ms = 5000)
@@ -263,7 +253,7 @@ namespace FENVERIA.Tests
           new TKPoi { pos = new Position(48.1234567, 11.5), altitude = 520, symbol = 3, name = "Home" },
           new TKPoi { pos = new Position(-33.5, -70.25), altitude = 12, symbol = 0, name = "Far away" }
         };
-        write.GetType().GetMethod("SetPois", Any).Invoke(write, new object[] { pois });
+        Call(write, "SetPois", pois);
         NextBurst(mf);
         Click(write, "btnWriteToDevice_Click");
         Assert.EndsWith("Ready.", ((ToolStripStatusLabel)Get(write, "labStatus")).Text);

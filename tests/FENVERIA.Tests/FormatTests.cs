@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
+using static FENVERIA.Tests.Reflect;
 
 namespace FENVERIA.Tests
 {
@@ -14,11 +15,6 @@ namespace FENVERIA.Tests
 
     public FormatTests() { Directory.CreateDirectory(dir); }
     public void Dispose() { Directory.Delete(dir, true); }
-
-    private static T Get<T>(object o, string name)
-    {
-      return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-    }
 
     // Two epochs as the logger writes them, in a .ubx log with binary UBX bytes before the first
     // sentence.
@@ -167,8 +163,7 @@ namespace FENVERIA.Tests
       {
         // The seeded "NMEA 0183 sentences" definition
         string def = OptionManager.GetVal("TrackForm", "GPSbabelDefinitions", new List<string>()).Find(d => d.StartsWith("NMEA"));
-        TrackSet ts = (TrackSet)typeof(TrackForm).GetMethod("LoadFileBabelGPX", BindingFlags.Instance | BindingFlags.NonPublic)
-          .Invoke(tf, new object[] { WriteNmea(false), def.Split('|')[2] });
+        TrackSet ts = (TrackSet)Call(tf, "LoadFileBabelGPX", WriteNmea(false), def.Split('|')[2]);
         Assert.Equal(new DateTime(2024, 5, 17, 12, 34, 56), ts[0][0].dateTime);
         Assert.Equal(48 + 7.4074 / 60, ts[0][0].pos.LatDeg(), 6);
       }
@@ -186,7 +181,7 @@ namespace FENVERIA.Tests
       {
         Get<TextBox>(form, "tbDestDir").Text = outDir;
         Get<RadioButton>(form, "rbNMEA").Checked = true;
-        typeof(SaveTracksAsFiles).GetMethod("btnSave_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+        Click(form, "btnSave_Click");
       }
       for (int i = 0; i < 2; i++)
         AssertSamePoints(ts[i], FileNMEA.Decode(Path.Combine(outDir, ts[i].DefaultFileBaseName() + ".nmea"), out errors, out warnings)[0]);

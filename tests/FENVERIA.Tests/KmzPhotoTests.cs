@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Ionic.Zip;
 using Xunit;
+using static FENVERIA.Tests.Reflect;
 
 namespace FENVERIA.Tests
 {
@@ -61,16 +62,15 @@ namespace FENVERIA.Tests
     PhotoTag TagPhotos(string kmz)
     {
       PhotoTag pt = new PhotoTag(track, Path.Combine(dir, "trip.tk1"), kmz, false);
-      Type t = typeof(PhotoTag);
-      ((TextBox)t.GetField("tbPhotoDir", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pt)).Text = Path.Combine(dir, "photos");
-      ((NumericUpDown)t.GetField("nudUtcOffset", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pt)).Value = 2;   // camera clock 2 h ahead of UTC
-      t.GetMethod("btnTag_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pt, new object[] { null, EventArgs.Empty });
+      Get<TextBox>(pt, "tbPhotoDir").Text = Path.Combine(dir, "photos");
+      Get<NumericUpDown>(pt, "nudUtcOffset").Value = 2;   // camera clock 2 h ahead of UTC
+      Click(pt, "btnTag_Click");
       return pt;
     }
 
     static string ResultList(PhotoTag pt)
     {
-      ListBox lb = (ListBox)typeof(PhotoTag).GetField("lbResult", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pt);
+      ListBox lb = Get<ListBox>(pt, "lbResult");
       return string.Join("\n", lb.Items.Cast<object>());
     }
 

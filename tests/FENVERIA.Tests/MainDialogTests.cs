@@ -4,23 +4,17 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static FENVERIA.Tests.Reflect;
 
 namespace FENVERIA.Tests
 {
   public class MainDialogTests : IDisposable
   {
-    const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
     readonly string dir = Path.Combine(Path.GetTempPath(), "fenveria-h6-" + Guid.NewGuid().ToString("N"));
 
     public MainDialogTests() { Directory.CreateDirectory(dir); }
     public void Dispose() { Directory.Delete(dir, true); }
 
-    static object Call(object o, string name, params object[] args)
-    {
-      try { return o.GetType().GetMethod(name, Any).Invoke(o, args); }
-      catch (TargetInvocationException e) { throw e.InnerException; }
-    }
-    static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
 
     [Fact]
     public void ProgramReadsSettingsFileAtStartAndWritesItAtExit()

@@ -9,6 +9,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
+using static FENVERIA.Tests.Reflect;
 
 namespace FENVERIA.Tests
 {
@@ -68,11 +69,6 @@ namespace FENVERIA.Tests
       return new TrackForm(new WSG100Device(), ts);
     }
 
-    internal static void Invoke(TrackForm form, string method, params object[] args)
-    {
-      typeof(TrackForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
-    }
-
     // The map page is written from the embedded template with the track's points and the
     // functions the tool calls.
     [Fact]
@@ -83,7 +79,7 @@ namespace FENVERIA.Tests
       try
       {
         using (TrackForm form = FormWithTrack(52.52, 13.405, new DateTime(2023, 7, 15, 10, 0, 0, DateTimeKind.Utc)))
-          Invoke(form, "CreateGoogleMapFiles", dir, null);
+          Call(form, "CreateGoogleMapFiles", dir, null);
         string page = File.ReadAllText(Path.Combine(dir, "TrackOnGoogleMaps.html"));
         Assert.Contains("new GLatLng(52.5200000,13.4050000),\nnew GLatLng(52.5210000,13.4060000)\n];", page);
         foreach (string f in new[] { "SetCoordFormat(fmt)", "GMAPI_SelectMark(idx)", "GMAPI_DeleteMarks(list)", "GMAPI_InsertMarks(pos)" })
@@ -112,7 +108,7 @@ namespace FENVERIA.Tests
       using (TrackForm form = TimezoneMapTests.FormWithTrack(lat, lng, new DateTime(2023, month, 15, 10, 0, 0, DateTimeKind.Utc)))
       using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
       {
-        Track track = (Track)typeof(TrackForm).GetField("curTrack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        Track track = Get<Track>(form, "curTrack");
         track.TimeZoneOffset = TimeSpan.FromMinutes(330);
         List<Form> before = Application.OpenForms.Cast<Form>().ToList();
         HashSet<Form> boxes = new HashSet<Form>();
@@ -127,7 +123,7 @@ namespace FENVERIA.Tests
             }
         };
         timer.Start();
-        TimezoneMapTests.Invoke(form, "BtnGuessTimezoneForTrack_Click", null, EventArgs.Empty);
+        Click(form, "BtnGuessTimezoneForTrack_Click");
         Assert.Single(boxes);
         Assert.Equal(TimeSpan.FromMinutes(minutes), track.TimeZoneOffset);
       }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static FENVERIA.Tests.Reflect;
 
 namespace FENVERIA.Tests
 {
@@ -14,7 +15,6 @@ namespace FENVERIA.Tests
   /// </summary>
   public class TrackDialogTests
   {
-    const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
     // A TrackForm showing one GPX track; each point is "HH:mm:ss" or "HH:mm:ss altitude".
     static TrackForm OpenTrack(params string[] points)
@@ -35,16 +35,6 @@ namespace FENVERIA.Tests
       return new TrackForm(new WSG100Device(), ts);
     }
 
-    static object Get(object o, string field)
-    {
-      return o.GetType().GetField(field, Any).GetValue(o);
-    }
-
-    static void Call(object o, string method)
-    {
-      o.GetType().GetMethod(method, Any).Invoke(o, new object[] { null, EventArgs.Empty });
-    }
-
     // Runs the TrackForm handler; the dialog of type T it shows is handed to fill, which accepts it.
     static void RunDialog<T>(TrackForm tf, string handler, Action<T> fill) where T : Form
     {
@@ -62,7 +52,7 @@ namespace FENVERIA.Tests
         }
       };
       timer.Start();
-      Call(tf, handler);
+      Click(tf, handler);
       timer.Dispose();
     }
 
@@ -82,7 +72,7 @@ namespace FENVERIA.Tests
         {
           dlg.DeltaTime = TimeSpan.FromHours(hours);
           dlg.AllTracks = false;
-          Call(dlg, "btnSplit_Click");
+          Click(dlg, "btnSplit_Click");
         });
         TrackSet ts = (TrackSet)Get(tf, "ts");
         Assert.Equal(tracks, ts.Count);
@@ -101,7 +91,7 @@ namespace FENVERIA.Tests
         RunDialog<TsCorrectForm>(tf, "btnTimestampCorrection_Click", dlg =>
         {
           ((RadioButton)Get(dlg, choice)).Checked = true;
-          Call(dlg, "btnOk_Click");
+          Click(dlg, "btnOk_Click");
         });
         Track track = CurTrack(tf);
         Assert.Equal(count, track.Count);
@@ -121,7 +111,7 @@ namespace FENVERIA.Tests
           CheckedListBox clb = (CheckedListBox)Get(dlg, "clbColumns");
           for (int i = 0; i < clb.Items.Count; i++)
             clb.SetItemChecked(i, ((TrackCol)clb.Items[i]).Type != TrackColType.Altitude);
-          Call(dlg, "btnOk_Click");
+          Click(dlg, "btnOk_Click");
         });
         DataGridView dgv = (DataGridView)Get(tf, "dgvTrack");
         List<TrackColType> shown = dgv.Columns.Cast<DataGridViewColumn>().Select(c => (TrackColType)c.Tag).ToList();
@@ -142,7 +132,7 @@ namespace FENVERIA.Tests
         {
           ((NumericUpDown)Get(dlg, "nudAltThreshold")).Value = 1;
           ((NumericUpDown)Get(dlg, "nudPauseSpeed")).Value = 2.5m;
-          Call(dlg, "btnOk_Click");
+          Click(dlg, "btnOk_Click");
         });
         Assert.Equal(9, CurTrack(tf).GetStat().AltUp);
         TrackStatOpts stored = new TrackStatOpts(true);
@@ -167,12 +157,12 @@ namespace FENVERIA.Tests
         {
           ((TextBox)Get(dlg, "tbFile")).Text = file;
           ((RadioButton)Get(dlg, "rbInterpolate")).Checked = true;
-          Call(dlg, "btnImport_Click");
+          Click(dlg, "btnImport_Click");
           if (dlg.DialogResult != DialogResult.OK)
           {
             Assert.Null(dlg.HeartRateData());
             Assert.NotEqual("", ((Label)Get(dlg, "lblStatus")).Text);
-            Call(dlg, "btnCancel_Click");
+            Click(dlg, "btnCancel_Click");
           }
         });
         Track track = CurTrack(tf);

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
+using static FENVERIA.Tests.Reflect;
 
 namespace FENVERIA.Tests
 {
@@ -62,21 +63,9 @@ namespace FENVERIA.Tests
       return form;
     }
 
-    static T F<T>(object o, string name)
-    {
-      return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-    }
-
-    static object Call(object o, string name, params object[] args)
-    {
-      MethodInfo m = o.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)
-        .First(x => x.Name == name && x.GetParameters().Length == args.Length);
-      return m.Invoke(o, args);
-    }
-
-    Track Cur { get { return F<Track>(form, "curTrack"); } }
-    DataGridView Grid { get { return F<DataGridView>(form, "dgvTrack"); } }
-    string Text(string box) { return F<TextBox>(form, box).Text; }
+    Track Cur { get { return Get<Track>(form, "curTrack"); } }
+    DataGridView Grid { get { return Get<DataGridView>(form, "dgvTrack"); } }
+    string Text(string box) { return Get<TextBox>(form, box).Text; }
     int[] Selected() { return Grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderBy(i => i).ToArray(); }
 
     void Select(params int[] rows)
@@ -111,7 +100,7 @@ namespace FENVERIA.Tests
 
     void Click(object ctl, string name)
     {
-      object c = F<object>(ctl, name);
+      object c = Get<object>(ctl, name);
       if (c is Button) ((Button)c).PerformClick(); else ((ToolStripItem)c).PerformClick();
     }
 
@@ -119,12 +108,12 @@ namespace FENVERIA.Tests
     public void J20_SaveInPlaceWritesTheEditedTrackToItsFile()
     {
       Open();
-      Assert.False(F<ToolStripMenuItem>(form, "btnSaveTrack").Enabled);
+      Assert.False(Get<ToolStripMenuItem>(form, "btnSaveTrack").Enabled);
       Select(3);
       Click(form, "btnDeleteSelectedPoints");
-      Assert.True(F<ToolStripMenuItem>(form, "btnSaveTrack").Enabled);
+      Assert.True(Get<ToolStripMenuItem>(form, "btnSaveTrack").Enabled);
       Click(form, "btnSaveTrack");
-      Assert.False(F<bool>(form, "fileSaveNeeded"));
+      Assert.False(Get<bool>(form, "fileSaveNeeded"));
       TrackSet back = FileGPX.Decode(Path.Combine(dir, "track.gpx"), out _, out _);
       Assert.Equal(7, back[0].Count);
       Assert.Equal(T0.AddSeconds(40), back[0][3].dateTime);
@@ -134,8 +123,8 @@ namespace FENVERIA.Tests
     public void J23_SplitAtSelectedPointAndDeleteCurrentTrack()
     {
       Open(8, 2);
-      TrackSet ts = F<TrackSet>(form, "ts");
-      ComboBox trackNo = F<ComboBox>(form, "cbTrackNo");
+      TrackSet ts = Get<TrackSet>(form, "ts");
+      ComboBox trackNo = Get<ComboBox>(form, "cbTrackNo");
       Select(5);
       Call(form, "BtnSplitTrack_Click", null, EventArgs.Empty);
       Assert.Equal(new[] { 5, 3, 8 }, new[] { ts[0].Count, ts[1].Count, ts[2].Count });
@@ -187,7 +176,7 @@ namespace FENVERIA.Tests
       Grid.EndEdit();
       Assert.True(Cur[5].isWaypoint);
       Assert.Equal("1", Text("tbPushPoints"));
-      Assert.True(F<bool>(form, "fileSaveNeeded"));
+      Assert.True(Get<bool>(form, "fileSaveNeeded"));
     }
 
     [Fact]
@@ -195,13 +184,13 @@ namespace FENVERIA.Tests
     {
       Open();
       Click(form, "btnFilter");
-      FilterForm filter = F<FilterForm>(form, "filterForm");
+      FilterForm filter = Get<FilterForm>(form, "filterForm");
       Assert.True(filter.Visible);
-      F<CheckBox>(filter, "cbAltMax").Checked = true;
-      F<NumericUpDown>(filter, "nudAltMax").Value = 150;
+      Get<CheckBox>(filter, "cbAltMax").Checked = true;
+      Get<NumericUpDown>(filter, "nudAltMax").Value = 150;
       Click(filter, "btnApplyFilter");
       Assert.Equal(new[] { 5, 6, 7 }, Selected());
-      F<NumericUpDown>(filter, "nudDouglasPeucker").Value = 5;
+      Get<NumericUpDown>(filter, "nudDouglasPeucker").Value = 5;
       Click(filter, "btnDouglasPeucker");
       // Ends, the waypoint (2), the point off the line (4) and its neighbours stay.
       Assert.Equal(new[] { 1, 6 }, Selected());
@@ -214,12 +203,12 @@ namespace FENVERIA.Tests
       Select(3);
       int alt = Col(TrackColType.Altitude);
       Call(form, "dgvTrack_CellMouseClick", Grid, new DataGridViewCellMouseEventArgs(alt, 3, 2, 2, new MouseEventArgs(MouseButtons.Right, 1, 2, 2, 0)));
-      ContextMenuStrip menu = F<ContextMenuStrip>(form, "cmsRightButton");
+      ContextMenuStrip menu = Get<ContextMenuStrip>(form, "cmsRightButton");
       string current = null;
       OnModal(dlg =>
       {
-        current = F<TextBox>(dlg, "tbCurrentAltitude").Text;
-        F<NumericUpDown>(dlg, "nudAltitude").Value = 200;
+        current = Get<TextBox>(dlg, "tbCurrentAltitude").Text;
+        Get<NumericUpDown>(dlg, "nudAltitude").Value = 200;
         Click(dlg, "btnChange");
       });
       menu.Items.Cast<ToolStripItem>().First(i => i.Text == "Change altitude...").PerformClick();
@@ -234,11 +223,11 @@ namespace FENVERIA.Tests
     public void J30_CommentIsStoredCountedAndLimited()
     {
       Open();
-      F<TextBox>(form, "tbComment").Text = "Hello";
+      Get<TextBox>(form, "tbComment").Text = "Hello";
       Assert.Equal("Hello", Cur.Comment);
       Assert.Equal("290", Text("tbCommentRemaining"));
-      Assert.True(F<bool>(form, "fileSaveNeeded"));
-      F<TextBox>(form, "tbComment").Text = new string('x', 150);
+      Assert.True(Get<bool>(form, "fileSaveNeeded"));
+      Get<TextBox>(form, "tbComment").Text = new string('x', 150);
       KeyPressEventArgs more = new KeyPressEventArgs('y');
       Call(form, "tbComment_KeyPress", null, more);
       Assert.True(more.Handled);
@@ -271,14 +260,14 @@ namespace FENVERIA.Tests
     public void J33_GraphOptionsAddASeriesAndTheMarkerFollowsTheSelection()
     {
       Open();
-      ZedGraph.ZedGraphControl zg = F<ZedGraph.ZedGraphControl>(form, "zg1");
+      ZedGraph.ZedGraphControl zg = Get<ZedGraph.ZedGraphControl>(form, "zg1");
       Assert.Contains(zg.GraphPane.CurveList, c => c.Label.Text == "Altitude (m)");
       Call(zg.ContextMenuStrip, "OnOpening", new System.ComponentModel.CancelEventArgs());
       OnModal(dlg =>
       {
-        F<ComboBox>(dlg, "cbInfoItem").SelectedItem = "Velocity (m/s2)";
-        F<RadioButton>(dlg, "rbAxisRight").Checked = true;
-        F<NumericUpDown>(dlg, "nudPaneID").Value = 10;
+        Get<ComboBox>(dlg, "cbInfoItem").SelectedItem = "Velocity (m/s2)";
+        Get<RadioButton>(dlg, "rbAxisRight").Checked = true;
+        Get<NumericUpDown>(dlg, "nudPaneID").Value = 10;
         Click(dlg, "btnAdd");
         Click(dlg, "btnOK");
       });
@@ -299,23 +288,23 @@ namespace FENVERIA.Tests
     public void J34_PlotKeysMoveTheGridSelectionAndDeletePoints()
     {
       Open();
-      TrDisplay plot = F<TrDisplay>(form, "trDisplay");
+      TrDisplay plot = Get<TrDisplay>(form, "trDisplay");
       Select(1);
-      Assert.Equal(new[] { Cur[1] }, F<List<TrackPoint>>(plot, "selPoints"));
+      Assert.Equal(new[] { Cur[1] }, Get<List<TrackPoint>>(plot, "selPoints"));
       Call(plot, "OnKeyDown", new KeyEventArgs(Keys.Right));
       Assert.Equal(new[] { 2 }, Selected());
       Call(plot, "OnKeyDown", new KeyEventArgs(Keys.Delete));
       Assert.Equal(7, Cur.Count);
       Assert.Equal(T0.AddSeconds(30), Cur[2].dateTime);
-      Assert.True(F<bool>(form, "fileSaveNeeded"));
+      Assert.True(Get<bool>(form, "fileSaveNeeded"));
     }
 
     [Fact]
     public void J36_PositionFormatComboChangesGridPlotAndOption()
     {
       Open();
-      ToolStripComboBox combo = F<ToolStripComboBox>(form, "cbPosFormat");
-      TrDisplay plot = F<TrDisplay>(form, "trDisplay");
+      ToolStripComboBox combo = Get<ToolStripComboBox>(form, "cbPosFormat");
+      TrDisplay plot = Get<TrDisplay>(form, "trDisplay");
       int lat = Col(TrackColType.Latitude), lng = Col(TrackColType.Longitude);
       Assert.Equal(Cur[0].pos.LatString(CoordFormat.DegMinSec), Grid[lat, 0].Value);
       combo.SelectedIndex = 2;
@@ -323,18 +312,18 @@ namespace FENVERIA.Tests
       Assert.Equal(Cur[0].pos.LatString(CoordFormat.Deg), Grid[lat, 0].Value);
       Assert.Equal(Cur[0].pos.LngString(CoordFormat.Deg), Grid[lng, 0].Value);
       combo.SelectedIndex = 1;
-      Assert.Equal(CoordFormat.DegMin, F<CoordFormat>(plot, "posFormat"));
+      Assert.Equal(CoordFormat.DegMin, Get<CoordFormat>(plot, "posFormat"));
       combo.SelectedIndex = 3;
       Assert.Equal(new UTM(Cur[0].pos).ToString(UTM.UtmFormat.UTM_Spacy), Grid[lat, 0].Value);
       Assert.Equal("", Grid[lng, 0].Value);
-      Assert.Equal(CoordFormat.Deg, F<CoordFormat>(plot, "posFormat"));
+      Assert.Equal(CoordFormat.Deg, Get<CoordFormat>(plot, "posFormat"));
     }
 
     [Fact]
     public void J41_CloseAsksToSaveUnsavedData()
     {
       Open();
-      F<TextBox>(form, "tbComment").Text = "unsaved";
+      Get<TextBox>(form, "tbComment").Text = "unsaved";
       string title = null;
       OnModal(dlg => { title = dlg.Text; dlg.DialogResult = DialogResult.Cancel; });
       Click(form, "closeToolStripMenuItem");
