@@ -176,7 +176,7 @@ namespace FENVERIA {
         }
 
         public PointF PointPixelToValue( PointF pixelPoint ) {
-            return new PointF( valueRect.X + (pixelPoint.X-viewRect.X)*pixelXFactor, valueRect.Y + (viewRect.Height - pixelPoint.Y)*pixelYFactor );
+            return new PointF( valueRect.X + (pixelPoint.X-viewRect.X)*pixelXFactor, valueRect.Y + (viewRect.Y + viewRect.Height - pixelPoint.Y)*pixelYFactor );
         }
 
         public SizeF SizePixelToValue( SizeF pixelSize ) {

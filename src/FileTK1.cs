@@ -128,7 +128,7 @@ namespace FENVERIA {
 			CopyFromTo(BitConverter.GetBytes(Convert.ToSingle(swVersion)), buf, ref offset);
 
 			float hwVersion;
-			if (!float.TryParse(first.SwVersion, NumberStyles.Float, CultureInfo.InvariantCulture, out hwVersion)) {
+			if (!float.TryParse(first.HwVersion, NumberStyles.Float, CultureInfo.InvariantCulture, out hwVersion)) {
 				hwVersion = 0.0f;
 			}
 			CopyFromTo(BitConverter.GetBytes(Convert.ToSingle(hwVersion)), buf, ref offset);

@@ -125,7 +125,7 @@ namespace FENVERIA
         if (picWidth == 120)
           pbScreenDump.Image = curImage;
         else
-          pbScreenDump.Image = Utils.ResizeImage(curImage, picWidth, int.MaxValue, false);
+          pbScreenDump.Image = Utils.ResizeImage(new Bitmap(curImage), picWidth, int.MaxValue, false);
       }
 
       if (pbScreenDump.Image != null)

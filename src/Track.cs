@@ -931,6 +931,9 @@ namespace FENVERIA
             for (int tpIdx = st.StartPoint; tpIdx <= st.EndPoint; tpIdx++)
             {
                 trackPoints[tpIdx].pausePoint = TrackPoint.PausePoint.None;
+                // The start point's own interval lies before the range.
+                if (tpIdx == st.StartPoint)
+                    continue;
 
                 // The end point never opens or extends a pause, so any open pause is closed on the
                 // last iteration.
@@ -944,8 +947,7 @@ namespace FENVERIA
                     if (pauseBegin != null)
                     {
                         // The pause ends at the last slow point, which is the one before the
-                        // current point. The current point's own interval is not added to moving
-                        // time in this branch.
+                        // current point.
                         TrackPoint tp = trackPoints[tpIdx > 0 ? tpIdx - 1 : 0];
                         TimeSpan restingTime = tp.dateTime - pauseBegin.dateTime;
                         if (restingTime.TotalMinutes >= opts.pauseMinutes)
@@ -971,10 +973,7 @@ namespace FENVERIA
                         }
                         pauseBegin = null;
                     }
-                    else
-                    {
-                        st.MovingTime += trackPoints[tpIdx].relTimeSpan;
-                    }
+                    st.MovingTime += trackPoints[tpIdx].relTimeSpan;
                 }
             }
         }

@@ -13,7 +13,11 @@ namespace FENVERIA {
   public partial class TrackForm : Form {
 
     void UpdateFields() {
-      dgvTrack.RowCount = (curTrack != null) ? curTrack.Count : 0;
+      int rowCount = (curTrack != null) ? curTrack.Count : 0;
+      // Mono raises SelectionChanged inside the RowCount setter for a selected row that is cut off,
+      // and this method, run again from there, breaks the setter; such rows are unselected first.
+      foreach (DataGridViewRow row in dgvTrack.SelectedRows) { if (row.Index >= rowCount) row.Selected = false; }
+      dgvTrack.RowCount = rowCount;
       int selectedRows = dgvTrack.SelectedRows.Count;
       int startRow = (selectedRows > 0) ? dgvTrack.SelectedRows[0].Index : 0;
       btnReadTrackFile         .Enabled = true; // mand.
@@ -353,6 +357,8 @@ namespace FENVERIA {
       
       // The track list was cleared above, so on an empty read the form shows no track numbers.
       if ((ts == null) || (ts.Count <= 0)) {
+        curTrack = null;
+        ReLoadTrack(curTrack);
         MessageBox.Show("No log data available on device!");
         return;
       }

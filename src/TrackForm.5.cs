@@ -160,6 +160,8 @@ namespace FENVERIA {
 					// is the input file and {1} the temporary GPX file.
 					string[] importer = importers[importerIdx].Split('|');
 					newTs = LoadFileBabelGPX(fileToOpen, importer[2]);
+					// The source is not GPX: such a set is saved with "save as", as device data is.
+					if (newTs != null) { newTs.Format = TrackFormat.Unset; }
 					break;
 				case TrackFileFormat.MAGICMAPS_IK3D: newTs = FileIKT.Decode(fileToOpen, out infoMessages, out issues); break;
 				case TrackFileFormat.ITRAVEL_ITM: newTs = FileITM.Decode(fileToOpen, out infoMessages, out issues); break;
@@ -269,9 +271,8 @@ namespace FENVERIA {
 			// nothing then.
 			if (ts.Filename.Length <= 0 || ts.Format == TrackFormat.Unset) { return; }
 
-			// FileMode.Create truncates the file before encoding, so a failed encode leaves the
-			// old file content lost.
-			using (FileStream fs = new FileStream(ts.Filename, FileMode.Create)) {
+			// Encoded in memory first, so a format that cannot be written leaves the file as it is.
+			using (MemoryStream fs = new MemoryStream()) {
 				bool success = false;
 
 				if (ts.Format == TrackFormat.TK1) {
@@ -283,7 +284,8 @@ namespace FENVERIA {
 				} else if (ts.Format == TrackFormat.TK3) {
 					success = FileTK3.Encode(fs, ts, trackIdx);
 				} else if (ts.Format == TrackFormat.GPX) {
-					success = FileGPX.Encode(fs, ts, trackIdx);
+					// A GPX set with several tracks keeps its format, so all of them are saved.
+					success = FileGPX.Encode(fs, ts, -1);
 				} else if (ts.Format == TrackFormat.NMEA) {
 					success = FileNMEA.Encode(fs, ts, trackIdx);
 				} else {
@@ -294,6 +296,7 @@ namespace FENVERIA {
 					MessageBox.Show(string.Format("Cannot save file with format {0}!", ts.Format.ToString()), "File save error!", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					return;
 				}
+				File.WriteAllBytes(ts.Filename, fs.ToArray());
 				fileSaveNeeded = false;
 			}
 		}

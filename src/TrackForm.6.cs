@@ -654,6 +654,7 @@ namespace FENVERIA {
 
 				// Correct timestamp lv_Track
 				curTrack.CorrectTimestamps(corr);
+				fileSaveNeeded = true;
 				ReLoadTrack(curTrack);
 				}
 			}
@@ -727,10 +728,8 @@ namespace FENVERIA {
 							dgvCol.DisplayIndex = displayIdx++;
 							}
 						else {
-							// Removing a hidden column drops its display slot, so displayIdx is
-							// stepped back. Columns still to be placed then fill the gap.
+							// A hidden column is removed and takes no display slot.
 							this.dgvTrack.Columns.Remove(dgvCol);
-							displayIdx--;
 							}
 
 						// Exit loop
@@ -914,6 +913,7 @@ namespace FENVERIA {
 					}
 				
 				curTrack.ResetStats();
+				fileSaveNeeded = true;
 				ReLoadTrack(curTrack);
 				}
 			}

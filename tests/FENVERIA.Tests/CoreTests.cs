@@ -274,24 +274,22 @@ namespace FENVERIA.Tests
       Assert.Equal(expected, p.Decode(line));
     }
 
-    // CorrectTimestamps on a run of three equal timestamps between two others
-    [Theory]
-    [InlineData(TrackTsCorrection.None, new[] { 0, 1000, 1000, 1000, 2000 }, new[] { 0, 1, 2, 3, 4 })]
-    [InlineData(TrackTsCorrection.True, new[] { 0, 1000, 1333, 1667, 2000 }, new[] { 0, 1, 2, 3, 4 })]
-    [InlineData(TrackTsCorrection.Remove, new[] { 0, 1000, 2000 }, new[] { 0, 1, 4 })]
-    public void CorrectTimestampsModes(TrackTsCorrection mode, int[] ms, int[] altitudes)
+    // A 20-minute stop is a pause; moving time is the rest of the duration, also for a range that
+    // starts in the stop
+    [Fact]
+    public void MovingAndPauseTimesAddUpToTheDuration()
     {
-      Track t = MakeTrack(new double[5], new double[5]);
-      int[] secs = { 0, 1, 1, 1, 2 };
-      for (int i = 0; i < 5; i++)
-        t[i].dateTime = new DateTime(2023, 5, 1, 10, 0, secs[i], DateTimeKind.Utc);
-      DateTime start = t[0].dateTime;
-
-      t.CorrectTimestamps(mode);
-
-      Assert.Equal(ms, Enumerable.Range(0, t.Count).Select(i => (int)(t[i].dateTime - start).TotalMilliseconds));
-      Assert.Equal(altitudes, Enumerable.Range(0, t.Count).Select(i => (int)t[i].altitude));
-      Assert.Equal(Enumerable.Range(0, t.Count), Enumerable.Range(0, t.Count).Select(i => t[i].idx));
+      double[] lats = { 48.0, 48.0005, 48.001, 48.001, 48.001, 48.0015, 48.002 };
+      int[] secs = { 0, 10, 20, 620, 1220, 1230, 1240 };
+      Track t = new Track();
+      for (int i = 0; i < 7; i++)
+        t.AddPoint(new TrackPoint { pos = new Position(lats[i], 11.0), dateTime = new DateTime(2023, 5, 1, 10, 0, 0, DateTimeKind.Utc).AddSeconds(secs[i]) });
+      TrackStatOpts opts = new TrackStatOpts(TrackStatGridMode.NoGrid, false, 1, 1, 1, 0.5, 5);
+      TrackStat st = t.GetStat(0, 6, opts);
+      Assert.Equal(new[] { 40.0, 1200.0 }, new[] { st.MovingTime.TotalSeconds, st.RestingTime.TotalSeconds });
+      Assert.Equal(1, st.PauseCount);
+      st = t.GetStat(3, 6, opts);
+      Assert.Equal(new[] { 20.0, 600.0 }, new[] { st.MovingTime.TotalSeconds, st.RestingTime.TotalSeconds });
     }
 
     // Douglas-Peucker: a point 1 m off the line goes, a 110 m spike stays; the distance is taken

@@ -219,11 +219,14 @@ namespace FENVERIA.Tests
         TrackSet saved = FileTK1.Decode(File.ReadAllBytes(tk1));
         Assert.Equal(2, saved.Count);
         Assert.Equal(60, saved[1].TrackPoints.Count);
+        Assert.Equal(new[] { "1.000", "1.230" }, new[] { saved[0].HwVersion, saved[0].SwVersion });
 
         // Clear (answered Yes), then the logger is empty
         Assert.Single(Boxes(() => Click(tf, "BtnClearDataOnDevice_Click")));
         boxes = Boxes(() => Click(tf, "BtnReadFromDevice_Click"));
         Assert.Equal("No log data available on device!", Assert.Single(boxes));
+        Assert.Equal(0, ((DataGridView)Get(tf, "dgvTrack")).RowCount);
+        Click(tf, "mbDeleteCurrentTrack_Click");
         Assert.Equal(0, dev.ReadDeviceInfo().logUsed);
       }
       finally
@@ -284,10 +287,12 @@ namespace FENVERIA.Tests
         bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
       }
       Environment.SetEnvironmentVariable("WSG1000_SCREEN", png);
-      WSG100Device dev = OpenDevice(230400);
+      OptionManager.SetVal("ScreenDumpForm", "PictureWidth", 120);
+      WSG100Device dev = OpenDevice();
       ScreenDumpTool sd = new ScreenDumpTool(dev);
       try
       {
+        sd.Show();
         Click(sd, "BtnScreenDump_Click");
         Bitmap got = (Bitmap)Get(sd, "curImage");
         using (Bitmap want = new Bitmap(png))
@@ -296,6 +301,10 @@ namespace FENVERIA.Tests
             for (int x = 0; x < 120; ++x)
               Assert.Equal(want.GetPixel(x, y).GetBrightness() < 0.5f ? Color.FromArgb(170, 170, 170).ToArgb() : Color.White.ToArgb(), got.GetPixel(x, y).ToArgb());
         }
+        // The size chosen after the image has been shown
+        sd.Refresh();
+        ((RadioButton)Get(sd, "rbSize180x240")).Checked = true;
+        Assert.Equal(new Size(180, 240), ((PictureBox)Get(sd, "pbScreenDump")).Image.Size);
       }
       finally
       {

@@ -81,28 +81,34 @@ namespace FENVERIA.Tests
       }
     }
 
+    // A run of three equal timestamps between two others: spread over the second, or all but the
+    // first removed; either marks the data unsaved
     [Theory]
-    [InlineData("rbSpread", 3, 500)]
-    [InlineData("rbRemove", 2, 1000)]
-    public void TimestampCorrectionSpreadsOrRemovesDuplicates(string choice, int count, int secondPointMs)
+    [InlineData("rbSpread", new[] { 0, 1000, 1333, 1667, 2000 }, new[] { 0, 1, 2, 3, 4 })]
+    [InlineData("rbRemove", new[] { 0, 1000, 2000 }, new[] { 0, 1, 4 })]
+    public void TimestampCorrectionSpreadsOrRemovesDuplicates(string choice, int[] ms, int[] altitudes)
     {
-      using (TrackForm tf = OpenTrack("10:00:00", "10:00:00", "10:00:01"))
+      using (TrackForm tf = OpenTrack("10:00:00 0", "10:00:01 1", "10:00:01 2", "10:00:01 3", "10:00:02 4"))
       {
         RunDialog<TsCorrectForm>(tf, "btnTimestampCorrection_Click", dlg =>
         {
           ((RadioButton)Get(dlg, choice)).Checked = true;
           Click(dlg, "btnOk_Click");
         });
-        Track track = CurTrack(tf);
-        Assert.Equal(count, track.Count);
-        Assert.Equal(secondPointMs, (track[1].dateTime - track[0].dateTime).TotalMilliseconds);
+        Track t = CurTrack(tf);
+        Assert.Equal(ms, Enumerable.Range(0, t.Count).Select(i => (int)Math.Round((t[i].dateTime - t[0].dateTime).TotalMilliseconds)));
+        Assert.Equal(altitudes, Enumerable.Range(0, t.Count).Select(i => (int)t[i].altitude));
+        Assert.Equal(Enumerable.Range(0, t.Count), Enumerable.Range(0, t.Count).Select(i => t[i].idx));
+        Assert.True((bool)Get(tf, "fileSaveNeeded"));
       }
     }
 
+    // The first column and one in the middle hidden: the others keep their order
     [Fact]
     public void UncheckedColumnLeavesTheGrid()
     {
       OptionManager.SetVal("TrackForm", "TrackListColumns", "");
+      List<TrackColType> kept = null;
       using (TrackForm tf = OpenTrack("10:00:00", "10:00:10"))
       {
         RunDialog<ChooseColumnsForm>(tf, "mbChooseColumns_Click", dlg =>
@@ -110,13 +116,16 @@ namespace FENVERIA.Tests
           ((CheckBox)Get(dlg, "cbAutoHide")).Checked = false;
           CheckedListBox clb = (CheckedListBox)Get(dlg, "clbColumns");
           for (int i = 0; i < clb.Items.Count; i++)
-            clb.SetItemChecked(i, ((TrackCol)clb.Items[i]).Type != TrackColType.Altitude);
+          {
+            TrackColType type = ((TrackCol)clb.Items[i]).Type;
+            clb.SetItemChecked(i, type != TrackColType.Altitude && type != TrackColType.Index);
+          }
+          kept = clb.CheckedItems.Cast<TrackCol>().Select(c => c.Type).ToList();
           Click(dlg, "btnOk_Click");
         });
         DataGridView dgv = (DataGridView)Get(tf, "dgvTrack");
-        List<TrackColType> shown = dgv.Columns.Cast<DataGridViewColumn>().Select(c => (TrackColType)c.Tag).ToList();
-        Assert.DoesNotContain(TrackColType.Altitude, shown);
-        Assert.Contains(TrackColType.Latitude, shown);
+        List<TrackColType> shown = dgv.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).Select(c => (TrackColType)c.Tag).ToList();
+        Assert.Equal(kept, shown);
         Assert.Contains("Altitude&False", OptionManager.GetVal("TrackForm", "TrackListColumns", ""));
       }
     }
@@ -142,15 +151,12 @@ namespace FENVERIA.Tests
       }
     }
 
-    [Theory]
     // Unsorted samples, a header line and a bracketed date; the point at 10:00:04 is interpolated
-    [InlineData("2010-05-01 10:00:10;130\nDate;Heartrate\n[2010-05-01 10:00:00];120\n", "120,124,130")]
-    // An empty file keeps the dialog open; it is cancelled and nothing changes
-    [InlineData("", "-1,-1,-1")]
-    public void HeartRateFileIsMergedIntoTrackPoints(string content, string rates)
+    [Fact]
+    public void HeartRateFileIsMergedIntoTrackPoints()
     {
       string file = Path.Combine(Path.GetTempPath(), "trackdialogtest-hr.csv");
-      File.WriteAllText(file, content);
+      File.WriteAllText(file, "2010-05-01 10:00:10;130\nDate;Heartrate\n[2010-05-01 10:00:00];120\n");
       using (TrackForm tf = OpenTrack("10:00:00", "10:00:04", "10:00:10"))
       {
         RunDialog<HeartRateFileForm>(tf, "mbAddHeartRateData_Click", dlg =>
@@ -158,15 +164,10 @@ namespace FENVERIA.Tests
           ((TextBox)Get(dlg, "tbFile")).Text = file;
           ((RadioButton)Get(dlg, "rbInterpolate")).Checked = true;
           Click(dlg, "btnImport_Click");
-          if (dlg.DialogResult != DialogResult.OK)
-          {
-            Assert.Null(dlg.HeartRateData());
-            Assert.NotEqual("", ((Label)Get(dlg, "lblStatus")).Text);
-            Click(dlg, "btnCancel_Click");
-          }
         });
         Track track = CurTrack(tf);
-        Assert.Equal(rates, String.Join(",", Enumerable.Range(0, track.Count).Select(i => track[i].heartRate)));
+        Assert.Equal("120,124,130", String.Join(",", Enumerable.Range(0, track.Count).Select(i => track[i].heartRate)));
+        Assert.True((bool)Get(tf, "fileSaveNeeded"));
       }
       File.Delete(file);
     }

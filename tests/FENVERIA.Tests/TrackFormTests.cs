@@ -104,10 +104,24 @@ namespace FENVERIA.Tests
       if (c is Button) ((Button)c).PerformClick(); else ((ToolStripItem)c).PerformClick();
     }
 
+    // File › Open track file…, the file typed into the dialog with the filter at filterIdx
+    void OpenFile(string file, int filterIdx)
+    {
+      OptionManager.SetVal("TrackForm", "OpenTrackFileFilterIdx", filterIdx);
+      OptionManager.AddVal("TrackForm", "OpenFileDir", dir, 10);
+      OnModal(dlg =>
+      {
+        dlg.Controls.OfType<ComboBox>().First(c => c.Text == "").Text = file;
+        dlg.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+      });
+      Call(form, "BtnOpenFile_Click", null, EventArgs.Empty);
+      Assert.Null(modalError);
+    }
+
     [Fact]
     public void J20_SaveInPlaceWritesTheEditedTrackToItsFile()
     {
-      Open();
+      Open(8, 2);
       Assert.False(Get<ToolStripMenuItem>(form, "btnSaveTrack").Enabled);
       Select(3);
       Click(form, "btnDeleteSelectedPoints");
@@ -115,8 +129,43 @@ namespace FENVERIA.Tests
       Click(form, "btnSaveTrack");
       Assert.False(Get<bool>(form, "fileSaveNeeded"));
       TrackSet back = FileGPX.Decode(Path.Combine(dir, "track.gpx"), out _, out _);
-      Assert.Equal(7, back[0].Count);
+      Assert.Equal(new[] { 7, 8 }, new[] { back[0].Count, back[1].Count });
       Assert.Equal(T0.AddSeconds(40), back[0][3].dateTime);
+    }
+
+    // A TRL file, and an NMEA file through gpsbabel: Save leaves them as they are
+    [Fact]
+    public void J20_SaveLeavesAFileOfAnotherFormatUntouched()
+    {
+      form = new TrackForm(new WSG100Device());
+      form.Show();
+      string trl = Path.Combine(dir, "t.trl");
+      using (BinaryWriter w = new BinaryWriter(File.Create(trl)))
+        for (int i = 0; i < 3; i++) { w.Write(1590000000 + 10 * i); w.Write(47f + 0.001f * i); w.Write(8f); w.Write(0); }
+      byte[] trlBytes = File.ReadAllBytes(trl);
+      OpenFile(trl, 4);
+      Select(1);
+      Click(form, "btnDeleteSelectedPoints");
+      string box = null;
+      OnModal(dlg => { box = dlg.Text; dlg.DialogResult = DialogResult.OK; });
+      Click(form, "btnSaveTrack");
+      Assert.Equal("File save error!", box);
+      Assert.Equal(trlBytes, File.ReadAllBytes(trl));
+
+      OptionManager.SetVal("TrackForm", "GpsBabelPath", "/usr/bin/gpsbabel");
+      OptionManager.SetVal("Main", "DirTEMP", dir);
+      string nmea = Path.Combine(dir, "t.nmea");
+      File.WriteAllText(nmea, NMEA.CreatePacket("GPRMC,100000.00,A,4700.00000,N,00800.00000,E,0.5,0.0,010620,,,A") + "\r\n"
+        + NMEA.CreatePacket("GPRMC,100010.00,A,4700.10000,N,00800.00000,E,0.5,0.0,010620,,,A") + "\r\n");
+      string text = File.ReadAllText(nmea);
+      List<string> names = OptionManager.GetVal("TrackForm", "GPSbabelDefinitions", new List<string>()).Select(d => d.Split('|')[0]).Where(n => n != "").ToList();
+      OpenFile(nmea, 7 + names.FindIndex(n => n.StartsWith("NMEA")));
+      Assert.Equal(2, Cur.Count);
+      Select(1);
+      Click(form, "btnDeleteSelectedPoints");
+      Assert.False(Get<ToolStripMenuItem>(form, "btnSaveTrack").Enabled);
+      Click(form, "btnSaveTrack");
+      Assert.Equal(text, File.ReadAllText(nmea));
     }
 
     [Fact]
@@ -130,6 +179,10 @@ namespace FENVERIA.Tests
       Assert.Equal(new[] { 5, 3, 8 }, new[] { ts[0].Count, ts[1].Count, ts[2].Count });
       Assert.Equal(3, trackNo.Items.Count);
       Assert.Equal("3", Text("tbNumTracks"));
+      // The split-off part is shorter than the selected row
+      Select(4);
+      trackNo.SelectedIndex = 1;
+      Assert.Equal(3, Grid.RowCount);
       trackNo.SelectedIndex = 2;
       Assert.Same(ts[2], Cur);
       Click(form, "mbDeleteCurrentTrack");
@@ -246,9 +299,11 @@ namespace FENVERIA.Tests
       Assert.Equal(100.0.ToString("#,0.00") + " m", Text("tbAltMin"));
       Assert.Equal(170.0.ToString("#,0.00") + " m", Text("tbAltMax"));
       Assert.Equal(70.0.ToString("#,0.00") + " m", Text("tbAltUp"));
+      Assert.Equal("00:01:10.000", Text("tbMovingTime"));
       Select(2, 3, 4);
       Assert.Equal("2", Text("tbStartPoint"));
       Assert.Equal("4", Text("tbEndPoint"));
+      Assert.Equal("00:00:20.000", Text("tbMovingTime"));
       Assert.Equal(120.0.ToString("#,0.00") + " m", Text("tbAltMin"));
       Assert.Equal(140.0.ToString("#,0.00") + " m", Text("tbAltMax"));
       Select(1, 5);
@@ -289,6 +344,12 @@ namespace FENVERIA.Tests
     {
       Open();
       TrDisplay plot = Get<TrDisplay>(form, "trDisplay");
+      // A click on the lowest point selects it
+      plot.Refresh();
+      System.Drawing.PointF low = (System.Drawing.PointF)Call(Get(plot, "coord"), "PositionToPointValue", Cur[0].pos);
+      Select(3);
+      Call(plot, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, (int)Math.Round(low.X), (int)Math.Round(low.Y), 0));
+      Assert.Equal(new[] { 0 }, Selected());
       Select(1);
       Assert.Equal(new[] { Cur[1] }, Get<List<TrackPoint>>(plot, "selPoints"));
       Call(plot, "OnKeyDown", new KeyEventArgs(Keys.Right));
