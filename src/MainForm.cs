@@ -680,11 +680,10 @@ namespace FENVERIA
         public void ShowText(String s)
         {
             // Data arrives through the device callback, possibly on a thread other than the UI
-            // thread. BeginInvoke marshals the update to the UI thread without waiting, so the
-            // receive thread goes on while the UI thread waits for a device answer.
+            // thread. Invoke marshals the update to the UI thread and blocks until it is done.
             if (this.InvokeRequired)
             {
-                this.BeginInvoke(new MethodInvoker(delegate()
+                this.Invoke(new MethodInvoker(delegate()
                 {
                     UpdateNMEA(s);
                 }
