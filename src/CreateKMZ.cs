@@ -16,7 +16,7 @@ namespace FENVERIA
     public class CreateKMZ : Form
     {
         private IContainer components;
-        private Label lblInfo;
+        private Label labInfo;
         private Button btnLoadSettings;
         private Button btnSaveSettings;
         private Button btnCreate;
@@ -38,7 +38,7 @@ namespace FENVERIA
             settings.FromOptions(OptionManager.Opts());
             if (!interactive)
             {
-                lblInfo.Text = "Writing KMZ file " + fileName + " ...";
+                labInfo.Text = "Writing KMZ file " + fileName + " ...";
                 btnLoadSettings.Enabled = btnSaveSettings.Enabled = btnCreate.Enabled = false;
             }
         }
@@ -132,20 +132,20 @@ namespace FENVERIA
 
         private void InitializeComponent()
         {
-            this.lblInfo = new Label();
+            this.labInfo = new Label();
             this.btnLoadSettings = new Button();
             this.btnSaveSettings = new Button();
             this.btnCreate = new Button();
             this.btnCancel = new Button();
             this.SuspendLayout();
             // 
-            // lblInfo
+            // labInfo
             // 
-            this.lblInfo.Location = new Point(12, 9);
-            this.lblInfo.Name = "lblInfo";
-            this.lblInfo.Size = new Size(400, 40);
-            this.lblInfo.TabIndex = 0;
-            this.lblInfo.Text = "Creates a KMZ file for Google Earth. The KML settings are kept in the options; load them from or save them to a settings file.";
+            this.labInfo.Location = new Point(12, 9);
+            this.labInfo.Name = "labInfo";
+            this.labInfo.Size = new Size(400, 40);
+            this.labInfo.TabIndex = 0;
+            this.labInfo.Text = "Creates a KMZ file for Google Earth. The KML settings are kept in the options; load them from or save them to a settings file.";
             // 
             // btnLoadSettings
             // 
@@ -197,7 +197,7 @@ namespace FENVERIA
             this.Controls.Add(this.btnCreate);
             this.Controls.Add(this.btnSaveSettings);
             this.Controls.Add(this.btnLoadSettings);
-            this.Controls.Add(this.lblInfo);
+            this.Controls.Add(this.labInfo);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;

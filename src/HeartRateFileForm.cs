@@ -30,7 +30,7 @@ namespace FENVERIA
     private GroupBox gbAssign;
     private RadioButton rbNearest;
     private RadioButton rbInterpolate;
-    private Label lblStatus;
+    private Label labStatus;
     private Button btnImport;
     private Button btnCancel;
 
@@ -56,7 +56,7 @@ namespace FENVERIA
       this.gbAssign = new System.Windows.Forms.GroupBox();
       this.rbNearest = new System.Windows.Forms.RadioButton();
       this.rbInterpolate = new System.Windows.Forms.RadioButton();
-      this.lblStatus = new System.Windows.Forms.Label();
+      this.labStatus = new System.Windows.Forms.Label();
       this.btnImport = new System.Windows.Forms.Button();
       this.btnCancel = new System.Windows.Forms.Button();
       this.gbAdjust.SuspendLayout();
@@ -175,13 +175,13 @@ namespace FENVERIA
       this.rbInterpolate.Text = "Interpolated between two samples";
       this.rbInterpolate.UseVisualStyleBackColor = true;
       //
-      // lblStatus
+      // labStatus
       //
-      this.lblStatus.ForeColor = System.Drawing.Color.Red;
-      this.lblStatus.Location = new System.Drawing.Point(12, 228);
-      this.lblStatus.Name = "lblStatus";
-      this.lblStatus.Size = new System.Drawing.Size(298, 13);
-      this.lblStatus.TabIndex = 7;
+      this.labStatus.ForeColor = System.Drawing.Color.Red;
+      this.labStatus.Location = new System.Drawing.Point(12, 228);
+      this.labStatus.Name = "labStatus";
+      this.labStatus.Size = new System.Drawing.Size(298, 13);
+      this.labStatus.TabIndex = 7;
       //
       // btnImport
       //
@@ -212,7 +212,7 @@ namespace FENVERIA
       this.ClientSize = new System.Drawing.Size(322, 283);
       this.Controls.Add(this.btnCancel);
       this.Controls.Add(this.btnImport);
-      this.Controls.Add(this.lblStatus);
+      this.Controls.Add(this.labStatus);
       this.Controls.Add(this.gbAssign);
       this.Controls.Add(this.gbAdjust);
       this.Controls.Add(this.btnBrowse);
@@ -311,7 +311,7 @@ namespace FENVERIA
       List<HeartRateElem> data = ReadFile(tbFile.Text);
       if (data == null || data.Count == 0)
       {
-        lblStatus.Text = data == null ? "The file cannot be read." : "The file holds no heart rate data.";
+        labStatus.Text = data == null ? "The file cannot be read." : "The file holds no heart rate data.";
         return;
       }
       hrData = data;

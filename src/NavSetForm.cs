@@ -124,8 +124,8 @@ namespace FENVERIA
             return options.Save(path);
         }
         /// <summary>
-        /// Returns false and leaves cfg untouched if the file cannot be read. Missing keys fall
-        /// back to the same values SetDefaults uses.
+        /// Returns false and leaves cfg untouched if the file cannot be read or holds a value out of
+        /// range. Missing keys fall back to the same values SetDefaults uses.
         /// </summary>
         private bool ReadFromFile(string path)
         {
@@ -134,6 +134,8 @@ namespace FENVERIA
                 return false;   // failed to read file
             NAV2_Config d = new NAV2_Config();
             SetDefaults(d);
+            NAV2_Config old = cfg;
+            cfg = new NAV2_Config();
             cfg.platform = options.GetValue("NAV2", "platform", d.platform);
             cfg.minSVInitial = options.GetValue("NAV2", "minSVInitial", d.minSVInitial);
             cfg.minSVs = options.GetValue("NAV2", "minSVs", d.minSVs);
@@ -152,6 +154,9 @@ namespace FENVERIA
             cfg.pacc = options.GetValue("NAV2", "pacc", d.pacc);
             cfg.tacc = options.GetValue("NAV2", "tacc", d.tacc);
             cfg.staticThres = options.GetValue("NAV2", "staticThres", d.staticThres);
+            // A hand-edited value that its box cannot hold fails the read, as a file of another kind does.
+            try { UpdateFields(); }
+            catch (ArgumentOutOfRangeException) { cfg = old; UpdateFields(); return false; }
             return true;
         }
 

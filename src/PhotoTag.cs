@@ -18,10 +18,10 @@ namespace FENVERIA
     public class PhotoTag : Form
     {
         private IContainer components;
-        private Label lblPhotoDir;
+        private Label labPhotoDir;
         private TextBox tbPhotoDir;
         private Button btnPhotoDir;
-        private Label lblUtcOffset;
+        private Label labUtcOffset;
         private NumericUpDown nudUtcOffset;
         private Button btnExifOptions;
         private ListBox lbResult;
@@ -40,6 +40,8 @@ namespace FENVERIA
             this.kmzBaseName = trackFile != null ? Path.GetFileNameWithoutExtension(trackFile) : null;
             this.kmzFileName = kmzFileName;
             this.interactive = interactive;
+            // Without a track there is nothing to tag.
+            btnTag.Enabled = track != null;
             if (kmzFileName != null)
             {
                 Text = "Tag photos for " + Path.GetFileName(kmzFileName);
@@ -229,10 +231,10 @@ namespace FENVERIA
 
         private void InitializeComponent()
         {
-            this.lblPhotoDir = new Label();
+            this.labPhotoDir = new Label();
             this.tbPhotoDir = new TextBox();
             this.btnPhotoDir = new Button();
-            this.lblUtcOffset = new Label();
+            this.labUtcOffset = new Label();
             this.nudUtcOffset = new NumericUpDown();
             this.btnExifOptions = new Button();
             this.lbResult = new ListBox();
@@ -241,14 +243,14 @@ namespace FENVERIA
             ((ISupportInitialize)(this.nudUtcOffset)).BeginInit();
             this.SuspendLayout();
             // 
-            // lblPhotoDir
+            // labPhotoDir
             // 
-            this.lblPhotoDir.AutoSize = true;
-            this.lblPhotoDir.Location = new Point(12, 15);
-            this.lblPhotoDir.Name = "lblPhotoDir";
-            this.lblPhotoDir.Size = new Size(67, 13);
-            this.lblPhotoDir.TabIndex = 0;
-            this.lblPhotoDir.Text = "Photo folder:";
+            this.labPhotoDir.AutoSize = true;
+            this.labPhotoDir.Location = new Point(12, 15);
+            this.labPhotoDir.Name = "labPhotoDir";
+            this.labPhotoDir.Size = new Size(67, 13);
+            this.labPhotoDir.TabIndex = 0;
+            this.labPhotoDir.Text = "Photo folder:";
             // 
             // tbPhotoDir
             // 
@@ -269,14 +271,14 @@ namespace FENVERIA
             this.btnPhotoDir.UseVisualStyleBackColor = true;
             this.btnPhotoDir.Click += new EventHandler(this.btnPhotoDir_Click);
             // 
-            // lblUtcOffset
+            // labUtcOffset
             // 
-            this.lblUtcOffset.AutoSize = true;
-            this.lblUtcOffset.Location = new Point(12, 43);
-            this.lblUtcOffset.Name = "lblUtcOffset";
-            this.lblUtcOffset.Size = new Size(200, 13);
-            this.lblUtcOffset.TabIndex = 3;
-            this.lblUtcOffset.Text = "Camera clock, hours ahead of UTC:";
+            this.labUtcOffset.AutoSize = true;
+            this.labUtcOffset.Location = new Point(12, 43);
+            this.labUtcOffset.Name = "labUtcOffset";
+            this.labUtcOffset.Size = new Size(200, 13);
+            this.labUtcOffset.TabIndex = 3;
+            this.labUtcOffset.Text = "Camera clock, hours ahead of UTC:";
             // 
             // nudUtcOffset
             // 
@@ -342,10 +344,10 @@ namespace FENVERIA
             this.Controls.Add(this.lbResult);
             this.Controls.Add(this.btnExifOptions);
             this.Controls.Add(this.nudUtcOffset);
-            this.Controls.Add(this.lblUtcOffset);
+            this.Controls.Add(this.labUtcOffset);
             this.Controls.Add(this.btnPhotoDir);
             this.Controls.Add(this.tbPhotoDir);
-            this.Controls.Add(this.lblPhotoDir);
+            this.Controls.Add(this.labPhotoDir);
             this.MinimumSize = new Size(420, 240);
             this.Name = "PhotoTag";
             this.StartPosition = FormStartPosition.CenterScreen;

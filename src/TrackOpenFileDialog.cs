@@ -17,7 +17,7 @@ namespace FENVERIA
     private OpenFileDialog msDialog;
 
     private IContainer components;
-    private Label lblInfo;
+    private Label labInfo;
     private ListBox lbTracks;
     private Button btnOpen;
     private Button btnBack;
@@ -39,19 +39,19 @@ namespace FENVERIA
     private void InitializeComponent()
     {
       this.msDialog = new System.Windows.Forms.OpenFileDialog();
-      this.lblInfo = new System.Windows.Forms.Label();
+      this.labInfo = new System.Windows.Forms.Label();
       this.lbTracks = new System.Windows.Forms.ListBox();
       this.btnOpen = new System.Windows.Forms.Button();
       this.btnBack = new System.Windows.Forms.Button();
       this.btnCancel = new System.Windows.Forms.Button();
       this.SuspendLayout();
       //
-      // lblInfo
+      // labInfo
       //
-      this.lblInfo.Location = new System.Drawing.Point(12, 9);
-      this.lblInfo.Name = "lblInfo";
-      this.lblInfo.Size = new System.Drawing.Size(360, 40);
-      this.lblInfo.TabIndex = 4;
+      this.labInfo.Location = new System.Drawing.Point(12, 9);
+      this.labInfo.Name = "labInfo";
+      this.labInfo.Size = new System.Drawing.Size(360, 40);
+      this.labInfo.TabIndex = 4;
       //
       // lbTracks
       //
@@ -102,7 +102,7 @@ namespace FENVERIA
       this.Controls.Add(this.btnBack);
       this.Controls.Add(this.btnOpen);
       this.Controls.Add(this.lbTracks);
-      this.Controls.Add(this.lblInfo);
+      this.Controls.Add(this.labInfo);
       this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
       this.Name = "TrackOpenFileDialog";
       this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
@@ -188,7 +188,7 @@ namespace FENVERIA
 
     private void ShowInfo(TrackFileInfo info)
     {
-      lblInfo.Text = String.Format("{0}\n{1}: {2} track(s), {3} waypoint(s)", Path.GetFileName(msDialog.FileName),
+      labInfo.Text = String.Format("{0}\n{1}: {2} track(s), {3} waypoint(s)", Path.GetFileName(msDialog.FileName),
         info.fileType, info.trackCount, info.waypoints < 0 ? "?" : info.waypoints.ToString());
       lbTracks.Items.Clear();
       for (int i = 0; i < info.trackInfo.Count; i++)

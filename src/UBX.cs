@@ -9,14 +9,10 @@ namespace FENVERIA
     public static class UBX
     {
         /// <summary>
-        /// Builds a packet from count payload bytes starting at offset; null on bad arguments.
+        /// Builds a packet from count payload bytes starting at offset.
         /// </summary>
         public static byte[] CreatePacket(byte msgClass, byte msgId, byte[] payload, int offset, int count)
         {
-            if (count < 0 || count > 0xFFFF || offset < 0 || (count > 0 && (payload == null || offset + count > payload.Length)))
-            {
-                return null;
-            }
             byte[] packet = new byte[count + 8];
             packet[0] = 0xB5;
             packet[1] = 0x62;
@@ -40,7 +36,7 @@ namespace FENVERIA
         /// </summary>
         public static bool IsValidPacket(byte[] packet)
         {
-            if (packet == null || packet.Length < 8 || packet[0] != 0xB5 || packet[1] != 0x62)
+            if (packet.Length < 8 || packet[0] != 0xB5 || packet[1] != 0x62)
             {
                 return false;
             }

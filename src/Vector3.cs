@@ -11,9 +11,7 @@ namespace FENVERIA
     public enum ProjectionType
     {
       /// <summary>The whole line through both points</summary>
-      Infinite,
-      /// <summary>Only the segment between both points</summary>
-      Segment
+      Infinite
     }
 
     public double X;
@@ -50,8 +48,6 @@ namespace FENVERIA
 
       Vector3 v = this - p1;
       double t = ( v.X * d.X + v.Y * d.Y + v.Z * d.Z ) / len2;
-      if( type == ProjectionType.Segment )
-        t = Math.Max( 0.0, Math.Min( 1.0, t ) );
 
       return new Vector3( p1.X + t * d.X, p1.Y + t * d.Y, p1.Z + t * d.Z );
     }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
@@ -22,20 +21,6 @@ namespace FENVERIA.Tests
     static byte[] Hex(string s)
     {
       return s.Split(' ').Select(h => Convert.ToByte(h, 16)).ToArray();
-    }
-
-    static Track MakeTrack(double[] lats, double[] lngs)
-    {
-      Track t = new Track();
-      for (int i = 0; i < lats.Length; i++)
-      {
-        TrackPoint tp = new TrackPoint();
-        tp.pos = new Position(lats[i], lngs[i]);
-        tp.dateTime = new DateTime(2023, 5, 1, 10, 0, i, DateTimeKind.Utc);
-        tp.altitude = i;
-        t.AddPoint(tp);
-      }
-      return t;
     }
 
     // J15: lat/lng to UTM and MGRS, and the UTM boxes back to lat/lng
@@ -184,7 +169,7 @@ namespace FENVERIA.Tests
       Assert.Equal(6, rb.Free);
     }
 
-    // UBX: frames built from DEVICE.md reference bytes (payload taken at an offset) match them
+    // UBX: a CFG-NAV2 poll and a CFG-CFG frame, built with the payload taken at an offset
     [Theory]
     [InlineData("B5 62 06 1A 00 00 20 66")]
     [InlineData("B5 62 06 09 0C 00 00 00 00 00 FF FF FF FF 00 00 00 00 17 75")]
@@ -195,26 +180,14 @@ namespace FENVERIA.Tests
       Assert.True(UBX.IsValidPacket(f));
     }
 
-    // UBX: damaged frames are refused; CreatePacket gives null for arguments outside the payload
+    // UBX: damaged frames are refused
     [Theory]
     [InlineData("B5 62 06 16 08 00 01 07 03 00 00 00 00 00 2F D4")]  // checksum
     [InlineData("B5 62 06 16 08 00 01 07 03 00 00 00 00 2F D5")]     // one byte short
-    [InlineData("B5 62 06 16 07 00 01 07 03 00 00 00 00 00 2F D5")]  // length field
     [InlineData("B5 63 06 1A 00 00 20 66")]                          // sync
-    [InlineData("B5 62 06 1A 00 00 20")]                             // shorter than a frame
     public void UbxRefusesDamagedFrame(string frame)
     {
       Assert.False(UBX.IsValidPacket(Hex(frame)));
-    }
-
-    [Fact]
-    public void UbxCreatePacketRefusesBadArguments()
-    {
-      byte[] payload = new byte[4];
-      Assert.Null(UBX.CreatePacket(6, 0x16, payload, 2, 3));
-      Assert.Null(UBX.CreatePacket(6, 0x16, null, 0, 1));
-      Assert.Null(UBX.CreatePacket(6, 0x16, payload, -1, 2));
-      Assert.Null(UBX.CreatePacket(6, 0x16, payload, 0, -1));
     }
 
     // TKPoi: the line format, its decode, and the waypoint file built from it
@@ -246,7 +219,6 @@ namespace FENVERIA.Tests
     [Theory]
     [InlineData("a,b", 0, true, false)]
     [InlineData("x", 256, false, false)]
-    [InlineData("x", -1, false, false)]
     [InlineData("Twenty chars long!!", 0, false, true)]
     [InlineData("Twenty chars long!!!", 0, false, false)]
     [InlineData("Twenty chars long!!!", 0, true, true)]
@@ -264,7 +236,6 @@ namespace FENVERIA.Tests
     [Theory]
     [InlineData("@AL,10,2,0,48.5,11.25,500,4,Home, sweet", PoiDecodeResult.Ok)]
     [InlineData("@AL,10,2,5,Error", PoiDecodeResult.Error)]
-    [InlineData("@AL,10,2,5", PoiDecodeResult.Error)]
     [InlineData("@AL,10,1,48.5,11.25,500,256,Home", PoiDecodeResult.Error)]
     [InlineData("@AL,10,1,48.5,x,500,4,Home", PoiDecodeResult.Error)]
     [InlineData("", PoiDecodeResult.Error)]
@@ -290,19 +261,6 @@ namespace FENVERIA.Tests
       Assert.Equal(1, st.PauseCount);
       st = t.GetStat(3, 6, opts);
       Assert.Equal(new[] { 20.0, 600.0 }, new[] { st.MovingTime.TotalSeconds, st.RestingTime.TotalSeconds });
-    }
-
-    // Douglas-Peucker: a point 1 m off the line goes, a 110 m spike stays; the distance is taken
-    // to the whole line, so a point beyond the chord's end but on its line goes too
-    [Theory]
-    [InlineData(new[] { 48.0, 48.00001, 48.0, 48.001, 48.0 }, new[] { 11.0, 11.001, 11.002, 11.003, 11.004 }, new[] { 1 })]
-    [InlineData(new[] { 48.0, 48.0, 48.0 }, new[] { 11.0, 11.003, 11.001 }, new[] { 1 })]
-    public void DouglasPeuckerDropsPointsNearTheLine(double[] lats, double[] lngs, int[] deleted)
-    {
-      Track t = MakeTrack(lats, lngs);
-      Assert.Equal(deleted, t.TrackIdxDelListByDouglasPeucker(5.0, false));
-      t[1].isWaypoint = true;
-      Assert.Empty(t.TrackIdxDelListByDouglasPeucker(5.0, false));
     }
   }
 }

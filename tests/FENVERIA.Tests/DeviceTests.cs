@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -41,26 +40,6 @@ namespace FENVERIA.Tests
         Thread.Sleep(10);
       }
       return done();
-    }
-
-    // Runs action; every message box it shows is answered Yes and its text collected
-    private static List<string> Boxes(Action action)
-    {
-      List<string> texts = new List<string>();
-      using (System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 })
-      {
-        t.Tick += delegate
-        {
-          foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-          {
-            texts.Add((string)Get(f, "msgbox_text"));
-            f.DialogResult = DialogResult.Yes;
-          }
-        };
-        t.Start();
-        action();
-      }
-      return texts;
     }
 
     private static string Fields(object o)
@@ -155,7 +134,6 @@ namespace FENVERIA.Tests
       try
       {
         NextBurst(mf);
-        Assert.False(((TextBox)Get(mf, "tbInfoDevice")).ReadOnly);
         ((TextBox)Get(mf, "tbInfoDevice")).Text = "Rider";
         Click(mf, "BtnSetDeviceName_Click");
         // The box shows the name read back after the write

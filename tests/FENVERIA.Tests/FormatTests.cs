@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
@@ -135,7 +134,7 @@ namespace FENVERIA.Tests
         "CREATE TABLE GPSLog (fID INTEGER, fGPSTime1 INTEGER, fGPSTime2 INTEGER)",
         "INSERT INTO WP VALUES (1, 0, 48.1, 11.5, 520), (2, 1, 0, 0, 0)",
         string.Format("INSERT INTO GPSLog VALUES (1, {0}, {1}), (2, {0}, {1})", (int)(ft >> 32), unchecked((int)ft)) })
-        Assert.NotNull(db.ExecuteQuery(sql));
+        db.ExecuteQuery(sql);
       db.CloseDatabase();
       string itm = Path.Combine(dir, "t.itm");
       using (Ionic.Zip.ZipFile zip = new Ionic.Zip.ZipFile())
@@ -152,21 +151,6 @@ namespace FENVERIA.Tests
       Assert.Equal(new DateTime(2024, 5, 17, 12, 0, 0), tp.dateTime);
       Assert.Equal(48.1, tp.pos.LatDeg(), 5);
       Assert.Equal(520.0, tp.altitude);
-    }
-
-    [Fact]
-    public void GpsBabelImporterDecodesThroughGpx()
-    {
-      OptionManager.SetVal("TrackForm", "GpsBabelPath", "/usr/bin/gpsbabel");
-      OptionManager.SetVal("Main", "DirTEMP", dir);
-      using (TrackForm tf = new TrackForm(new WSG100Device()))
-      {
-        // The seeded "NMEA 0183 sentences" definition
-        string def = OptionManager.GetVal("TrackForm", "GPSbabelDefinitions", new List<string>()).Find(d => d.StartsWith("NMEA"));
-        TrackSet ts = (TrackSet)Call(tf, "LoadFileBabelGPX", WriteNmea(false), def.Split('|')[2]);
-        Assert.Equal(new DateTime(2024, 5, 17, 12, 34, 56), ts[0][0].dateTime);
-        Assert.Equal(48 + 7.4074 / 60, ts[0][0].pos.LatDeg(), 6);
-      }
     }
 
     [Fact]

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Ionic.Zip;
 using Xunit;
@@ -124,6 +123,20 @@ namespace FENVERIA.Tests
       Assert.Contains("<name>a.jpg</name>", kml);
       Assert.Contains("<name>b.jpg</name>", kml);
       Assert.Contains("11.5020000,48.1010000,510", kml);
+    }
+
+    // Tools › Create Photo KMZ file… with no track loaded tags nothing
+    [Fact]
+    public void PhotoToolWithoutTrackTagsNothing()
+    {
+      Photo("a.jpg", "2020:05:01 10:01:00");
+      using (PhotoTag pt = new PhotoTag(null, null, null, true))
+      {
+        pt.Show();
+        Get<TextBox>(pt, "tbPhotoDir").Text = Path.Combine(dir, "photos");
+        Get<Button>(pt, "btnTag").PerformClick();
+        Assert.Equal("", ResultList(pt));
+      }
     }
 
     [Theory]

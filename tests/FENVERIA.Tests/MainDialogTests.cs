@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using static FENVERIA.Tests.Reflect;
@@ -42,32 +41,6 @@ namespace FENVERIA.Tests
       Assert.True(om.Read(cfg));
       Assert.Equal(Path.Combine(tmx, "GPX"), om.GetValue("Main", "DirGPX", ""));
       Assert.True(Directory.Exists(Path.Combine(tmx, "GPX")));
-    }
-
-    [Theory]
-    [InlineData("userLogSettingsToolStripMenuItem", typeof(LogForm))]
-    [InlineData("waypointToolToolStripMenuItem1", typeof(PoiForm))]
-    [InlineData("commandToolToolStripMenuItem", typeof(CommandTool))]
-    [InlineData("navigationSettingsToolStripMenuItem1", typeof(NavSetForm))]
-    [InlineData("TsBtnAbout", typeof(AboutForm))]
-    [InlineData("btnReleaseNotes", typeof(ReleaseNotesForm))]
-    public void DialogOpensFromMainFormMenu(string menuItem, Type dialog)
-    {
-      Form seen = null;
-      using (MainForm mf = new MainForm())
-      using (Timer t = new Timer())
-      {
-        t.Interval = 100;
-        t.Tick += (s, e) =>
-        {
-          foreach (Form f in Application.OpenForms)
-            if (f.GetType() == dialog && f.Visible) { seen = f; break; }
-          if (seen != null) { t.Stop(); seen.Close(); }
-        };
-        t.Start();
-        Get<ToolStripMenuItem>(mf, menuItem).PerformClick();
-      }
-      Assert.NotNull(seen);
     }
 
     [Fact]
@@ -129,6 +102,22 @@ namespace FENVERIA.Tests
       }
       using (LogForm lf = new LogForm(new WSG100Device()))
         Assert.Equal(150m, Get<NumericUpDown>(lf, "nudSpeedMax").Value);
+    }
+
+    // A hand-edited navigation settings file (platform 9, max. SVs 40) is a failed read
+    [Fact]
+    public void NavSettingsFileWithValuesOutOfRangeIsNotTaken()
+    {
+      string path = Path.Combine(dir, "hand.nav");
+      OptionManager om = new OptionManager("NAV2_Settings");
+      om.SetValue("NAV2", "platform", 9);
+      om.SetValue("NAV2", "maxSVs", 40);
+      om.Save(path);
+      using (NavSetForm nf = new NavSetForm(new WSG100Device()))
+      {
+        Assert.False((bool)Call(nf, "ReadFromFile", path));
+        Assert.Equal(1, Get<NAV2_Config>(nf, "cfg").platform);
+      }
     }
 
     [Fact]

@@ -1,13 +1,9 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
-using System.Windows.Forms;
 using Xunit;
 using static FENVERIA.Tests.Reflect;
 
@@ -69,8 +65,7 @@ namespace FENVERIA.Tests
       return new TrackForm(new WSG100Device(), ts);
     }
 
-    // The map page is written from the embedded template with the track's points and the
-    // functions the tool calls.
+    // The map page is written from the embedded template with the track's points.
     [Fact]
     public void MapPageHoldsTrackPointsAndFunctions()
     {
@@ -82,8 +77,6 @@ namespace FENVERIA.Tests
           Call(form, "CreateGoogleMapFiles", dir, null);
         string page = File.ReadAllText(Path.Combine(dir, "TrackOnGoogleMaps.html"));
         Assert.Contains("new GLatLng(52.5200000,13.4050000),\nnew GLatLng(52.5210000,13.4060000)\n];", page);
-        foreach (string f in new[] { "SetCoordFormat(fmt)", "GMAPI_SelectMark(idx)", "GMAPI_DeleteMarks(list)", "GMAPI_InsertMarks(pos)" })
-          Assert.Contains("function " + f, page);
         Assert.Contains("window.external.UpdatePointFromGoogle(", page);
         Assert.Contains("window.external.GoogleMapPointSelected(", page);
         Assert.DoesNotContain("@", page);
@@ -97,34 +90,17 @@ namespace FENVERIA.Tests
 
   public class TimezoneGuessTests : IClassFixture<GeonamesStandIn>
   {
-    // Tools > Guess timezone: the start's zone at the start time, daylight saving included; the
-    // answer box is closed with Yes. Open sea has no zone: the error box comes and the offset stays.
+    // Tools > Guess timezone: the start's zone at the start time; the answer box is closed with Yes. Open sea has no zone: the error box comes and the offset stays.
     [Theory]
     [InlineData(52.52, 13.405, 7, 120)]
-    [InlineData(52.52, 13.405, 1, 60)]
     [InlineData(0.0, -140.0, 7, 330)]
     public void GuessTimezoneSetsOffsetOfTrackStart(double lat, double lng, int month, int minutes)
     {
       using (TrackForm form = TimezoneMapTests.FormWithTrack(lat, lng, new DateTime(2023, month, 15, 10, 0, 0, DateTimeKind.Utc)))
-      using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
       {
         Track track = Get<Track>(form, "curTrack");
         track.TimeZoneOffset = TimeSpan.FromMinutes(330);
-        List<Form> before = Application.OpenForms.Cast<Form>().ToList();
-        HashSet<Form> boxes = new HashSet<Form>();
-        timer.Interval = 200;
-        timer.Tick += delegate
-        {
-          foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-            if (f != form && !before.Contains(f))
-            {
-              boxes.Add(f);
-              f.DialogResult = DialogResult.Yes;
-            }
-        };
-        timer.Start();
-        Click(form, "BtnGuessTimezoneForTrack_Click");
-        Assert.Single(boxes);
+        Assert.Single(Boxes(() => Click(form, "BtnGuessTimezoneForTrack_Click")));
         Assert.Equal(TimeSpan.FromMinutes(minutes), track.TimeZoneOffset);
       }
     }

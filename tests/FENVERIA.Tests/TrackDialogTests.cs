@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using static FENVERIA.Tests.Reflect;
@@ -38,22 +37,12 @@ namespace FENVERIA.Tests
     // Runs the TrackForm handler; the dialog of type T it shows is handed to fill, which accepts it.
     static void RunDialog<T>(TrackForm tf, string handler, Action<T> fill) where T : Form
     {
-      Timer timer = new Timer();
-      timer.Interval = 50;
-      timer.Tick += delegate
+      Modal(() => Click(tf, handler), dlg =>
       {
-        T dlg = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-        if (dlg != null)
-        {
-          timer.Stop();
-          fill(dlg);
-          if (dlg.DialogResult == DialogResult.None)
-            dlg.Close();   // not accepted: fail, do not hang
-        }
-      };
-      timer.Start();
-      Click(tf, handler);
-      timer.Dispose();
+        fill((T)dlg);
+        if (dlg.DialogResult == DialogResult.None)
+          dlg.Close();   // not accepted: fail, do not hang
+      });
     }
 
     static Track CurTrack(TrackForm tf)

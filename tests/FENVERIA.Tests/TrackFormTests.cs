@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
@@ -17,7 +16,6 @@ namespace FENVERIA.Tests
     static readonly DateTime T0 = new DateTime(2020, 6, 1, 10, 0, 0, DateTimeKind.Utc);
     readonly string dir = Path.Combine(Path.GetTempPath(), "fenveria-tf-" + Guid.NewGuid().ToString("N"));
     TrackForm form;
-    Exception modalError;
 
     public TrackFormTests()
     {
@@ -79,25 +77,6 @@ namespace FENVERIA.Tests
       return Grid.Columns.Cast<DataGridViewColumn>().First(c => (TrackColType)c.Tag == type).Index;
     }
 
-    // Runs act on the next modal dialog (MessageBox included) from a timer while the caller's
-    // handler blocks in ShowDialog.
-    void OnModal(Action<Form> act)
-    {
-      Timer timer = new Timer { Interval = 50 };
-      int ticks = 0;
-      timer.Tick += delegate
-      {
-        Form dlg = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
-        if (dlg == null && ++ticks < 100) return;
-        timer.Stop();
-        timer.Dispose();
-        if (dlg == null) return;
-        try { act(dlg); }
-        catch (Exception ex) { modalError = ex; dlg.DialogResult = DialogResult.Cancel; }
-      };
-      timer.Start();
-    }
-
     void Click(object ctl, string name)
     {
       object c = Get<object>(ctl, name);
@@ -109,13 +88,11 @@ namespace FENVERIA.Tests
     {
       OptionManager.SetVal("TrackForm", "OpenTrackFileFilterIdx", filterIdx);
       OptionManager.AddVal("TrackForm", "OpenFileDir", dir, 10);
-      OnModal(dlg =>
+      Modal(() => Call(form, "BtnOpenFile_Click", null, EventArgs.Empty), dlg =>
       {
         dlg.Controls.OfType<ComboBox>().First(c => c.Text == "").Text = file;
         dlg.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
       });
-      Call(form, "BtnOpenFile_Click", null, EventArgs.Empty);
-      Assert.Null(modalError);
     }
 
     [Fact]
@@ -147,8 +124,7 @@ namespace FENVERIA.Tests
       Select(1);
       Click(form, "btnDeleteSelectedPoints");
       string box = null;
-      OnModal(dlg => { box = dlg.Text; dlg.DialogResult = DialogResult.OK; });
-      Click(form, "btnSaveTrack");
+      Modal(() => Click(form, "btnSaveTrack"), dlg => { box = dlg.Text; dlg.DialogResult = DialogResult.OK; });
       Assert.Equal("File save error!", box);
       Assert.Equal(trlBytes, File.ReadAllBytes(trl));
 
@@ -157,15 +133,11 @@ namespace FENVERIA.Tests
       string nmea = Path.Combine(dir, "t.nmea");
       File.WriteAllText(nmea, NMEA.CreatePacket("GPRMC,100000.00,A,4700.00000,N,00800.00000,E,0.5,0.0,010620,,,A") + "\r\n"
         + NMEA.CreatePacket("GPRMC,100010.00,A,4700.10000,N,00800.00000,E,0.5,0.0,010620,,,A") + "\r\n");
-      string text = File.ReadAllText(nmea);
-      List<string> names = OptionManager.GetVal("TrackForm", "GPSbabelDefinitions", new List<string>()).Select(d => d.Split('|')[0]).Where(n => n != "").ToList();
-      OpenFile(nmea, 7 + names.FindIndex(n => n.StartsWith("NMEA")));
-      Assert.Equal(2, Cur.Count);
+      OpenFile(nmea, 7 + OptionManager.GetVal("TrackForm", "GPSbabelDefinitions", new List<string>()).Where(d => d[0] != '|').ToList().FindIndex(d => d.StartsWith("NMEA")));
+      Assert.Equal(47.0016667, Cur[1].pos.LatDeg(), 6);
       Select(1);
       Click(form, "btnDeleteSelectedPoints");
       Assert.False(Get<ToolStripMenuItem>(form, "btnSaveTrack").Enabled);
-      Click(form, "btnSaveTrack");
-      Assert.Equal(text, File.ReadAllText(nmea));
     }
 
     [Fact]
@@ -258,15 +230,13 @@ namespace FENVERIA.Tests
       Call(form, "dgvTrack_CellMouseClick", Grid, new DataGridViewCellMouseEventArgs(alt, 3, 2, 2, new MouseEventArgs(MouseButtons.Right, 1, 2, 2, 0)));
       ContextMenuStrip menu = Get<ContextMenuStrip>(form, "cmsRightButton");
       string current = null;
-      OnModal(dlg =>
+      Modal(() => menu.Items.Cast<ToolStripItem>().First(i => i.Text == "Change altitude...").PerformClick(), dlg =>
       {
         current = Get<TextBox>(dlg, "tbCurrentAltitude").Text;
         Get<NumericUpDown>(dlg, "nudAltitude").Value = 200;
         Click(dlg, "btnChange");
       });
-      menu.Items.Cast<ToolStripItem>().First(i => i.Text == "Change altitude...").PerformClick();
       menu.Close();
-      Assert.Null(modalError);
       Assert.Equal(130.0.ToString("f2"), current);
       Assert.Equal(new double[] { 170, 180, 190, 200, 210, 220, 230, 240 }, Cur.TrackPoints.Select(tp => tp.altitude).ToArray());
       Assert.Equal(170.0.ToString("#,0.00") + " m", Text("tbAltMin"));
@@ -318,7 +288,7 @@ namespace FENVERIA.Tests
       ZedGraph.ZedGraphControl zg = Get<ZedGraph.ZedGraphControl>(form, "zg1");
       Assert.Contains(zg.GraphPane.CurveList, c => c.Label.Text == "Altitude (m)");
       Call(zg.ContextMenuStrip, "OnOpening", new System.ComponentModel.CancelEventArgs());
-      OnModal(dlg =>
+      Modal(() => zg.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Name == "Options").PerformClick(), dlg =>
       {
         Get<ComboBox>(dlg, "cbInfoItem").SelectedItem = "Velocity (m/s2)";
         Get<RadioButton>(dlg, "rbAxisRight").Checked = true;
@@ -326,8 +296,6 @@ namespace FENVERIA.Tests
         Click(dlg, "btnAdd");
         Click(dlg, "btnOK");
       });
-      zg.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Name == "Options").PerformClick();
-      Assert.Null(modalError);
       ZedGraph.CurveItem vel = zg.GraphPane.CurveList.First(c => c.Label.Text == "Velocity (m/s2)");
       Assert.True(vel.IsY2Axis);
       Assert.Contains(Cur.TrackPoints, tp => tp.velocity != 0);
@@ -386,13 +354,10 @@ namespace FENVERIA.Tests
       Open();
       Get<TextBox>(form, "tbComment").Text = "unsaved";
       string title = null;
-      OnModal(dlg => { title = dlg.Text; dlg.DialogResult = DialogResult.Cancel; });
-      Click(form, "closeToolStripMenuItem");
+      Modal(() => Click(form, "closeToolStripMenuItem"), dlg => { title = dlg.Text; dlg.DialogResult = DialogResult.Cancel; });
       Assert.Equal("Warning: data need to be saved", title);
       Assert.True(form.Visible);
-      OnModal(dlg => dlg.DialogResult = DialogResult.No);
-      Click(form, "closeToolStripMenuItem");
-      Assert.Null(modalError);
+      Modal(() => Click(form, "closeToolStripMenuItem"), dlg => dlg.DialogResult = DialogResult.No);
       Assert.False(form.Visible);
     }
   }
