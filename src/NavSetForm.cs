@@ -330,9 +330,9 @@ namespace FENVERIA
             dlgOpen.CheckPathExists = true;
             if (dlgOpen.ShowDialog() == DialogResult.OK)
             {
+                // ReadFromFile shows the values it took.
                 if (ReadFromFile(dlgOpen.FileName))
                 {
-                    UpdateFields();
                     OptionManager.AddVal("NavSetForm", "OpenFileDir", Path.GetDirectoryName(dlgOpen.FileName), 10);
                 }
                 else

@@ -125,7 +125,9 @@ namespace FENVERIA
         if (picWidth == 120)
           pbScreenDump.Image = curImage;
         else
-          pbScreenDump.Image = Utils.ResizeImage(new Bitmap(curImage), picWidth, int.MaxValue, false);
+          // A copy is resized: libgdiplus fails in RotateFlip on an image that has been drawn.
+          using (Bitmap copy = new Bitmap(curImage))
+            pbScreenDump.Image = Utils.ResizeImage(copy, picWidth, int.MaxValue, false);
       }
 
       if (pbScreenDump.Image != null)

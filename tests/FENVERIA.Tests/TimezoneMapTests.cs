@@ -90,7 +90,8 @@ namespace FENVERIA.Tests
 
   public class TimezoneGuessTests : IClassFixture<GeonamesStandIn>
   {
-    // Tools > Guess timezone: the start's zone at the start time; the answer box is closed with Yes. Open sea has no zone: the error box comes and the offset stays.
+    // Tools > Guess timezone: the start's zone at the start time; the answer box is closed with
+    // Yes. Open sea has no zone: the error box comes and the offset stays.
     [Theory]
     [InlineData(52.52, 13.405, 7, 120)]
     [InlineData(0.0, -140.0, 7, 330)]
