@@ -27,6 +27,9 @@ namespace FENVERIA
       foreach (string arg in argList)
       {
         string[] parts = argSplit.Split(arg, 3);
+        // Only an argument starting with "-" or "/" names a parameter; anything else is a bare value.
+        if (parts[0].Length > 0)
+          parts = new string[] { arg };
         switch (parts.Length)
         {
           // Found a value for the last parameter (space separator)
