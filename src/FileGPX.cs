@@ -84,7 +84,7 @@ namespace FENVERIA
 
                 // Write metadata
                 w.WriteStartElement("metadata");
-                w.WriteElementString("time", DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ"));
+                w.WriteElementString("time", DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture));
                 w.WriteStartElement("bounds");
                 w.WriteAttributeString("minlat", InvStr("{0:f7}", minLat));
                 w.WriteAttributeString("maxlat", InvStr("{0:f7}", maxLat));
@@ -111,7 +111,7 @@ namespace FENVERIA
                             w.WriteElementString("ele", InvStr("{0}", point.altitude));
                             // This time stamp is what Decode matches against track point times to
                             // restore the waypoint flag.
-                            w.WriteElementString("time", point.dateTime.ToString("yyyy-MM-ddTHH:mm:ssZ"));
+                            w.WriteElementString("time", point.dateTime.ToString("yyyy-MM-ddTHH:mm:ss.fffZ", CultureInfo.InvariantCulture));
                             w.WriteStartElement("name"); w.WriteCData(InvStr("PushLog Point #{0}", pointIndex)); w.WriteEndElement();
                             w.WriteStartElement("desc"); w.WriteCData(
                                 InvStr("Lat: {0}, Lng: {1}, Alt: {2:0.00} m, Speed: {3:0.00} km/h, Course: {4:0} deg.",
@@ -184,7 +184,7 @@ namespace FENVERIA
                         w.WriteAttributeString("lat", InvStr("{0}", tp.pos.LatString(7)));
                         w.WriteAttributeString("lon", InvStr("{0}", tp.pos.LngString(7)));
                         w.WriteElementString("ele", InvStr("{0}", tp.altitude));
-                        w.WriteElementString("time", tp.dateTime.ToString("yyyy-MM-ddTHH:mm:ss.fffZ"));
+                        w.WriteElementString("time", tp.dateTime.ToString("yyyy-MM-ddTHH:mm:ss.fffZ", CultureInfo.InvariantCulture));
                         // Any other fix mode writes no fix element, and Decode then keeps the
                         // point's default fix mode.
                         if (tp.fixMode == TrackPoint.FixMode.NoFix) w.WriteElementString("fix", InvStr("{0}", "none"));
@@ -505,7 +505,7 @@ namespace FENVERIA
 
                 // Write metadata
                 w.WriteStartElement("metadata");
-                w.WriteElementString("time", DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ"));
+                w.WriteElementString("time", DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture));
                 w.WriteStartElement("bounds");
                 w.WriteAttributeString("minlat", InvStr("{0:f7}", minLat));
                 w.WriteAttributeString("maxlat", InvStr("{0:f7}", maxLat));
