@@ -152,7 +152,7 @@ namespace FENVERIA {
 
 			DateTime ed = first.ExportTime;
 			// The same fixed pattern is parsed by GetHeader, so both must change together.
-			CopyFromTo(FileTK.CopyFillBytes(ed.ToString("yyyy_MM_dd_HH:mm:ss"), 0, 20), buf, ref offset);
+			CopyFromTo(FileTK.CopyFillBytes(ed.ToString("yyyy_MM_dd_HH:mm:ss", CultureInfo.InvariantCulture), 0, 20), buf, ref offset);
 
 			CopyFromTo(BitConverter.GetBytes(Convert.ToUInt32(dataLength)), buf, ref offset); // Data Length Address
 			CopyFromTo(BitConverter.GetBytes(Convert.ToUInt32(numTracksToSave)), buf, ref offset); // Number of Tracks
