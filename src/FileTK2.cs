@@ -53,7 +53,7 @@ namespace FENVERIA {
                      CopyFromTo(  CopyFillBytes( MagicString, 0, 16 ), tk2, ref offset );
                      // An empty log version is written as 2.0. The trailing numbers in these
                      // comments are the byte offsets that GetHeader reads back.
-                     CopyFromTo( BitConverter.GetBytes( Convert.ToSingle(track.LogVersion == "" ? "2.0" : track.LogVersion ) ), tk2, ref offset );    // 16
+                     CopyFromTo( BitConverter.GetBytes( Convert.ToSingle(track.LogVersion == "" ? "2.0" : track.LogVersion, CultureInfo.InvariantCulture ) ), tk2, ref offset );    // 16
                      CopyFromTo( BitConverter.GetBytes( Convert.ToSingle(0) ), tk2, ref offset );   // 20
                      CopyFromTo( BitConverter.GetBytes( Convert.ToSingle(0) ), tk2, ref offset );   // 24
                      // FlashID is hex text stored in 2 bytes; empty becomes FFFF.
@@ -65,18 +65,18 @@ namespace FENVERIA {
                      CopyFromTo( CopyFillBytes( track.DeviceSerial, 0, 40 ), tk2, ref offset );
 
                      DateTime      dt = track.ExportTime;
-                     CopyFromTo( CopyFillBytes( dt.ToString("yyyy_MM_dd_HH:mm:ss"), 0, 20 ), tk2, ref offset );  // 110
+                     CopyFromTo( CopyFillBytes( dt.ToString("yyyy_MM_dd_HH:mm:ss", CultureInfo.InvariantCulture), 0, 20 ), tk2, ref offset );  // 110
 
                      CopyFromTo( CopyFillBytes( UnicodeEncode(track.Comment, 300), 0, 300 ), tk2, ref offset ); // 130
                      // Sign byte: 255 for a negative offset, 1 otherwise; GetHeader treats
                      // anything but 1 as negative.
                      tk2[offset++] = (byte)(track.TimeZoneOffset.TotalHours < 0 ? 255 : 1);       // 430   zone
-                     tk2[offset++] = (byte)(track.TimeZoneOffset.Hours);                // 431  zone
-                     tk2[offset++] = (byte)(track.TimeZoneOffset.Minutes);              // 432  zone
+                     tk2[offset++] = (byte)Math.Abs(track.TimeZoneOffset.Hours);                // 431  zone
+                     tk2[offset++] = (byte)Math.Abs(track.TimeZoneOffset.Minutes);              // 432  zone
 
                      // Produces 26 characters, e.g. 2020-01-01T10:00:00Z+02:00, in a 27-byte
                      // field.
-                     string start = (track.StartTime + track.TimeZoneOffset).ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'zzz");
+                     string start = new DateTimeOffset( DateTime.SpecifyKind(track.StartTime + track.TimeZoneOffset, DateTimeKind.Unspecified), track.TimeZoneOffset ).ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'zzz", CultureInfo.InvariantCulture);
                      CopyFromTo( CopyFillBytes(start, 0, 27), tk2, ref offset );  // 433 UTC 
 
                      CopyFromTo( BitConverter.GetBytes( Convert.ToUInt32(track.Count)), tk2, ref offset );   // 460
@@ -142,8 +142,8 @@ namespace FENVERIA {
             byte zn = buf[430];
             byte zh = buf[431];
             byte zm = buf[432];
-            // Offset is sign * hours plus minutes.
-            header.timeZoneOffset = new TimeSpan( 0, (zn  == 1 ? 1 : -1)*zh, zm, 0 );
+            // Offset is sign * (hours plus minutes).
+            header.timeZoneOffset = new TimeSpan( 0, (zn  == 1 ? 1 : -1)*zh, (zn  == 1 ? 1 : -1)*zm, 0 );
             
             string firstPointTime = GetAsciiString(buf, 433, 27 );
             // Accepts dates written with underscores as well as hyphens.
