@@ -106,9 +106,9 @@ namespace FENVERIA
             {
                 // The stored times are UTC shifted into local time by the track's offset.
                 DateTime ft = track.FirstWaypointTime + track.TimeZoneOffset;
-                CopyFromTo(CopyFillBytes(ft.ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'zzz"), 0x00, 30), buf, ref pos);
+                CopyFromTo(CopyFillBytes(new DateTimeOffset(DateTime.SpecifyKind(ft, DateTimeKind.Unspecified), track.TimeZoneOffset).ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'zzz", CultureInfo.InvariantCulture), 0x00, 30), buf, ref pos);
                 DateTime lt = track.LastWaypointTime + track.TimeZoneOffset;
-                CopyFromTo(CopyFillBytes(lt.ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'zzz"), 0x00, 30), buf, ref pos);
+                CopyFromTo(CopyFillBytes(new DateTimeOffset(DateTime.SpecifyKind(lt, DateTimeKind.Unspecified), track.TimeZoneOffset).ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'zzz", CultureInfo.InvariantCulture), 0x00, 30), buf, ref pos);
                 CopyFromTo(BitConverter.GetBytes(Convert.ToUInt32(track.WaypointCount)), buf, ref pos);
                 // Pads the header from offset 497 up to 1024, so the points start exactly at
                 // HeaderLength.
