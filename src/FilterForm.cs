@@ -128,12 +128,14 @@ namespace FENVERIA {
     }
     /// <summary>
     /// Cancelling the close keeps the instance and its entered limits alive for the next Show.
-    /// Because of this, closing never reaches Dispose.
+    /// Because of this, a close by the user never reaches Dispose.
     /// </summary>
     private void FilterForm_FormClosing(object sender, FormClosingEventArgs e) {
-      // Hide comes before cancelling so the window disappears even though the close is refused.
-      this.Hide();
-      e.Cancel = true;
+      if (e.CloseReason == CloseReason.UserClosing) {
+        // Hide comes before cancelling so the window disappears even though the close is refused.
+        this.Hide();
+        e.Cancel = true;
+      }
     }
 
     /// <summary> 
