@@ -247,8 +247,10 @@ namespace FENVERIA
 				rxTimer.Stop();
 			}
 
-            // Reads one byte per event even if several arrived; DataReceived fires again while
-            // bytes remain, so each char is handed on in order.
+            // Reads every byte that has arrived, since DataReceived is not raised once per
+            // byte, and hands each char on in order.
+            while (serPort != null && serPort.BytesToRead > 0)
+            {
             char rxChar = (char)serPort.ReadByte();
 			// DataReceived runs on a worker thread, so UI work is marshalled with BeginInvoke; it
 			// does not block this thread waiting on the UI.
@@ -261,6 +263,7 @@ namespace FENVERIA
 			{
 				MyProcessChar(rxChar);
 			}
+            }
 		}
 
 		///////////////////////////////////////////////////////////////////////
