@@ -344,6 +344,7 @@ namespace FENVERIA
       // 
       // cbInfoItem
       // 
+      this.cbInfoItem.DropDownStyle = ComboBoxStyle.DropDownList;
       this.cbInfoItem.FormattingEnabled = true;
       this.cbInfoItem.Location = new Point(76, 37);
       this.cbInfoItem.Name = "cbInfoItem";
