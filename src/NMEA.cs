@@ -46,7 +46,7 @@ namespace FENVERIA {
         public static bool IsValidPacket(string s) {
             // The hex digits are matched without regard to case, so "*1a" and "*1A" are both
             // accepted.
-            return s.StartsWith("$")
+            return s.StartsWith("$") && s.Length >= 4
                     && s.EndsWith(String.Format("*{0:X2}", Checksum(s)), StringComparison.InvariantCultureIgnoreCase);
         }
 
