@@ -413,18 +413,21 @@ public class NmeaRMC : System.Windows.Forms.UserControl
 					svlist.Add(Item(msgParams, arg++), new string[] {Item(msgParams, arg++), Item(msgParams, arg++), Item(msgParams, arg++)});
 				}
 			}
+			arg = 7;
 			if (Item(msgParams, arg).Length > 0) {
 				// svid
 				if (!svlist.ContainsKey(Item(msgParams, arg))) {
 					svlist.Add(Item(msgParams, arg++), new string[] {Item(msgParams, arg++), Item(msgParams, arg++), Item(msgParams, arg++)});
 				}
 			}
+			arg = 11;
 			if (Item(msgParams, arg).Length > 0) {
 				// svid
 				if (!svlist.ContainsKey(Item(msgParams, arg))) {
 					svlist.Add(Item(msgParams, arg++), new string[] {Item(msgParams, arg++), Item(msgParams, arg++), Item(msgParams, arg++)});
 				}
 			}
+			arg = 15;
 			if (Item(msgParams, arg).Length > 0) {
 				// svid
 				if (!svlist.ContainsKey(Item(msgParams, arg))) {
@@ -456,7 +459,7 @@ public class NmeaRMC : System.Windows.Forms.UserControl
 	{
 		string[] msgParams = GetNmeaValues(entry.msg);
 		
-		labTitle.Text = "NMEA - GPGSV (GNSS Satellites in View) - Page " + msgParams[1];
+		labTitle.Text = "NMEA - GPGSV (GNSS Satellites in View) - Page " + Item(msgParams, 1);
 		SetHeader(HeaderStyle.GpDEFAULT);
 		tbDetails.Text = entry.msg;
 		
