@@ -150,7 +150,10 @@ namespace FENVERIA
                 return true;
             foreach (string section in sections)
                 foreach (string entry in om.GetEntryNames(section))
-                    SetVal(section, entry, om.GetValue(section, entry, ""));
+                {
+                    List<string> vals = om.GetValue(section, entry, (List<string>)null);
+                    SetVal(section, entry, vals.Count == 1 ? (object)vals[0] : vals);
+                }
             return true;
         }
 
@@ -469,6 +472,7 @@ namespace FENVERIA
                 }
                 else
                 {
+                    ((XmlElement)node).RemoveAttribute("type");
                     node.InnerText = (string)Convert.ChangeType(value, typeof(string), CultureInfo.InvariantCulture);
                 }
 
