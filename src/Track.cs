@@ -527,7 +527,7 @@ namespace FENVERIA
 
                 tpNew.relSpeed = Utils.Speed(tpNew.relDistance, tpNew.relTimeSpan);
                 tpNew.absSpeed = Utils.Speed(tpNew.absDistance, tpNew.trackTimeSpan);
-                tpNew.vertSpeed = Utils.Speed(tpNew.vertDistance, tpNew.trackTimeSpan);
+                tpNew.vertSpeed = Utils.Speed(tpNew.vertDistance, tpNew.relTimeSpan);
 
                 if (tpPrev != null)
                 {
