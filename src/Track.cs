@@ -416,11 +416,11 @@ namespace FENVERIA
         }
         public DateTime StartTime
         {
-            get { return trackPoints[0].dateTime; }
+            get { return trackPoints.Count > 0 ? trackPoints[0].dateTime : DateTime.MinValue; }
         }
         public DateTime EndTime
         {
-            get { return trackPoints[trackPoints.Count - 1].dateTime; }
+            get { return trackPoints.Count > 0 ? trackPoints[trackPoints.Count - 1].dateTime : DateTime.MinValue; }
         }
 
         public DateTime FirstWaypointTime
@@ -1038,7 +1038,10 @@ namespace FENVERIA
 
             double altUp, altDown;
 
-            if (opts.gridMode == TrackStatGridMode.TimeGrid)
+            // An empty track, with all its points deleted, has no altitude to compare.
+            if (endPoint < startPoint)
+                altUp = altDown = 0.0;
+            else if (opts.gridMode == TrackStatGridMode.TimeGrid)
             {
                 GetAltUpDownTimeGrid(startPoint, endPoint, opts.useEachPoint, (int)opts.altThreshold, (int)opts.timeGrid, out altUp, out altDown);
             }

@@ -112,6 +112,9 @@ namespace FENVERIA {
       // Callers may pass an index from before a deletion, so it is clamped to the last remaining
       // point.
       tpIdx = Math.Min(tpIdx, curTrack.Count-1);
+      if (tpIdx < 0) {
+        return;
+      }
       dgvTrack.ClearSelection();
       trDisplay.SetSelectedPoint(tpIdx);
       // actionFromGoogle stops a selection that came from the map from being sent back to the map.
