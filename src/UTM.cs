@@ -518,7 +518,7 @@ namespace FENVERIA
             int rowBase = 20 - (zone % 2 == 0 ? 5 : 0);
             int row = (rowBase + mgrsNothIdx) % 20;
 
-            double medLat = zdlMedianLat(band) * 100.0 / 90.0;
+            double medLat = zdlMedianLat(band) * 100.0 / 90.0 + ((band >= 'C' && band <= 'M') ? 100.0 : 0.0);
             // The band's middle latitude, times 100/90, gives a rough northing in 100 km rows,
             // since 90 degrees is about 10,000 km. The letter only fixes the row modulo 20 (a
             // 2,000 km cycle), so the row is moved by the multiple of 20 that brings it nearest
