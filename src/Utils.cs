@@ -417,7 +417,7 @@ namespace FENVERIA
     /// </summary>
     public static void NEDtoECEF( double north, double east, double down, double lat, double lng, double alt, out double x, out double y, out double z )
     {
-      // The same ECEF-to-NED matrix as ECEFtoNED is applied here, not its transpose. lat and lng
+      // The transpose of the ECEF-to-NED matrix from ECEFtoNED is applied here. lat and lng
       // are in radians and alt is unused.
       double cp = Math.Cos( lat );
       double sp = Math.Sin( lat );
@@ -437,9 +437,9 @@ namespace FENVERIA
       dcmeining[2,2] = -sp;
 
       // transform input ned vector to ecef reference system
-      x = dcmeining[0,0]*north + dcmeining[0,1]*east + dcmeining[0,2]*down;
-      y = dcmeining[1,0]*north + dcmeining[1,1]*east + dcmeining[1,2]*down;
-      z = dcmeining[2,0]*north + dcmeining[2,1]*east + dcmeining[2,2]*down;
+      x = dcmeining[0,0]*north + dcmeining[1,0]*east + dcmeining[2,0]*down;
+      y = dcmeining[0,1]*north + dcmeining[1,1]*east + dcmeining[2,1]*down;
+      z = dcmeining[0,2]*north + dcmeining[1,2]*east + dcmeining[2,2]*down;
     } // NEDtoECEF
 
 
