@@ -40,7 +40,8 @@ namespace FENVERIA
             UTM utm;
             // Built from the four UTM boxes as "zone band easting northing" with single spaces, so
             // hand edits to those boxes take effect here.
-            UTM.TryParse(String.Format("{0} {1} {2} {3}", tbZone.Text, tbBand.Text, tbEasting.Text, tbNorthing.Text), out utm);
+            if (!UTM.TryParse(String.Format("{0} {1} {2} {3}", tbZone.Text, tbBand.Text, tbEasting.Text, tbNorthing.Text), out utm))
+                return;
 
             Position pos = new Position(utm);
 
@@ -53,7 +54,8 @@ namespace FENVERIA
             UTM utm;
             // MGRS is derived from the UTM boxes, not from lat/lng. Run "To UTM" first or fill the
             // boxes by hand.
-            UTM.TryParse(String.Format("{0} {1} {2} {3}", tbZone.Text, tbBand.Text, tbEasting.Text, tbNorthing.Text), out utm);
+            if (!UTM.TryParse(String.Format("{0} {1} {2} {3}", tbZone.Text, tbBand.Text, tbEasting.Text, tbNorthing.Text), out utm))
+                return;
 
             tbMgrsZone.Text = utm.Zone.ToString();
             tbMgrsBand.Text = utm.Band.ToString();
