@@ -882,25 +882,25 @@ namespace FENVERIA
             bool saveInternalRead = internalRead;
             internalRead = true;
             bool saveCommandMode = inCommandMode;
-            // When entry fails, the queries below still go out and time out one by one.
-            EnterCommandMode();
+            // When entry fails, no queries are sent and the method returns false.
+            bool ok = EnterCommandMode();
             lp = new UserLogSettings();
 
-            // Each call waits up to defaultTimeout for the echoed reply, so a silent device stalls
-            // this method for about 13 × 5 s.
-            SendGetLogValue("@AL,6,1", out lp.mode);
-            SendGetLogValue("@AL,6,2", out lp.speedMin);
-            SendGetLogValue("@AL,6,3", out lp.speedMax);
-            SendGetLogValue("@AL,6,4", out lp.degrees);
-            SendGetLogValue("@AL,6,5", out lp.speedLow);
-            SendGetLogValue("@AL,6,6", out lp.speedMid);
-            SendGetLogValue("@AL,6,7", out lp.speedHigh);
-            SendGetLogValue("@AL,6,9", out lp.timeMinLow);
-            SendGetLogValue("@AL,6,10", out lp.timeLowMid);
-            SendGetLogValue("@AL,6,11", out lp.timeMidHigh);
-            SendGetLogValue("@AL,6,12", out lp.timeHighMax);
-            SendGetLogValue("@AL,6,13", out lp.seconds);
-            SendGetLogValue("@AL,6,14", out lp.meters);
+            // Each call waits up to defaultTimeout for the echoed reply. The first failed query
+            // ends the sequence.
+            ok = ok && SendGetLogValue("@AL,6,1", out lp.mode);
+            ok = ok && SendGetLogValue("@AL,6,2", out lp.speedMin);
+            ok = ok && SendGetLogValue("@AL,6,3", out lp.speedMax);
+            ok = ok && SendGetLogValue("@AL,6,4", out lp.degrees);
+            ok = ok && SendGetLogValue("@AL,6,5", out lp.speedLow);
+            ok = ok && SendGetLogValue("@AL,6,6", out lp.speedMid);
+            ok = ok && SendGetLogValue("@AL,6,7", out lp.speedHigh);
+            ok = ok && SendGetLogValue("@AL,6,9", out lp.timeMinLow);
+            ok = ok && SendGetLogValue("@AL,6,10", out lp.timeLowMid);
+            ok = ok && SendGetLogValue("@AL,6,11", out lp.timeMidHigh);
+            ok = ok && SendGetLogValue("@AL,6,12", out lp.timeHighMax);
+            ok = ok && SendGetLogValue("@AL,6,13", out lp.seconds);
+            ok = ok && SendGetLogValue("@AL,6,14", out lp.meters);
 
             if (!saveCommandMode)
             {
@@ -909,7 +909,7 @@ namespace FENVERIA
 
             // Restore internalRead state
             internalRead = saveInternalRead;
-            return true;
+            return ok;
         }
 
         // Set log mode parameter
