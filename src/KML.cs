@@ -686,7 +686,7 @@ namespace FENVERIA
             sw.WriteLine(ident + "        </coordinates>");
             sw.WriteLine(ident + "    </Point>");
             sw.WriteLine(ident + "    <TimeStamp><when>{0}</when></TimeStamp>",
-                tp.dateTime.ToLocalTime().ToString("yyyy-MM-dd'T'HH:mm:ss'Z'zzz"));
+                tp.dateTime.ToLocalTime().ToString("yyyy-MM-dd'T'HH:mm:ss'Z'zzz", CultureInfo.InvariantCulture));
             sw.WriteLine(ident + "</Placemark>");
         }
 
