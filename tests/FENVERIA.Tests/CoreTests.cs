@@ -47,6 +47,10 @@ namespace FENVERIA.Tests
         Assert.InRange(Coord.Parse(Get<TextBox>(f, "tbLat").Text).TotalDegrees - 48.858222, 0, 1e-5);
         Assert.InRange(Coord.Parse(Get<TextBox>(f, "tbLng").Text).TotalDegrees - 2.2945, 0, 1e-5);
       }
+      // A southern MGRS reference reads back to its UTM northing, false northing included
+      UTM south = new UTM(-33.8568, 151.2153), back;
+      Assert.True(UTM.TryParse(south.ToString(UTM.UtmFormat.MGRS_Spacy), out back));
+      Assert.InRange(back.Northing - south.Northing, -1, 1);
     }
 
     // J10 file part: settings set on the form go to a .sbs file and come back on a new form
@@ -108,6 +112,7 @@ namespace FENVERIA.Tests
         List<string> errors, warnings;
         TrackSet ts = FileGPX.Decode(path, out errors, out warnings);
         Assert.Equal(2, ts.Count);
+        ts[1].TimeZoneOffset = new TimeSpan(-3, -30, 0);
 
         MemoryStream ms = new MemoryStream();
         Assert.True(tk == 1 ? FileTK1.Encode(ms, ts, trIdx) : FileTK2.Encode(ms, ts, trIdx));
@@ -118,6 +123,8 @@ namespace FENVERIA.Tests
         for (int t = 0; t < expected.Count; t++)
         {
           Assert.Equal(expected[t].Count, back[t].Count);
+          // TK1 keeps no time zone
+          Assert.Equal(tk == 2 ? expected[t].TimeZoneOffset : TimeSpan.Zero, back[t].TimeZoneOffset);
           for (int i = 0; i < expected[t].Count; i++)
           {
             TrackPoint a = expected[t][i], b = back[t][i];
@@ -243,6 +250,23 @@ namespace FENVERIA.Tests
     {
       TKPoi p = new TKPoi();
       Assert.Equal(expected, p.Decode(line));
+    }
+
+    // J2: GSV pages merge every satellite, past an empty slot and one listed before; a cut line
+    // shows blank rows
+    [Fact]
+    public void GsvPagesShowEverySatelliteAndACutLineShowsBlankRows()
+    {
+      using (NmeaRMC view = new NmeaRMC())
+      {
+        MainForm.TvNmeaEntry gsv = new MainForm.TvNmeaEntry("GPGSV", "");
+        gsv.gsvMsgs[0] = NMEA.CreatePacket("GPGSV,2,1,05,04,40,083,46,,,,,05,17,308,41,09,07,344,39");
+        gsv.gsvMsgs[1] = NMEA.CreatePacket("GPGSV,2,2,05,04,40,083,46,12,33,216,44");
+        view.Display(gsv);
+        Assert.EndsWith("4 Sats, 2 Pages", Get<Label>(view, "labTitle").Text);
+        view.Display(new MainForm.TvNmeaEntry("GPGSV1", "$GP"));
+        Assert.EndsWith("Page ", Get<Label>(view, "labTitle").Text);
+      }
     }
 
     // A 20-minute stop is a pause; moving time is the rest of the duration, also for a range that

@@ -103,11 +103,14 @@ namespace FENVERIA.Tests
       Select(3);
       Click(form, "btnDeleteSelectedPoints");
       Assert.True(Get<ToolStripMenuItem>(form, "btnSaveTrack").Enabled);
+      // a waypoint time with milliseconds, as a timestamp correction gives
+      Cur[2].dateTime = Cur[2].dateTime.AddMilliseconds(250);
       Click(form, "btnSaveTrack");
       Assert.False(Get<bool>(form, "fileSaveNeeded"));
       TrackSet back = FileGPX.Decode(Path.Combine(dir, "track.gpx"), out _, out _);
       Assert.Equal(new[] { 7, 8 }, new[] { back[0].Count, back[1].Count });
       Assert.Equal(T0.AddSeconds(40), back[0][3].dateTime);
+      Assert.True(back[0][2].isWaypoint);
     }
 
     // A TRL file, and an NMEA file through gpsbabel: Save leaves them as they are
@@ -202,6 +205,10 @@ namespace FENVERIA.Tests
       Assert.True(Cur[5].isWaypoint);
       Assert.Equal("1", Text("tbPushPoints"));
       Assert.True(Get<bool>(form, "fileSaveNeeded"));
+      // every point deleted leaves an empty track
+      Grid.SelectAll();
+      Call(form, "dgvTrack_KeyDown", Grid, new KeyEventArgs(Keys.Delete));
+      Assert.Equal(0, Cur.Count);
     }
 
     [Fact]
