@@ -19,7 +19,7 @@ namespace FENVERIA
         private System.Windows.Forms.Button btnDockUndock;
 
         public delegate void DockUndockHandler(object sender, Boolean dockItNow);
-        private DockUndockHandler cu;
+        private DockUndockHandler dockUndockCallback;
 
         private bool isDocked = true;
 		// true = docked, false = undocked
@@ -107,11 +107,11 @@ namespace FENVERIA
         {
             add
             {
-                cu += value;
+                dockUndockCallback += value;
             }
             remove
             {
-                cu -= value;
+                dockUndockCallback -= value;
             }
         }
 
@@ -264,9 +264,9 @@ namespace FENVERIA
                 // Set after Show so handlers see the control already inside the shell form.
                 IsDocked = false;
 
-                if (cu != null)
+                if (dockUndockCallback != null)
                 {
-                    cu(this, isDocked);
+                    dockUndockCallback(this, isDocked);
                 }
             }
             else
@@ -326,9 +326,9 @@ namespace FENVERIA
 
             IsDocked = true;
 
-            if (cu != null)
+            if (dockUndockCallback != null)
             {
-                cu(this, isDocked);
+                dockUndockCallback(this, isDocked);
             }
         }
     }

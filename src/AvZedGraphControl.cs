@@ -117,11 +117,11 @@ namespace FENVERIA
 				case Keys.Right:
 					break;
 				default:
-					int SHIFT = (int)(Keys.Alt);
+					int ALT = (int)(Keys.Alt);
 					int CONTROL = (int)(Keys.Control);
 					// The flag stays true whenever the Alt or Control bit is set, even for keys
 					// not handled above.
-					if (((int)keyData & SHIFT) != SHIFT && ((int)keyData & CONTROL) != CONTROL)
+					if (((int)keyData & ALT) != ALT && ((int)keyData & CONTROL) != CONTROL)
 					{
 						this.keystrokeProcessed = false;
 					}

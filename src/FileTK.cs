@@ -131,7 +131,7 @@ namespace FENVERIA
                 TrackPoint tp = new TrackPoint();
                 UInt16 flags = (UInt16)((data[pos + 1] << 8) | data[pos + 0]);
                 // Flag bit 0 marks the first point of a track.
-                bool ss = ((flags & 1) != 0) || (pos == 0);
+                bool isStartPoint = ((flags & 1) != 0) || (pos == 0);
                 tp.isWaypoint = ((flags & 2) != 0);
 
                 // Temperature uses bits 2-6 as value*2-10, and pressure uses bits 7-15 as
@@ -163,13 +163,13 @@ namespace FENVERIA
                 // Little-endian packed fields: second 6 bits, minute 6, hour 5, day 5, month 4,
                 // year 6 from 2000. A zero day or month makes DateTime throw, and Decode then
                 // returns null.
-                UInt32 ss1970 = ((UInt32)data[pos + 5] << 24) | ((UInt32)data[pos + 4] << 16) | ((UInt32)data[pos + 3] << 8) | (UInt32)data[pos + 2];
-                int sec = (int)((ss1970 & 0x0000003F) >> 0);
-                int min = (int)((ss1970 & 0x00000FC0) >> 6);
-                int hour = (int)((ss1970 & 0x0001F000) >> 12);
-                int day = (int)((ss1970 & 0x003E0000) >> 17);
-                int month = (int)((ss1970 & 0x03C00000) >> 22);
-                int year = (int)((ss1970 & 0xFC000000) >> 26) + 2000;
+                UInt32 packedTime = ((UInt32)data[pos + 5] << 24) | ((UInt32)data[pos + 4] << 16) | ((UInt32)data[pos + 3] << 8) | (UInt32)data[pos + 2];
+                int sec = (int)((packedTime & 0x0000003F) >> 0);
+                int min = (int)((packedTime & 0x00000FC0) >> 6);
+                int hour = (int)((packedTime & 0x0001F000) >> 12);
+                int day = (int)((packedTime & 0x003E0000) >> 17);
+                int month = (int)((packedTime & 0x03C00000) >> 22);
+                int year = (int)((packedTime & 0xFC000000) >> 26) + 2000;
                 tp.dateTime = new DateTime(year, month, day, hour, min, sec, DateTimeKind.Utc);
 
                 // Signed units of 1e-7 degrees. BitConverter uses the machine byte order.
@@ -184,7 +184,7 @@ namespace FENVERIA
                 // ignored.
                 if ((res.Count == 0) && (track.Count == 0))
                     newTrack = true;
-                if (ss && (!onlyOneTrack))
+                if (isStartPoint && (!onlyOneTrack))
                     newTrack = true;
 
                 // Only non-empty tracks are stored.
@@ -228,8 +228,8 @@ namespace FENVERIA
             FileTK.CopyFromTo(BitConverter.GetBytes(flags), buf, ref pos);
 
             // Only years 2000-2063 fit the 6-bit field.
-            UInt32 ss1970 = (UInt32)((((tp.dateTime.Year - 2000) << 26) & 0xFC000000) | ((tp.dateTime.Month << 22) & 0x03C00000) | ((tp.dateTime.Day << 17) & 0x003E0000) | ((tp.dateTime.Hour << 12) & 0x0001F000) | ((tp.dateTime.Minute << 6) & 0x00000FC0) | (tp.dateTime.Second & 0x0000003F));
-            FileTK.CopyFromTo(BitConverter.GetBytes(ss1970), buf, ref pos);
+            UInt32 packedTime = (UInt32)((((tp.dateTime.Year - 2000) << 26) & 0xFC000000) | ((tp.dateTime.Month << 22) & 0x03C00000) | ((tp.dateTime.Day << 17) & 0x003E0000) | ((tp.dateTime.Hour << 12) & 0x0001F000) | ((tp.dateTime.Minute << 6) & 0x00000FC0) | (tp.dateTime.Second & 0x0000003F));
+            FileTK.CopyFromTo(BitConverter.GetBytes(packedTime), buf, ref pos);
 
             // For example, 48.123456 becomes 481234560.
             Int32 lat = (Int32)(Math.Round(tp.pos.LatDeg() * 1e7));

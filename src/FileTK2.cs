@@ -217,12 +217,12 @@ namespace FENVERIA {
                 if ( ts.Count <= 0 ) return null;
                 foreach( TrackPoint pt in ts[0] ) {
                     if ( !pt.isWaypoint ) continue;
-                    TKPoi pwt = new TKPoi();
-                    pwt.pos = pt.pos;
-                    pwt.altitude = pt.altitude;
-                    pwt.name = "Waypoint " + waypoints.Count.ToString();
-                    pwt.symbol = 0;
-                    waypoints.Add( pwt );
+                    TKPoi poi = new TKPoi();
+                    poi.pos = pt.pos;
+                    poi.altitude = pt.altitude;
+                    poi.name = "Waypoint " + waypoints.Count.ToString();
+                    poi.symbol = 0;
+                    waypoints.Add( poi );
                 }
                 return waypoints;
             } catch {

@@ -164,8 +164,8 @@ namespace FENVERIA
             header.deviceName = GetAsciiString(buf, 30, 20);
             header.deviceInfo = GetAsciiString(buf, 50, 20);
             header.deviceSerial = GetAsciiString(buf, 70, 40);
-            string iso8601DateTag = GetAsciiString(buf, 110, 20);
-            header.exportTime = DateTime.ParseExact(iso8601DateTag, "yyyy'_'MM'_'dd_HH':'mm':'ss",
+            string exportTimeStr = GetAsciiString(buf, 110, 20);
+            header.exportTime = DateTime.ParseExact(exportTimeStr, "yyyy'_'MM'_'dd_HH':'mm':'ss",
                 CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal);
 
             header.comment = FileTK.UnicodeDecode(buf, 130, 300);

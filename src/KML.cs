@@ -203,12 +203,12 @@ namespace FENVERIA
                 om.SetValue(section, "MiPostsMiles", miPostsMiles);
 
                 StringBuilder sb = new StringBuilder();
-                foreach (double i in sptrLimits)
+                foreach (double limit in sptrLimits)
                 {
                     // Limits are written with one decimal in invariant culture and separated by
                     // ';'. For example, 20 and 40 become "20.0;40.0". This matches the invariant
                     // Double.Parse in FromOptions.
-                    double v = i;
+                    double v = limit;
                     sb.AppendFormat("{0}{1}", (sb.Length > 0) ? ";" : "",
                         v.ToString("0.0", CultureInfo.InvariantCulture));
                 }
@@ -543,7 +543,7 @@ namespace FENVERIA
             sw.WriteLine("    <Folder>");
             sw.WriteLine("        <name>Photo</name>");
             sw.WriteLine("        <open>0</open>");
-            List<string> pngs = new List<string>(dict.Keys.Count);
+            List<string> photoFiles = new List<string>(dict.Keys.Count);
 
             //* iterate over all Photos
             int imgIndex = 0;
@@ -561,7 +561,7 @@ namespace FENVERIA
                 // real file name is still shown as the placemark name.
                 string resized = tmpDir + Path.DirectorySeparatorChar
                     + string.Format("{0}.jpg", imgIndex++);
-                pngs.Add(resized);
+                photoFiles.Add(resized);
                 // When resizing is on, the copy is resized to the configured width with no
                 // effective height limit. Otherwise the file is copied unchanged, but the img tag
                 // still uses the computed size.
@@ -616,78 +616,78 @@ namespace FENVERIA
                 sw.WriteLine("        </Placemark>");
             }
             sw.WriteLine("    </Folder>");
-            return pngs;
+            return photoFiles;
         }
 
         // called by AddTrack() to create an individual trackpoint with all it's properties
-        private static void AddPlacemark(Track track, string ident, StreamWriter sw, string namePrfx, TrackPoint tp, string styleMap, KmlSettings settings)
+        private static void AddPlacemark(Track track, string indent, StreamWriter sw, string namePrfx, TrackPoint tp, string styleMap, KmlSettings settings)
         {
             // Writes one placemark for a trackpoint. Its name and description show the time
             // shifted by the track's TimeZoneOffset. With simpleTrackpointTitles the name is only
             // the prefix and the index, for example "TP-12".
-            sw.WriteLine(ident + "<Placemark>");
-            sw.WriteLine(ident + "    <name>");
+            sw.WriteLine(indent + "<Placemark>");
+            sw.WriteLine(indent + "    <name>");
             if (settings.simpleTrackpointTitles)
             {
-                sw.WriteLine(ident + "        {0}-{1}", namePrfx, tp.idx);
+                sw.WriteLine(indent + "        {0}-{1}", namePrfx, tp.idx);
             } else
             {
-                sw.WriteLine(ident + "        {0}-{1} {2}", namePrfx, tp.idx,
+                sw.WriteLine(indent + "        {0}-{1} {2}", namePrfx, tp.idx,
                     tp.dateTime.Add(track.TimeZoneOffset).ToString("yyyy-MM-dd HH:mm:ss"));
             }
-            sw.WriteLine(ident + "    </name>");
-            sw.WriteLine(ident + "    <description><![CDATA[");
-            sw.WriteLine(ident + "            <table border=1>");
-            sw.WriteLine(ident + "                <tbody>");
-            sw.WriteLine(ident + "                    <tr><td>{0}<td>{1}</tr>", tp.isWaypoint ? "Push-To-LOG Point" : "Track Point", tp.idx);
-            sw.WriteLine(ident + "                    <tr><td>{0}<td>{1}</tr>",
+            sw.WriteLine(indent + "    </name>");
+            sw.WriteLine(indent + "    <description><![CDATA[");
+            sw.WriteLine(indent + "            <table border=1>");
+            sw.WriteLine(indent + "                <tbody>");
+            sw.WriteLine(indent + "                    <tr><td>{0}<td>{1}</tr>", tp.isWaypoint ? "Push-To-LOG Point" : "Track Point", tp.idx);
+            sw.WriteLine(indent + "                    <tr><td>{0}<td>{1}</tr>",
                 "Date", tp.dateTime.Add(track.TimeZoneOffset).ToString("yyyy-MM-dd HH:mm:ss"));
-            sw.WriteLine(ident + "                    <tr><td>{0}<td>{1}</tr>",
+            sw.WriteLine(indent + "                    <tr><td>{0}<td>{1}</tr>",
                 "Lat.", tp.pos.LatString(settings.posFormat, CoordFormatOpts.HtmlChars));
-            sw.WriteLine(ident + "                    <tr><td>{0}<td>{1}</tr>",
+            sw.WriteLine(indent + "                    <tr><td>{0}<td>{1}</tr>",
                 "Lon.", tp.pos.LngString(settings.posFormat, CoordFormatOpts.HtmlChars));
-            sw.WriteLine(ident + "                    <tr><td>{0}<td>{1} m</tr>",
+            sw.WriteLine(indent + "                    <tr><td>{0}<td>{1} m</tr>",
                 "Alt.", tp.altitude.ToString("f2", CultureInfo.InvariantCulture));
-            sw.WriteLine(ident + "                    <tr><td>{0}<td>{1} km/h</tr>",
+            sw.WriteLine(indent + "                    <tr><td>{0}<td>{1} km/h</tr>",
                 "Speed", tp.relSpeed.ToString("f2", CultureInfo.InvariantCulture));
-            sw.WriteLine(ident + "                    <tr><td>{0}<td>{1} °</tr>",
+            sw.WriteLine(indent + "                    <tr><td>{0}<td>{1} °</tr>",
                 "Course", tp.bearing.ToString("f0", CultureInfo.InvariantCulture));
-            sw.WriteLine(ident + "                    <tr><td>{0}<td>{1}</tr>",
+            sw.WriteLine(indent + "                    <tr><td>{0}<td>{1}</tr>",
                 "Elapsed time", tp.trackTimeSpan.ToString());
-            sw.WriteLine(ident + "                    <tr><td>{0}<td>{1} km</tr>",
+            sw.WriteLine(indent + "                    <tr><td>{0}<td>{1} km</tr>",
                 "Abs. distance", (tp.absDistance/1000d).ToString("f2",
                 CultureInfo.InvariantCulture));
-            sw.WriteLine(ident + "                    <tr><td>{0}<td>{1}</tr>",
+            sw.WriteLine(indent + "                    <tr><td>{0}<td>{1}</tr>",
                 "PDOP", tp.pdop.ToString("f2", CultureInfo.InvariantCulture));
-            sw.WriteLine(ident + "                    <tr><td>{0}<td>{1}</tr>",
+            sw.WriteLine(indent + "                    <tr><td>{0}<td>{1}</tr>",
                 "HDOP", tp.hdop.ToString("f2", CultureInfo.InvariantCulture));
-            sw.WriteLine(ident + "                    <tr><td>{0}<td>{1}</tr>",
+            sw.WriteLine(indent + "                    <tr><td>{0}<td>{1}</tr>",
                 "VDOP", tp.vdop.ToString("f2", CultureInfo.InvariantCulture));
-            sw.WriteLine(ident + "                    <tr><td>{0}<td>{1}</tr>",
+            sw.WriteLine(indent + "                    <tr><td>{0}<td>{1}</tr>",
                 "SatsInView", tp.satsInView.ToString());
-            sw.WriteLine(ident + "                </tbody>");
-            sw.WriteLine(ident + "            </table>");
-            sw.WriteLine(ident + "    ]]></description>");
-            sw.WriteLine(ident + "    <visibility>1</visibility>");
-            sw.WriteLine(ident + "    <styleUrl>");
-            sw.WriteLine(ident + "        #{0}", styleMap);
-            sw.WriteLine(ident + "    </styleUrl>");
-            sw.WriteLine(ident + "    <Style><LabelStyle><color>");
-            sw.WriteLine(ident + "        ffd355ba");
-            sw.WriteLine(ident + "    </color></LabelStyle>");
-            sw.WriteLine(ident + "    </Style>");
-            sw.WriteLine(ident + "    <Point>");
-            sw.WriteLine(ident + "        <coordinates>");
+            sw.WriteLine(indent + "                </tbody>");
+            sw.WriteLine(indent + "            </table>");
+            sw.WriteLine(indent + "    ]]></description>");
+            sw.WriteLine(indent + "    <visibility>1</visibility>");
+            sw.WriteLine(indent + "    <styleUrl>");
+            sw.WriteLine(indent + "        #{0}", styleMap);
+            sw.WriteLine(indent + "    </styleUrl>");
+            sw.WriteLine(indent + "    <Style><LabelStyle><color>");
+            sw.WriteLine(indent + "        ffd355ba");
+            sw.WriteLine(indent + "    </color></LabelStyle>");
+            sw.WriteLine(indent + "    </Style>");
+            sw.WriteLine(indent + "    <Point>");
+            sw.WriteLine(indent + "        <coordinates>");
             // The coordinates are longitude first, as KML requires, followed by altitude in
             // metres.
-            sw.WriteLine(ident + "            {0},{1},{2}", tp.pos.LngString(7),
+            sw.WriteLine(indent + "            {0},{1},{2}", tp.pos.LngString(7),
                 tp.pos.LatString(7),
                 tp.altitude.ToString("f2", CultureInfo.InvariantCulture));
-            sw.WriteLine(ident + "        </coordinates>");
-            sw.WriteLine(ident + "    </Point>");
-            sw.WriteLine(ident + "    <TimeStamp><when>{0}</when></TimeStamp>",
+            sw.WriteLine(indent + "        </coordinates>");
+            sw.WriteLine(indent + "    </Point>");
+            sw.WriteLine(indent + "    <TimeStamp><when>{0}</when></TimeStamp>",
                 tp.dateTime.ToLocalTime().ToString("yyyy-MM-dd'T'HH:mm:ss'Z'zzz", CultureInfo.InvariantCulture));
-            sw.WriteLine(ident + "</Placemark>");
+            sw.WriteLine(indent + "</Placemark>");
         }
 
         private static void AddFolderTrack(StreamWriter sw, KmlSettings settings,

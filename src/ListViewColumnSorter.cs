@@ -29,18 +29,18 @@ namespace FENVERIA {
         /// This method is inherited from the IComparer interface. It compares the two objects passed using a case insensitive comparison.
         public Int32 Compare(Object a, Object b) {
             // Cast the objects to be compared to ListViewItem objects.
-            String intA = ((ListViewItem)a).SubItems[sortColumn].Text;
+            String textA = ((ListViewItem)a).SubItems[sortColumn].Text;
             // Column 0 and column 3 text goes through Int32.Parse, so a non-numeric cell throws
             // out of the sort instead of comparing as unequal.
-            String intB = ((ListViewItem)b).SubItems[sortColumn].Text;
+            String textB = ((ListViewItem)b).SubItems[sortColumn].Text;
 
             Int32 compareResult = 0;
 
             if (sortOrder != SortOrder.None) {
                 if (sortColumn == 0) {
                     // Number in all cases
-                    Int32 aNum = Int32.Parse(intA);
-                    Int32 bNum = Int32.Parse(intB);
+                    Int32 aNum = Int32.Parse(textA);
+                    Int32 bNum = Int32.Parse(textB);
                     compareResult = aNum == bNum ? 0
                             : aNum < bNum ? -1 : 1;
                 } else if (sortColumn == 1) {
@@ -48,10 +48,10 @@ namespace FENVERIA {
                     Position posA;
                     // The latitude is paired with a dummy longitude so Position.TryParse sees a
                     // full "lat;lng" pair; an unparsable cell makes the pair compare equal.
-                    if (!Position.TryParse(intA + ";0.0", out posA))
+                    if (!Position.TryParse(textA + ";0.0", out posA))
                         return 0;
                     Position posB;
-                    if (!Position.TryParse(intB + ";0.0", out posB))
+                    if (!Position.TryParse(textB + ";0.0", out posB))
                         return 0;
 
                     Double pA = posA.LatDeg();
@@ -64,10 +64,10 @@ namespace FENVERIA {
                     Position posA;
                     // The dummy latitude comes first here because the cell holds the longitude
                     // half of the pair.
-                    if (!Position.TryParse("0.0;" + intA, out posA))
+                    if (!Position.TryParse("0.0;" + textA, out posA))
                         return 0;
                     Position posB;
-                    if (!Position.TryParse("0.0;" + intB, out posB))
+                    if (!Position.TryParse("0.0;" + textB, out posB))
                         return 0;
 
                     Double pA = posA.LngDeg();
@@ -77,22 +77,22 @@ namespace FENVERIA {
                             : pA < pB ? -1 : 1;
                 } else if (sortColumn == 3) {
                     // Number in all cases
-                    Int32 aNum = Int32.Parse(intA);
-                    Int32 bNum = Int32.Parse(intB);
+                    Int32 aNum = Int32.Parse(textA);
+                    Int32 bNum = Int32.Parse(textB);
                     compareResult = aNum == bNum ? 0
                             : aNum < bNum ? -1 : 1;
                 } else if (sortColumn == 4 || sortColumn == 5) {
                     // Sorting by device name and rate
-                    intA = ((ListViewItem)a).SubItems[4].Text
+                    textA = ((ListViewItem)a).SubItems[4].Text
                             + ((ListViewItem)a).SubItems[5].Text;
                     // Columns 4 and 5 are joined into one key, so sorting on either one orders by
                     // name and then rate together.
-                    intB = ((ListViewItem)b).SubItems[4].Text
+                    textB = ((ListViewItem)b).SubItems[4].Text
                             + ((ListViewItem)b).SubItems[5].Text;
 
                     // Compared case-insensitively, so names differing only in letter case sort as
                     // equal.
-                    compareResult = objectComparer.Compare(intA, intB);
+                    compareResult = objectComparer.Compare(textA, textB);
                 }
             }
             // Calculate correct return value based on object comparison

@@ -112,29 +112,29 @@ namespace FENVERIA
 
         private void LoadComPortList()
         {
-            DataTable montype = new DataTable("DtComPorts");
+            DataTable comPortTable = new DataTable("DtComPorts");
 
-            montype.Columns.Add(new DataColumn("ComDisplay", System.Type.GetType("System.String")));
-            montype.Columns.Add(new DataColumn("ComValue", System.Type.GetType("System.String")));
+            comPortTable.Columns.Add(new DataColumn("ComDisplay", System.Type.GetType("System.String")));
+            comPortTable.Columns.Add(new DataColumn("ComValue", System.Type.GetType("System.String")));
 
-            montype.Columns.Add(new DataColumn("ComDevName", System.Type.GetType("System.String")));
+            comPortTable.Columns.Add(new DataColumn("ComDevName", System.Type.GetType("System.String")));
 
 
             Tuple<string, string>[] ports = Utils.GetComPorts();
 
             foreach (var pair in ports)
             {
-                DataRow dr = montype.NewRow();
+                DataRow dr = comPortTable.NewRow();
                 dr["ComValue"] = pair.Value1;
                 dr["ComDevName"] = pair.Value2;
                 dr["ComDisplay"] = String.Format("{0} ({1})", pair.Value1, pair.Value2);
 
-                montype.Rows.Add(dr);
+                comPortTable.Rows.Add(dr);
             }
 
 
             string selectedValue = (string)cbComPort.SelectedValue;
-            cbComPort.DataSource = montype;
+            cbComPort.DataSource = comPortTable;
             cbComPort.DisplayMember = "ComDisplay";
             cbComPort.ValueMember = "ComValue";
             // Keeps the current selection across a refresh. Only when nothing is selected is the
@@ -330,13 +330,13 @@ namespace FENVERIA
             tbInfoLogVersion.Text = devInfo.logVersion;
             tbInfoMemoryID.Text = devInfo.flashID;
 
-            // Free share of the log in percent, despite the name: capacity 1000 and used 250 give
+            // Free share of the log in percent: capacity 1000 and used 250 give
             // 75.00 free and 25.00 used. A capacity of 0 yields NaN or infinity, which is shown as
             // text rather than thrown.
-            double tpUsedPct = 100.0 * (devInfo.logCapacity - devInfo.logUsed) / devInfo.logCapacity;
-            tbInfoTrackpointsUsed.Text = (100.0 - tpUsedPct).ToString("0.00");
+            double tpFreePct = 100.0 * (devInfo.logCapacity - devInfo.logUsed) / devInfo.logCapacity;
+            tbInfoTrackpointsUsed.Text = (100.0 - tpFreePct).ToString("0.00");
             tbInfoTrackpointsUsed.ForeColor = Color.Blue;
-            tbInfoTrackpointsFree.Text = tpUsedPct.ToString("0.00");
+            tbInfoTrackpointsFree.Text = tpFreePct.ToString("0.00");
             tbInfoTrackpointsFree.ForeColor = Color.Green;
 
             // An end address below the start address means the log has wrapped around its memory
@@ -645,15 +645,15 @@ namespace FENVERIA
                 TvNmeaInit();
 
             // Remove leading $ and checksum at end (3 last characters)
-            string sortedS = s.Substring(1, s.Length - 4);
-            string[] firstComma = sortedS.Split(',');
-            string nmeaType = firstComma[0];
+            string body = s.Substring(1, s.Length - 4);
+            string[] fields = body.Split(',');
+            string nmeaType = fields[0];
 
-            TvNmeaUpdateNode(nmeaType, s, firstComma);
+            TvNmeaUpdateNode(nmeaType, s, fields);
 
             // Additionally update node that holds sub-information, if any
             if (nmeaType == "GPGSV")
-                TvNmeaUpdateNode(nmeaType + firstComma[2], s, firstComma);
+                TvNmeaUpdateNode(nmeaType + fields[2], s, fields);
         }
 
         #endregion
@@ -823,8 +823,8 @@ namespace FENVERIA
 
         private void commandToolToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            CommandTool sdf = new CommandTool(wsg1000);
-            ShowDialog(sdf);
+            CommandTool cmdTool = new CommandTool(wsg1000);
+            ShowDialog(cmdTool);
         }
 
         private void BtnSetDeviceInfo_Click(object sender, EventArgs e)

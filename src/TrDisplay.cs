@@ -430,9 +430,9 @@ namespace FENVERIA {
                     PointF pfPos = coord.PointPixelToValue(new PointF(rect.X, y));
                     Position pos = new Position(pfPos.Y, pfPos.X);
                     Coord lat = pos.Lat();
-                    string XXX = lat.ToString(posFormat);
-                    Size strSz = TextRenderer.MeasureText(grfx, XXX, fontLabel, new Size(int.MaxValue,int.MaxValue), TextFormatFlags.NoPadding);
-                    grfx.DrawString(XXX, fontLabel, axisFontColor, rect.X - longLine - strSz.Width, y - strSz.Height / 2);
+                    string yStr = lat.ToString(posFormat);
+                    Size strSz = TextRenderer.MeasureText(grfx, yStr, fontLabel, new Size(int.MaxValue,int.MaxValue), TextFormatFlags.NoPadding);
+                    grfx.DrawString(yStr, fontLabel, axisFontColor, rect.X - longLine - strSz.Width, y - strSz.Height / 2);
 
                     // Now compute the distance between the last and this one
                     double dist;
@@ -445,14 +445,14 @@ namespace FENVERIA {
                         dist = lastPos.Distance(pos);
                     }
 
-                    XXX = dist.ToString("f1") + " m";
+                    yStr = dist.ToString("f1") + " m";
                     int strWidth = strSz.Width;
                     int strHeight = strSz.Height;
-                    strSz = TextRenderer.MeasureText(grfx, XXX, fontLabel, new Size(int.MaxValue,int.MaxValue), TextFormatFlags.NoPadding);
+                    strSz = TextRenderer.MeasureText(grfx, yStr, fontLabel, new Size(int.MaxValue,int.MaxValue), TextFormatFlags.NoPadding);
                     // The 0 m label is drawn above the latitude text and every other distance
                     // label below it, so the label at the bottom corner is not pushed outside the
                     // frame.
-                    grfx.DrawString(XXX, fontLabel, meterFontColor, rect.X - longLine - strWidth, y - strSz.Height / 2 - ((dist == 0) ? strHeight : -strHeight));
+                    grfx.DrawString(yStr, fontLabel, meterFontColor, rect.X - longLine - strWidth, y - strSz.Height / 2 - ((dist == 0) ? strHeight : -strHeight));
                 }
             }
         }
@@ -918,7 +918,7 @@ namespace FENVERIA {
         }
 
         protected override void OnKeyDown(KeyEventArgs e) {
-            float percLeft = 10.0f;
+            float percShift = 10.0f;
             float percZoom = 10.0f;
 
             switch(e.KeyCode) {
@@ -962,7 +962,7 @@ namespace FENVERIA {
 
                 case Keys.Up:
                     if(modShift == true) {
-                        this.coord.ShiftByPercent(0, -percLeft);
+                        this.coord.ShiftByPercent(0, -percShift);
                         this.Invalidate();
                     }
                     else {
@@ -971,7 +971,7 @@ namespace FENVERIA {
                     break;
                 case Keys.Down:
                     if(modShift == true) {
-                        this.coord.ShiftByPercent(0, percLeft);
+                        this.coord.ShiftByPercent(0, percShift);
                         this.Invalidate();
                     }
                     else {
@@ -982,7 +982,7 @@ namespace FENVERIA {
                     if(modShift == true) {
                         // With Shift, the arrows pan by 10 %. The signs are opposite to the arrow
                         // direction, as shown here.
-                        this.coord.ShiftByPercent(percLeft, 0);
+                        this.coord.ShiftByPercent(percShift, 0);
                         this.Invalidate();
                     }
                     else {
@@ -991,7 +991,7 @@ namespace FENVERIA {
                     break;
                 case Keys.Right:
                     if(modShift == true) {
-                        this.coord.ShiftByPercent(-percLeft, 0);
+                        this.coord.ShiftByPercent(-percShift, 0);
                         this.Invalidate();
                     }
                     else {

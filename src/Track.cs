@@ -759,11 +759,11 @@ namespace FENVERIA
                     }
                     if (startSecInTr > searchSec)
                     {
-                        ulong fallback1 = (ulong)Math.Round(trackPoints[tpIdx - 1].trackTimeSpan.TotalSeconds);
+                        ulong prevSec = (ulong)Math.Round(trackPoints[tpIdx - 1].trackTimeSpan.TotalSeconds);
                         // If the previous raw point rounds to the same second as this one, this
                         // cannot happen in this branch, because startSecInTr would then not exceed
                         // searchSec.
-                        double percent = ((double)(searchSec - fallback1)) / (double)(startSecInTr - fallback1);
+                        double percent = ((double)(searchSec - prevSec)) / (double)(startSecInTr - prevSec);
                         reducedTrackPoints.Add(TpCalcTrackPoint(trackPoints[tpStartIdx], reducedTrackPoints.Count > 0 ? reducedTrackPoints[reducedTrackPoints.Count - 1] : null, trackPoints[tpIdx - 1], trackPoints[tpIdx], percent, reducedTrackPoints.Count));
                         tpSearchStart = tpIdx;
                         break;
@@ -806,12 +806,12 @@ namespace FENVERIA
                     }
                     if (searchSec < startSecInTr)
                     {
-                        ulong fallback1 = ((ulong)trackPoints[tpIdx - 1].trackTimeSpan.TotalSeconds);
-                        double fallback2 = trackPoints[tpIdx - 1].altitude;
-                        double percent = ((double)(searchSec - fallback1)) / (double)(startSecInTr - fallback1);
+                        ulong prevSec = ((ulong)trackPoints[tpIdx - 1].trackTimeSpan.TotalSeconds);
+                        double prevAlt = trackPoints[tpIdx - 1].altitude;
+                        double percent = ((double)(searchSec - prevSec)) / (double)(startSecInTr - prevSec);
                         // The interpolated altitude is rounded to whole units. An exact match
                         // keeps the raw value unrounded.
-                        now = (int)Math.Round(fallback2 + ((myAlt - fallback2) * percent));
+                        now = (int)Math.Round(prevAlt + ((myAlt - prevAlt) * percent));
                         tpSearchStart = tpIdx;
                         break;
                     }
@@ -863,10 +863,10 @@ namespace FENVERIA
                     }
                     if (searchDist < distInTr)
                     {
-                        double fallback1 = trackPoints[tpIdx - 1].absDistance;
-                        double fallback2 = trackPoints[tpIdx - 1].altitude;
-                        double percent = (searchDist - fallback1) / (double)(distInTr - fallback1);
-                        now = (int)Math.Round(fallback2 + ((myAlt - fallback2) * percent));
+                        double prevDist = trackPoints[tpIdx - 1].absDistance;
+                        double prevAlt = trackPoints[tpIdx - 1].altitude;
+                        double percent = (searchDist - prevDist) / (double)(distInTr - prevDist);
+                        now = (int)Math.Round(prevAlt + ((myAlt - prevAlt) * percent));
                         tpSearchStart = tpIdx;
                         break;
                     }

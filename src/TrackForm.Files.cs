@@ -595,24 +595,24 @@ namespace FENVERIA {
 		private void DgvBeginUpdate() {
 			// Suspending selection handling lets bulk changes to the grid run without refreshing
 			// map, display and stats for every row.
-			ignoreLvTrackSelectionChanged = true;
+			ignoreDgvTrackSelectionChanged = true;
 			dgvTrack.SuspendLayout();
 		}
 		//===============================================================================
 		private void DgvEndUpdate() {
 			dgvTrack.ResumeLayout();
-			ignoreLvTrackSelectionChanged = false;
+			ignoreDgvTrackSelectionChanged = false;
 			// Runs one selection update at the end to catch up on changes made while suppressed.
 			DgvSelectionChanged();
 		}
 		//===============================================================================
 		private void DgvSelectionChanged() {
-			if (ignoreLvTrackSelectionChanged) { return; }
+			if (ignoreDgvTrackSelectionChanged) { return; }
 
 			try {
 				// The flag is set during the update so grid changes made inside it do not re-enter
 				// this method.
-				ignoreLvTrackSelectionChanged = true;
+				ignoreDgvTrackSelectionChanged = true;
 				this.Cursor = Cursors.WaitCursor;
 
 				int num = dgvTrack.SelectedRows.Count;
@@ -653,14 +653,14 @@ namespace FENVERIA {
 					}
 				}
 			} finally {
-				ignoreLvTrackSelectionChanged = false;
+				ignoreDgvTrackSelectionChanged = false;
 				this.Cursor = Cursors.Default;
 			}
 		}
 
 		//===============================================================================
 		private void dgvTrack_SelectionChanged(object sender, EventArgs e) {
-			if (!ignoreLvTrackSelectionChanged) { DgvSelectionChanged(); }
+			if (!ignoreDgvTrackSelectionChanged) { DgvSelectionChanged(); }
 		}
 
 

@@ -45,9 +45,9 @@ namespace FENVERIA {
 
 				
 				// Delete the trackpoints now
-				this.actionFromLvTrack = true;
+				this.actionFromDgvTrack = true;
 				this.DeletePoints(deleteAt);
-				this.actionFromLvTrack = false;
+				this.actionFromDgvTrack = false;
 			}
 			finally {
 				this.tsStatusText.Text += " Ready!";
@@ -361,14 +361,14 @@ namespace FENVERIA {
 				}
 
 			// Find AltColumn and 3dColumn
-			int altixDx = -1;
-			int _3dColumnIdx = -1;
+			int altColIdx = -1;
+			int waypointColIdx = -1;
 			foreach(DataGridViewColumn col in dgvTrack.Columns) {
 				if ((TrackColType)col.Tag == TrackColType.Altitude) {
-					altixDx = col.Index;
+					altColIdx = col.Index;
 					}
 				else if ((TrackColType)col.Tag == TrackColType.Waypoint) {
-					_3dColumnIdx = col.Index;
+					waypointColIdx = col.Index;
 					}
 				}
 			
@@ -396,22 +396,22 @@ namespace FENVERIA {
 						tp.modified = true;
 						}
 					// Update altitude column and 3D column
-					if (altixDx >= 0) {
-						dgvTrack.InvalidateColumn(altixDx);
+					if (altColIdx >= 0) {
+						dgvTrack.InvalidateColumn(altColIdx);
 						}
-					if (_3dColumnIdx >= 0) {
-						dgvTrack.InvalidateColumn(_3dColumnIdx);
+					if (waypointColIdx >= 0) {
+						dgvTrack.InvalidateColumn(waypointColIdx);
 						}
 					}
 				else {
 					this.curTrack[idx].altitude = newAlt;
 					this.curTrack[idx].modified = true;
 					// Update altitude column and 3D column
-					if (altixDx >= 0) {
-						dgvTrack.InvalidateCell(altixDx, idx);
+					if (altColIdx >= 0) {
+						dgvTrack.InvalidateCell(altColIdx, idx);
 						}
-					if (_3dColumnIdx >= 0) {
-						dgvTrack.InvalidateCell(_3dColumnIdx, idx);
+					if (waypointColIdx >= 0) {
+						dgvTrack.InvalidateCell(waypointColIdx, idx);
 						}
 					}
 

@@ -44,11 +44,11 @@ namespace FENVERIA
         /// The action flags start as false and are plain fields, not thread-safe, so they are meant
         /// to be set and read on the UI thread only.
         /// </summary>
-        private bool actionFromLvTrack;
+        private bool actionFromDgvTrack;
         /// <summary>
         /// Set explicitly to false, the same as the default for a bool field.
         /// </summary>
-        private bool ignoreLvTrackSelectionChanged = false;
+        private bool ignoreDgvTrackSelectionChanged = false;
 
         private bool actionFromTrDisplay;
         private bool actionFromGoogle;

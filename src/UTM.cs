@@ -379,13 +379,13 @@ namespace FENVERIA
             {
                 // Band X is 12 degrees tall (72 to 84), so it cannot come from the 8-degree
                 // formula.
-                utmYZone = cArray[19];
+                utmYZone = bandLetters[19];
             }
             else
             {
                 // For example, latitude 52 gives (52+80)/8 = 16.5, which truncates to 16, and that
                 // index is U.
-                utmYZone = cArray[(int)((lat + 80.0) / 8.0)];
+                utmYZone = bandLetters[(int)((lat + 80.0) / 8.0)];
             }
 
             double phi = lat * deg2rad; // /* Latitude in radians */
@@ -428,9 +428,9 @@ namespace FENVERIA
             double p1 = rho * Math.Cos(phi) * ok;
             double p3 = rho * (Math.Cos(phi) * Math.Cos(phi) * Math.Cos(phi)) * (1.0 - (tanphi * tanphi) + eta) / 6.0;
             double FALSE_EASTING = 500000.0;
-            double répétons = d_l * p1 + d_l * d_l * d_l * p3;
+            double eastingOffset = d_l * p1 + d_l * d_l * d_l * p3;
             // The 0.5 rounds the result rather than truncating it, because later reads truncate.
-            easting = FALSE_EASTING + répétons + 0.5; // adding 0.5 ensures rounding (not truncation) to the lower integer
+            easting = FALSE_EASTING + eastingOffset + 0.5; // adding 0.5 ensures rounding (not truncation) to the lower integer
 
             // The northing is capped so that it stays within 7 digits.
             if (northing >= 9999999.0) // within 1 meter of the exact value, round-down
@@ -444,7 +444,7 @@ namespace FENVERIA
             LatLonToUtm(WGS84_A, WGS84_F, out utmXZone, out utmYZone, out easting, out northing, lat, lon);
         }
 
-        private static char[] cArray = new char[20]
+        private static char[] bandLetters = new char[20]
         {
             'C',
             'D',

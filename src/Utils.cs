@@ -390,22 +390,22 @@ namespace FENVERIA
 
       // The rows are the north, east and down unit vectors expressed in ECEF. Element [1,2] stays
       // 0 from the array allocation.
-      double[,] dcmeining = new double[3,3];
-      dcmeining[0,0] = -sp * cl;
-      dcmeining[0,1] = -sp * sl;
-      dcmeining[0,2] = cp;
+      double[,] dcm = new double[3,3];
+      dcm[0,0] = -sp * cl;
+      dcm[0,1] = -sp * sl;
+      dcm[0,2] = cp;
 
-      dcmeining[1,0] = -sl;
-      dcmeining[1,1] = cl;
+      dcm[1,0] = -sl;
+      dcm[1,1] = cl;
 
-      dcmeining[2,0] = -cp * cl;
-      dcmeining[2,1] = -cp * sl;
-      dcmeining[2,2] = -sp;
+      dcm[2,0] = -cp * cl;
+      dcm[2,1] = -cp * sl;
+      dcm[2,2] = -sp;
 
       // transform input ecef vector to ned reference system
-      north = dcmeining[0,0]*x + dcmeining[0,1]*y + dcmeining[0,2]*z;
-      east  = dcmeining[1,0]*x + dcmeining[1,1]*y + dcmeining[1,2]*z;
-      down  = dcmeining[2,0]*x + dcmeining[2,1]*y + dcmeining[2,2]*z;
+      north = dcm[0,0]*x + dcm[0,1]*y + dcm[0,2]*z;
+      east  = dcm[1,0]*x + dcm[1,1]*y + dcm[1,2]*z;
+      down  = dcm[2,0]*x + dcm[2,1]*y + dcm[2,2]*z;
 
       // invert sign of down component...
       down = -down;
@@ -424,22 +424,22 @@ namespace FENVERIA
       double cl = Math.Cos( lng );
       double sl = Math.Sin( lng );
 
-      double[,] dcmeining = new double[3,3];
-      dcmeining[0,0] = -sp * cl;
-      dcmeining[0,1] = -sp * sl;
-      dcmeining[0,2] = cp;
+      double[,] dcm = new double[3,3];
+      dcm[0,0] = -sp * cl;
+      dcm[0,1] = -sp * sl;
+      dcm[0,2] = cp;
 
-      dcmeining[1,0] = -sl;
-      dcmeining[1,1] = cl;
+      dcm[1,0] = -sl;
+      dcm[1,1] = cl;
 
-      dcmeining[2,0] = -cp * cl;
-      dcmeining[2,1] = -cp * sl;
-      dcmeining[2,2] = -sp;
+      dcm[2,0] = -cp * cl;
+      dcm[2,1] = -cp * sl;
+      dcm[2,2] = -sp;
 
       // transform input ned vector to ecef reference system
-      x = dcmeining[0,0]*north + dcmeining[1,0]*east + dcmeining[2,0]*down;
-      y = dcmeining[0,1]*north + dcmeining[1,1]*east + dcmeining[2,1]*down;
-      z = dcmeining[0,2]*north + dcmeining[1,2]*east + dcmeining[2,2]*down;
+      x = dcm[0,0]*north + dcm[1,0]*east + dcm[2,0]*down;
+      y = dcm[0,1]*north + dcm[1,1]*east + dcm[2,1]*down;
+      z = dcm[0,2]*north + dcm[1,2]*east + dcm[2,2]*down;
     } // NEDtoECEF
 
 
@@ -569,13 +569,12 @@ namespace FENVERIA
       double B = uSq/1024 * (256+uSq*(-128+uSq*(74-47*uSq)));
       double deltaSigma = B*sinSigm*(cos2Sigm+B/4*(cosSigm*(-1+2*Math.Pow(cos2Sigm,2) )-
         B/6*cos2Sigm*(-3+4*Math.Pow(sinSigm,2))*(-3+4*Math.Pow(cos2Sigm,2))));
-      // Despite the name, this is metres.
-      double distKm = (b*A*(sigm-deltaSigma))*1000;
+      double distMeters = (b*A*(sigm-deltaSigma))*1000;
       // Uses the converged lambda, not L, for the forward azimuth.
       double initialBearingRad = Math.Atan2(cosU2*Math.Sin(lambda),  cosU1*sinU2-sinU1*cosU2*Math.Cos(lambda));
       double initialBearing = (360 + Utils.RadToDeg(initialBearingRad)) % 360.0;
 
-      retVal.Add( distKm );
+      retVal.Add( distMeters );
       retVal.Add( initialBearing );
       return retVal;
     } // CalcVincentyDistance()
@@ -658,10 +657,10 @@ namespace FENVERIA
         try
         {
           // get time zone and convert to local from given utc
-          PublicDomain.TzTimeZone TimeZone = PublicDomain.TzTimeZone.GetTimeZone( timeZoneId );
+          PublicDomain.TzTimeZone tz = PublicDomain.TzTimeZone.GetTimeZone( timeZoneId );
           // The offset is local minus UTC at the given instant, so it includes daylight saving
           // time then. For example, a position in Germany in summer gives +02:00.
-          DateTime localDate = TimeZone.ToLocalTime( utcDate );
+          DateTime localDate = tz.ToLocalTime( utcDate );
 
           // calculate difference of resulting date
           utcOffset = localDate - utcDate;

@@ -581,7 +581,7 @@ namespace FENVERIA
         private bool GetLogString(string prefix, out string result)
         {
             // Read lines from serial port until search pattern found or read error occurred (timeout)
-            string[] forward;
+            string[] fields;
             // Lines that do not contain the prefix, such as echoes or leftover output, are
             // skipped. A null or empty prefix accepts the first line. Only a read timeout ends the
             // search.
@@ -595,9 +595,9 @@ namespace FENVERIA
                 // Check if prefix found
             } while (prefix != null && prefix.Length > 0 && !result.Contains(prefix));
             // Found log value, extract from end of line
-            forward = result.Split(new char[] { ',' });
+            fields = result.Split(new char[] { ',' });
             // Example: "@AL,5,1,2048" yields "2048". A reply with no comma yields the whole line.
-            result = forward.GetValue(forward.GetUpperBound(0)).ToString().Trim();
+            result = fields.GetValue(fields.GetUpperBound(0)).ToString().Trim();
 
             return true;
         }
@@ -1769,7 +1769,7 @@ namespace FENVERIA
                 int bytes = devInfo.logUsed * trackPointBytes;
                 bytesRemaining = bytes;
                 // Track ring buffer index
-                int trackIdx = devInfo.logStart;
+                int readAddr = devInfo.logStart;
                 // Internal attempt counter
                 int tries = 0;
                 // Retries per data set
@@ -1793,7 +1793,7 @@ namespace FENVERIA
                     int rdSize = Math.Min(bytesRemaining, LogBlockSize);
                     // Blocks are requested by the device's ring index, not by position in the
                     // output buffer.
-                    WriteLine("@AL,5,3,{0:d}", trackIdx);
+                    WriteLine("@AL,5,3,{0:d}", readAddr);
                     // Read block
                     if (!ReadBytes(data, (int)totalRead, rdSize, timeoutSec * 1000))
                     {
@@ -1818,7 +1818,7 @@ namespace FENVERIA
                     String[] fields = buffer.Split(',');
                     // Accepted only when the trailer is "@AL,CS,<xor hex>,<index>" and the index
                     // matches the one requested.
-                    if (fields.Length != 4 || !fields[0].Equals("@AL") || !fields[1].Equals("CS") || !CheckChecksum(data, (int)totalRead, rdSize, fields[2]) || !fields[3].Equals(trackIdx.ToString()))
+                    if (fields.Length != 4 || !fields[0].Equals("@AL") || !fields[1].Equals("CS") || !CheckChecksum(data, (int)totalRead, rdSize, fields[2]) || !fields[3].Equals(readAddr.ToString()))
                     {
                         continue;
                     }
@@ -1829,7 +1829,7 @@ namespace FENVERIA
                     bytesRemaining -= rdSize;
                     // Jumps to logAreaStart once the next index would reach logAreaEnd. A block
                     // that reaches past the area end is not split.
-                    trackIdx = ((trackIdx + rdSize) < devInfo.logAreaEnd) ? (trackIdx + rdSize) : (devInfo.logAreaStart);
+                    readAddr = ((readAddr + rdSize) < devInfo.logAreaEnd) ? (readAddr + rdSize) : (devInfo.logAreaStart);
 
                     if (!CallReadLogCallback((int)(totalRead / 16), bytes / trackPointBytes))
                     {

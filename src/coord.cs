@@ -624,7 +624,7 @@ public struct Coord : IComparable, IConvertible, IFormattable
             str = str.TrimStart(new char[] { '-' });
         }
 
-        String removeChars = ""; 
+        String keepChars = ""; 
         // The characters of both the invariant culture and the current culture are collected, so
         // text with either dot or comma decimals gets through.
         var formats = new System.Globalization.NumberFormatInfo[2];
@@ -634,22 +634,22 @@ public struct Coord : IComparable, IConvertible, IFormattable
             var testList = new String[] { format.PositiveSign, format.NegativeSign, format.NumberDecimalSeparator, format.NumberGroupSeparator };
             for (int ii = 0; ii < testList.Length; ii++) {
                 var testStr = testList[ii];
-                if (!removeChars.Contains(testStr)) {
-                    removeChars += testStr;
+                if (!keepChars.Contains(testStr)) {
+                    keepChars += testStr;
                 }
             }
 
             // Native digits are added so that numbers in the local digit set are not stripped out.
             foreach (var digit in format.NativeDigits) {
-                if (!removeChars.Contains(digit)) {
-                    removeChars += digit;
+                if (!keepChars.Contains(digit)) {
+                    keepChars += digit;
                 }
             }
         }
 
-        // removeChars is used as the set of characters to keep. Everything else is dropped,
+        // Only keepChars and spaces are kept. Everything else is dropped,
         // including °, ' and ". So "43° 25' 01.00\"" becomes "43 25 01.00".
-        str = Regex.Replace(str, @"[^" + removeChars + @" ]", "");
+        str = Regex.Replace(str, @"[^" + keepChars + @" ]", "");
         // The number of space-separated parts picks the form. Repeated spaces produce empty parts,
         // which change the count or make a part fail to parse.
         string[] parts = str.Split(new char[] { ' ' });
