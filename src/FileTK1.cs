@@ -98,10 +98,10 @@ namespace FENVERIA {
 
 			// This is where the track index starts, and it is written to header offset 140. For
 			// example, 100 points give 1024 + 1600 = 2624.
-			long dataLength = HeaderLength + (numTKPoints * 16);
+			long dataLength = HeaderLength + (numTKPoints * trackPointBytes);
 			// For example, 2 tracks with 100 points in total need 1024 + 1600 + 2 * 24 = 2672
 			// bytes.
-			long fileLength = HeaderLength + (numTKPoints * 16) + (numTracksToSave * FooterLength);
+			long fileLength = HeaderLength + (numTKPoints * trackPointBytes) + (numTracksToSave * FooterLength);
 
 			// Header device fields are taken from the first saved track only.
 			Track first = ts[startIdx];
@@ -164,7 +164,7 @@ namespace FENVERIA {
 			long[] trackAddr = new long[numTracksToSave];
 			if (trackData != null) {
 				// TrackData has been provided, as we may hopefully assume has already been encoded to simple TK1 data format
-				if (trackData.Length != numTKPoints * 16) {
+				if (trackData.Length != numTKPoints * trackPointBytes) {
 					// Corrupt trackData
 					return null;
 				}
@@ -173,7 +173,7 @@ namespace FENVERIA {
 				long offset2 = offset;
 				for (int j = startIdx; j <= endIdx; j++) {
 					trackAddr[j - startIdx] = offset2;
-					offset2 += ts[j].Count * 16;
+					offset2 += ts[j].Count * trackPointBytes;
 				}
 				CopyFromTo(trackData, buf, ref offset); // No encoding
 			} else {
@@ -234,7 +234,7 @@ namespace FENVERIA {
 
 			header.logVersion = BitConverter.ToSingle(buf, 16).ToString("0.0", CultureInfo.InvariantCulture);
 			header.swVersion = BitConverter.ToSingle(buf, 20).ToString("0.000", CultureInfo.InvariantCulture);
-			header.hwVersion = BitConverter.ToSingle(buf, FooterLength).ToString("0.000", CultureInfo.InvariantCulture);
+			header.hwVersion = BitConverter.ToSingle(buf, 24).ToString("0.000", CultureInfo.InvariantCulture);
 			header.flashID = BitConverter.ToUInt16(buf, 28).ToString("X4", CultureInfo.InvariantCulture);
 			header.dataLength = BitConverter.ToUInt16(buf, 30);
 			header.deviceName = FileTK.GetAsciiString(buf, 40, 20);
@@ -264,7 +264,7 @@ namespace FENVERIA {
 				trackInfo.dataAddr = BitConverter.ToUInt16(buf, trackInfo.baseAddr + 4);
 				trackInfo.numPoints = BitConverter.ToUInt16(buf, trackInfo.baseAddr + 8);
 				trackInfo.duration = BitConverter.ToUInt16(buf, trackInfo.baseAddr + 12);
-				trackInfo.distance = (double)BitConverter.ToDouble(buf, trackInfo.baseAddr + 16);
+				trackInfo.distance = BitConverter.ToDouble(buf, trackInfo.baseAddr + 16);
 
 				header.trackInfoList.Add(trackInfo);
 			}

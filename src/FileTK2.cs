@@ -46,7 +46,7 @@ namespace FENVERIA {
             Track       track = ts[idx];            
 
             // Header plus 16 bytes per point, e.g. 100 points give 1024 + 1600 = 2624 bytes.
-            byte [] tk2 = new byte[HeaderLength + track.Count*16];
+            byte [] tk2 = new byte[HeaderLength + track.Count*trackPointBytes];
             long offset = 0;
             
             // Version 2 Header  must match exactly

@@ -208,9 +208,8 @@ namespace FENVERIA
                     // Limits are written with one decimal in invariant culture and separated by
                     // ';'. For example, 20 and 40 become "20.0;40.0". This matches the invariant
                     // Double.Parse in FromOptions.
-                    double v = limit;
                     sb.AppendFormat("{0}{1}", (sb.Length > 0) ? ";" : "",
-                        v.ToString("0.0", CultureInfo.InvariantCulture));
+                        limit.ToString("0.0", CultureInfo.InvariantCulture));
                 }
                 om.SetValue(section, "SpeedTrackLimits", sb.ToString());
                 sb.Length = 0;
@@ -954,7 +953,7 @@ namespace FENVERIA
                     // Negative values are treated as the configured minimum, so a missing fix
                     // plots as the minimum instead of below the ground.
                     double pdop = (tp.pdop<0)? settings.pdopAboveTrackMin
-                        : (double)tp.pdop;
+                        : tp.pdop;
                     double quot;
                     // When min is less than max, the value rises linearly from min to max.
                     // Otherwise the scale is inverted so that lower values plot higher. With the
@@ -981,7 +980,7 @@ namespace FENVERIA
                 delegate (Track tr, TrackPoint tp)
                 {
                     double hdop = (tp.hdop<0)? settings.hdopAboveTrackMin
-                        : (double)tp.hdop;
+                        : tp.hdop;
                     double quot;
                     // The same rule applies as for PDOP. The defaults (99, 0) invert the scale so
                     // that a good HDOP stands high.
@@ -1005,7 +1004,7 @@ namespace FENVERIA
                 delegate (Track tr, TrackPoint tp)
                 {
                     double vdop = (tp.vdop<0)? settings.vdopAboveTrackMin
-                        : (double)tp.vdop;
+                        : tp.vdop;
                     double quot;
                     // The same rule applies as for PDOP. The defaults (99, 0) invert the scale so
                     // that a good VDOP stands high.

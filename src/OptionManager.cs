@@ -524,8 +524,7 @@ namespace FENVERIA
             {
                 // Only a missing entry falls back to defVal. A stored name that Enum.Parse does
                 // not recognise throws.
-                object res = Enum.Parse(enumType, list[0]);
-                return res;
+                return Enum.Parse(enumType, list[0]);
             }
             else
                 return defVal;

@@ -135,8 +135,7 @@ namespace FENVERIA
             Vector3 proj = p.OrthogonalProjection(v1, v2, Vector3.ProjectionType.Infinite);
             // Y and X are swapped back into (latitude, longitude) order for the Position
             // constructor.
-            double dist = Math.Abs(this.Distance(new Position(proj.Y, proj.X)));
-            return dist;
+            return Math.Abs(this.Distance(new Position(proj.Y, proj.X)));
         }
         #endregion
 

@@ -652,8 +652,7 @@ namespace FENVERIA {
         private RectangleF SelPointRect(TrackPoint tp) {
             float size = 15;
             PointF pf = coord.PositionToPointValue(tp.pos);
-            RectangleF r = new RectangleF(pf.X - size / 2.0f, pf.Y - size / 2.0f, size, size);
-            return r;
+            return new RectangleF(pf.X - size / 2.0f, pf.Y - size / 2.0f, size, size);
         }
 
         private List<TrackPoint> PointsAtPosition(Point pt) {

@@ -460,13 +460,12 @@ namespace FENVERIA
         }
         public string TimeStr(DateTime dt, bool full)
         {
-            string str = dt.ToString("yyyy_MM_dd" + (full ? "T" : " ") + "HH:mm:ss.fff")
+            return dt.ToString("yyyy_MM_dd" + (full ? "T" : " ") + "HH:mm:ss.fff")
                        + (full ? "Z" : " ")
                        + (timeZoneOffset.TotalMinutes < 0 ? "-" : "+")
                        + Math.Abs(timeZoneOffset.Hours).ToString("d2")
                        + ":" 
                        + Math.Abs(timeZoneOffset.Minutes).ToString("d2");
-            return str;
         }
 
         public TimeSpan Duration
@@ -853,7 +852,7 @@ namespace FENVERIA
                 int tpIdx;
                 for (tpIdx = tpSearchStart; tpIdx <= endPoint; tpIdx++) // <= because it should work outside of the loop
                 {
-                    double distInTr = (double)trackPoints[tpIdx].absDistance;
+                    double distInTr = trackPoints[tpIdx].absDistance;
                     double myAlt = trackPoints[tpIdx].altitude;
                     if (searchDist == distInTr)
                     {
@@ -865,7 +864,7 @@ namespace FENVERIA
                     {
                         double prevDist = trackPoints[tpIdx - 1].absDistance;
                         double prevAlt = trackPoints[tpIdx - 1].altitude;
-                        double percent = (searchDist - prevDist) / (double)(distInTr - prevDist);
+                        double percent = (searchDist - prevDist) / (distInTr - prevDist);
                         now = (int)Math.Round(prevAlt + ((myAlt - prevAlt) * percent));
                         tpSearchStart = tpIdx;
                         break;

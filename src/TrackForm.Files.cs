@@ -43,9 +43,8 @@ namespace FENVERIA {
 			if (File.Exists(tmpFile)) {
 				using (FileStream fs = File.Open(tmpFile, FileMode.Open, FileAccess.Read)) {
 					if (fs == null) { return null; }
-					Stream s = fs;
-					ret = FileGPX.Decode(s, out _, out _);
-					s.Close();
+					ret = FileGPX.Decode(fs, out _, out _);
+					fs.Close();
 				}
 				// The temp file has a fixed name, so it is deleted after reading; otherwise a
 				// later failed run would read this stale result.
@@ -151,11 +150,10 @@ namespace FENVERIA {
 			var vfilt = filters[filterIdx - 1];
 			switch (vfilt.Value1) {
 				case TrackFileFormat.GPSBABEL:
-					var vifilt = filters[filterIdx - 1];
 					// Value3 is the position in the GPSbabelDefinitions list, not in the filter
 					// list, because definitions with an empty name are skipped when filters are
 					// built.
-					int importerIdx = vifilt.Value3;
+					int importerIdx = vfilt.Value3;
 					// A definition is "name|extension|args"; field 2 is a format string where {0}
 					// is the input file and {1} the temporary GPX file.
 					string[] importer = importers[importerIdx].Split('|');

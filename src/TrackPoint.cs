@@ -210,9 +210,7 @@ namespace FENVERIA
             // segment, so points past either end still get their perpendicular distance.
             Vector3 proj = point.OrthogonalProjection(p1, p2, Vector3.ProjectionType.Infinite);
             Vector3 paraVec = point - proj;   // this vector is parallel to the distance vector
-            double dist = paraVec.Magnitude;
-
-            return dist;
+            return paraVec.Magnitude;
         }
 
         public object Clone()

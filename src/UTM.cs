@@ -340,7 +340,7 @@ namespace FENVERIA
 
             double t = sin_sphi / cos_sphi;
             double eta = E2 * (cos_sphi * cos_sphi);
-            double FALSE_EASTING = 500000.0;
+            double FALSE_EASTING = fe;
             double delta_et = easting - FALSE_EASTING;
 
             x = t / (2.0d * dd0 * nu * ok * ok);
@@ -427,7 +427,7 @@ namespace FENVERIA
             /*  Compute Easting  */
             double p1 = rho * Math.Cos(phi) * ok;
             double p3 = rho * (Math.Cos(phi) * Math.Cos(phi) * Math.Cos(phi)) * (1.0 - (tanphi * tanphi) + eta) / 6.0;
-            double FALSE_EASTING = 500000.0;
+            double FALSE_EASTING = fe;
             double eastingOffset = d_l * p1 + d_l * d_l * d_l * p3;
             // The 0.5 rounds the result rather than truncating it, because later reads truncate.
             easting = FALSE_EASTING + eastingOffset + 0.5; // adding 0.5 ensures rounding (not truncation) to the lower integer

@@ -33,7 +33,7 @@ namespace FENVERIA
         double cut = Math.Pow( 10, decDigits );
         // Splitting off the integer part first keeps the scaled product small. Only the fraction
         // is multiplied by 10^decDigits, so large values keep their precision.
-        double div = (double) Math.Truncate( value ) ;
+        double div = Math.Truncate( value ) ;
         return div + ( Math.Truncate( ( value - div ) * cut ) / cut );
     }
 
@@ -190,9 +190,7 @@ namespace FENVERIA
 
       // The callback and data arguments are unused here. GetThumbnailImage requires them but
       // ignores them.
-      System.Drawing.Image NewImage = FullsizeImage.GetThumbnailImage( NewWidth, NewHeight, null, IntPtr.Zero );
-
-      return NewImage;
+      return FullsizeImage.GetThumbnailImage( NewWidth, NewHeight, null, IntPtr.Zero );
     } // ResizeImage
 
 

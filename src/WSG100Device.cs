@@ -1831,7 +1831,7 @@ namespace FENVERIA
                     // that reaches past the area end is not split.
                     readAddr = ((readAddr + rdSize) < devInfo.logAreaEnd) ? (readAddr + rdSize) : (devInfo.logAreaStart);
 
-                    if (!CallReadLogCallback((int)(totalRead / 16), bytes / trackPointBytes))
+                    if (!CallReadLogCallback((int)(totalRead / trackPointBytes), bytes / trackPointBytes))
                     {
                         // A bare "@AL" is sent to the device when the user aborts a download.
                         WriteLine("@AL");

@@ -86,7 +86,7 @@ namespace FENVERIA
         curSeqNo = 0;
         inTransmission = true;
       }
-      if (!Encode(buffer, bufferLength, (byte)(++curSeqNo)))
+      if (!Encode(buffer, bufferLength, ++curSeqNo))
       {
         inTransmission = false;
         return null;

@@ -854,7 +854,7 @@ public struct Coord : IComparable, IConvertible, IFormattable
     }
 
     public double ToDouble(IFormatProvider provider) {
-        return (double)this.TotalDegrees;
+        return this.TotalDegrees;
     }
 
     public DateTime ToDateTime(IFormatProvider provider) {
@@ -863,11 +863,11 @@ public struct Coord : IComparable, IConvertible, IFormattable
     }
 
     public float ToSingle(IFormatProvider provider) {
-        return (float)(double)this.TotalDegrees;
+        return (float)this.TotalDegrees;
     }
 
     public bool ToBoolean(IFormatProvider provider) {
-        return (double)this.TotalDegrees != 0;
+        return this.TotalDegrees != 0;
     }
 
     public int ToInt32(IFormatProvider provider) {
@@ -887,7 +887,7 @@ public struct Coord : IComparable, IConvertible, IFormattable
     }
 
     public decimal ToDecimal(IFormatProvider provider) {
-        return (decimal)(double)this.TotalDegrees;
+        return (decimal)this.TotalDegrees;
     }
 
     public byte ToByte(IFormatProvider provider) {
@@ -908,7 +908,7 @@ public struct Coord : IComparable, IConvertible, IFormattable
     }
 
     public object ToType(Type conversionType, IFormatProvider provider) {
-        return Convert.ChangeType((decimal)(double)this.TotalDegrees, conversionType, provider);
+        return Convert.ChangeType((decimal)this.TotalDegrees, conversionType, provider);
     }
 
     public uint ToUInt32(IFormatProvider provider) {
