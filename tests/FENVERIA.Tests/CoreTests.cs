@@ -23,7 +23,7 @@ namespace FENVERIA.Tests
       return s.Split(' ').Select(h => Convert.ToByte(h, 16)).ToArray();
     }
 
-    // J15: lat/lng to UTM and MGRS, and the UTM boxes back to lat/lng
+    // UTM calculator: lat/lng to UTM and MGRS, and the UTM boxes back to lat/lng
     [Fact]
     public void UtmCalculatorConvertsToUtmMgrsAndBack()
     {
@@ -53,7 +53,7 @@ namespace FENVERIA.Tests
       Assert.InRange(back.Northing - south.Northing, -1, 1);
     }
 
-    // J10 file part: settings set on the form go to a .sbs file and come back on a new form
+    // SBAS settings file: settings set on the form go to a .sbs file and come back on a new form
     [Fact]
     public void SbasSettingsFileRoundTrip()
     {
@@ -252,7 +252,7 @@ namespace FENVERIA.Tests
       Assert.Equal(expected, p.Decode(line));
     }
 
-    // J2: GSV pages merge every satellite, past an empty slot and one listed before; a cut line
+    // NMEA view: GSV pages merge every satellite, past an empty slot and one listed before; a cut line
     // shows blank rows
     [Fact]
     public void GsvPagesShowEverySatelliteAndACutLineShowsBlankRows()

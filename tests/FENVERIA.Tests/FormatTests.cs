@@ -70,7 +70,7 @@ namespace FENVERIA.Tests
       Assert.Equal(-(11 + 30.01 / 60), t[1].pos.LngDeg(), 7);
       Assert.Equal(TrackPoint.FixMode.DGPS, t[1].fixMode);
 
-      // Saved as NMEA (J21) and opened again, with a point that shares the last one's time
+      // Saved as NMEA and opened again, with a point that shares the last one's time
       TrackPoint dup = new TrackPoint();
       dup.dateTime = t[1].dateTime;
       dup.pos = new Position(47.5, 10.2);

@@ -9,7 +9,7 @@ namespace FENVERIA.Tests
 {
   public class MainDialogTests : IDisposable
   {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "fenveria-h6-" + Guid.NewGuid().ToString("N"));
+    readonly string dir = Path.Combine(Path.GetTempPath(), "fenveria-main-" + Guid.NewGuid().ToString("N"));
 
     public MainDialogTests() { Directory.CreateDirectory(dir); }
     public void Dispose() { Directory.Delete(dir, true); }

@@ -10,7 +10,7 @@ using static FENVERIA.Tests.Reflect;
 
 namespace FENVERIA.Tests
 {
-  // Track Tool jobs (J20-J41) driven through TrackForm's own controls and handlers.
+  // Track Tool jobs driven through TrackForm's own controls and handlers.
   public class TrackFormTests : IDisposable
   {
     static readonly DateTime T0 = new DateTime(2020, 6, 1, 10, 0, 0, DateTimeKind.Utc);
@@ -96,7 +96,7 @@ namespace FENVERIA.Tests
     }
 
     [Fact]
-    public void J20_SaveInPlaceWritesTheEditedTrackToItsFile()
+    public void SaveInPlaceWritesTheEditedTrackToItsFile()
     {
       Open(8, 2);
       Assert.False(Get<ToolStripMenuItem>(form, "btnSaveTrack").Enabled);
@@ -115,7 +115,7 @@ namespace FENVERIA.Tests
 
     // A TRL file, and an NMEA file through gpsbabel: Save leaves them as they are
     [Fact]
-    public void J20_SaveLeavesAFileOfAnotherFormatUntouched()
+    public void SaveLeavesAFileOfAnotherFormatUntouched()
     {
       form = new TrackForm(new WSG100Device());
       form.Show();
@@ -144,7 +144,7 @@ namespace FENVERIA.Tests
     }
 
     [Fact]
-    public void J23_SplitAtSelectedPointAndDeleteCurrentTrack()
+    public void SplitAtSelectedPointAndDeleteCurrentTrack()
     {
       Open(8, 2);
       TrackSet ts = Get<TrackSet>(form, "ts");
@@ -168,7 +168,7 @@ namespace FENVERIA.Tests
     }
 
     [Fact]
-    public void J24_SelectWaypointsColumnMinMaxAndDeselect()
+    public void SelectWaypointsColumnMinMaxAndDeselect()
     {
       Open();
       Click(form, "btnSelectWaypoints");
@@ -184,7 +184,7 @@ namespace FENVERIA.Tests
     }
 
     [Fact]
-    public void J25_InterpolateDeleteAndFlagWaypoint()
+    public void InterpolateDeleteAndFlagWaypoint()
     {
       Open();
       Select(1);
@@ -212,7 +212,7 @@ namespace FENVERIA.Tests
     }
 
     [Fact]
-    public void J26_FilterSelectsOutOfRangePointsAndDouglasPeuckerRedundantOnes()
+    public void FilterSelectsOutOfRangePointsAndDouglasPeuckerRedundantOnes()
     {
       Open();
       Click(form, "btnFilter");
@@ -229,7 +229,7 @@ namespace FENVERIA.Tests
     }
 
     [Fact]
-    public void J27_ChangeAltitudeFromTheGridMenuShiftsTheWholeTrack()
+    public void ChangeAltitudeFromTheGridMenuShiftsTheWholeTrack()
     {
       Open();
       Select(3);
@@ -250,7 +250,7 @@ namespace FENVERIA.Tests
     }
 
     [Fact]
-    public void J30_CommentIsStoredCountedAndLimited()
+    public void CommentIsStoredCountedAndLimited()
     {
       Open();
       Get<TextBox>(form, "tbComment").Text = "Hello";
@@ -268,7 +268,7 @@ namespace FENVERIA.Tests
     }
 
     [Fact]
-    public void J31_StatisticsForTrackAndForAContiguousSelection()
+    public void StatisticsForTrackAndForAContiguousSelection()
     {
       Open();
       Assert.Equal("8", Text("tbPoints"));
@@ -289,7 +289,7 @@ namespace FENVERIA.Tests
     }
 
     [Fact]
-    public void J33_GraphOptionsAddASeriesAndTheMarkerFollowsTheSelection()
+    public void GraphOptionsAddASeriesAndTheMarkerFollowsTheSelection()
     {
       Open();
       ZedGraph.ZedGraphControl zg = Get<ZedGraph.ZedGraphControl>(form, "zg1");
@@ -315,7 +315,7 @@ namespace FENVERIA.Tests
     }
 
     [Fact]
-    public void J34_PlotKeysMoveTheGridSelectionAndDeletePoints()
+    public void PlotKeysMoveTheGridSelectionAndDeletePoints()
     {
       Open();
       TrDisplay plot = Get<TrDisplay>(form, "trDisplay");
@@ -336,7 +336,7 @@ namespace FENVERIA.Tests
     }
 
     [Fact]
-    public void J36_PositionFormatComboChangesGridPlotAndOption()
+    public void PositionFormatComboChangesGridPlotAndOption()
     {
       Open();
       ToolStripComboBox combo = Get<ToolStripComboBox>(form, "cbPosFormat");
@@ -356,7 +356,7 @@ namespace FENVERIA.Tests
     }
 
     [Fact]
-    public void J41_CloseAsksToSaveUnsavedData()
+    public void CloseAsksToSaveUnsavedData()
     {
       Open();
       Get<TextBox>(form, "tbComment").Text = "unsaved";
