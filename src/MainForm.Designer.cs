@@ -626,7 +626,7 @@ namespace FENVERIA
             this.trackToolToolStripMenuItem1.Name = "trackToolToolStripMenuItem1";
             this.trackToolToolStripMenuItem1.Size = new System.Drawing.Size(172, 22);
             this.trackToolToolStripMenuItem1.Text = "Track Tool...";
-            this.trackToolToolStripMenuItem1.Click += new System.EventHandler(this.BtnCmdMode_Click);
+            this.trackToolToolStripMenuItem1.Click += new System.EventHandler(this.trackToolToolStripMenuItem_Click);
             // 
             // waypointToolToolStripMenuItem1
             // 

@@ -354,7 +354,7 @@ namespace FENVERIA
         #region WSG-1000 Menu Action Handling
 
         #region Track Command Functions
-        private void BtnCmdMode_Click(object sender, EventArgs e)
+        private void trackToolToolStripMenuItem_Click(object sender, EventArgs e)
         {
             TrackForm tf = new TrackForm(wsg1000);
             ShowDialog(tf);

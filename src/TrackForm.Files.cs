@@ -142,8 +142,8 @@ namespace FENVERIA {
 			OptionManager.AddVal("TrackForm", "OpenFileDir", Path.GetDirectoryName(fileToOpen), 10);
 
 			TrackSet newTs = null;
-			List<string> infoMessages = new List<string>();
-			List<string> issues = new List<string>();
+			List<string> errors = new List<string>();
+			List<string> warnings = new List<string>();
 
 			// FileDialog filter indexes are 1-based, so filterIdx - 1 selects the matching tuple;
 			// a stored index beyond the list would throw here.
@@ -161,11 +161,11 @@ namespace FENVERIA {
 					// The source is not GPX: such a set is saved with "save as", as device data is.
 					if (newTs != null) { newTs.Format = TrackFormat.Unset; }
 					break;
-				case TrackFileFormat.MAGICMAPS_IK3D: newTs = FileIKT.Decode(fileToOpen, out infoMessages, out issues); break;
-				case TrackFileFormat.ITRAVEL_ITM: newTs = FileITM.Decode(fileToOpen, out infoMessages, out issues); break;
-				case TrackFileFormat.GNAV_TRL: newTs = FileGnavTrl.Decode(fileToOpen, out infoMessages, out issues); break;
-				case TrackFileFormat.NMEA: newTs = FileNMEA.Decode(fileToOpen, out infoMessages, out issues); break;
-				case TrackFileFormat.GPX: newTs = FileGPX.Decode(fileToOpen, out infoMessages, out issues); break;
+				case TrackFileFormat.MAGICMAPS_IK3D: newTs = FileIKT.Decode(fileToOpen, out errors, out warnings); break;
+				case TrackFileFormat.ITRAVEL_ITM: newTs = FileITM.Decode(fileToOpen, out errors, out warnings); break;
+				case TrackFileFormat.GNAV_TRL: newTs = FileGnavTrl.Decode(fileToOpen, out errors, out warnings); break;
+				case TrackFileFormat.NMEA: newTs = FileNMEA.Decode(fileToOpen, out errors, out warnings); break;
+				case TrackFileFormat.GPX: newTs = FileGPX.Decode(fileToOpen, out errors, out warnings); break;
 				case TrackFileFormat.TK: newTs = FileTK.Decode(fileToOpen); break;
 			}
 
@@ -184,10 +184,10 @@ namespace FENVERIA {
 						// keeping the track in time order.
 						if (t[i].dateTime < prev.dateTime) {
 							badIdx.Add(i);
-							issues.Add(string.Format("IGNORE: TP-{0}: timestamp {1} earlier than TP-{2}: {3}", i, t[i].dateTime.ToString(), prev.idx, prev.dateTime.ToString()));
+							warnings.Add(string.Format("IGNORE: TP-{0}: timestamp {1} earlier than TP-{2}: {3}", i, t[i].dateTime.ToString(), prev.idx, prev.dateTime.ToString()));
 						} else if (t[i].dateTime == prev.dateTime && t[i].pos.Equals(prev.pos)) {
 							badIdx.Add(i);
-							issues.Add(string.Format("IGNORE: TP-{0}: is same as trackpoint TP-{1}", i, prev.idx));
+							warnings.Add(string.Format("IGNORE: TP-{0}: is same as trackpoint TP-{1}", i, prev.idx));
 						} else {
 							prev = t[i];
 						}
@@ -202,8 +202,8 @@ namespace FENVERIA {
 			}
 
 			//show import result dialog
-			if ((infoMessages.Count > 0) || (issues.Count > 0)) {
-				ImportResultForm.ShowDialog(this, string.Format("Import result for {0}", fileToOpen), infoMessages, issues);
+			if ((errors.Count > 0) || (warnings.Count > 0)) {
+				ImportResultForm.ShowDialog(this, string.Format("Import result for {0}", fileToOpen), errors, warnings);
 				// After the import report, an empty result ends silently because the dialog
 				// already showed why.
 				if(newTs == null || newTs.Count <= 0) { return; }
@@ -640,7 +640,7 @@ namespace FENVERIA {
 					googleMaps.Document.InvokeScript("GMAPI_SelectMark", new String[] { (num == 1 ? dgvTrack.SelectedRows[0].Index.ToString() : "") });
 				}
 
-				//pass selected tracks to DrawPanel
+				//pass selected points to trDisplay
 				if (!actionFromTrDisplay) {
 					if (num > 0) {
 						List<TrackPoint> selectedPoints = new List<TrackPoint>(num);
