@@ -178,15 +178,17 @@ namespace FENVERIA
                 // MGRS offsets are below 100000, so more than five digits would add nothing.
                 precision = Math.Min(precision, 5);
                 prcStr = new String('0', precision);
+                // Fewer digits are the leading ones of the metre offsets: 3 digits give 100 m.
+                double div = Math.Pow(10, 5 - precision);
                 if (format == UtmFormat.MGRS_Spacy)
                 {
                     string tmp = "{0}{1} {2}{3} {4:" + prcStr + "} {5:" + prcStr + "}";
-                    return String.Format(CultureInfo.InvariantCulture, tmp, ivZone, ivBand, ivMgrsEastChar, ivMgrsNorthChar, ivMgrsEasting, ivMgrsNorthing);
+                    return String.Format(CultureInfo.InvariantCulture, tmp, ivZone, ivBand, ivMgrsEastChar, ivMgrsNorthChar, Math.Truncate(ivMgrsEasting / div), Math.Truncate(ivMgrsNorthing / div));
                 }
                 else
                 {
                     string tmp = "{0}{1}{2}{3}{4:" + prcStr + "}{5:" + prcStr + "}";
-                    return String.Format(CultureInfo.InvariantCulture, tmp, ivZone, ivBand, ivMgrsEastChar, ivMgrsNorthChar, ivMgrsEasting, ivMgrsNorthing);
+                    return String.Format(CultureInfo.InvariantCulture, tmp, ivZone, ivBand, ivMgrsEastChar, ivMgrsNorthChar, Math.Truncate(ivMgrsEasting / div), Math.Truncate(ivMgrsNorthing / div));
                 }
             }
             if (precision <= 7)
@@ -228,8 +230,9 @@ namespace FENVERIA
                 return true;
             }
 
-            // MGRS row letters run only from A to V. The offsets are limited to 5 digits each.
-            string patternMgrs = @"^\s*(?<zone>\d+)\s*(?<band>[" + allowedBands + @"])\s*(?<grmsEast>[" + allowedMgrsCols + @"])(?<grmsNorth>[" + allowedMgrsRows + @"])\s*(?<easting>\d{1,5})\s*(?<northing>\d{1,5})";
+            // MGRS row letters run only from A to V. The offsets have the same number of digits,
+            // up to 5 each (the balancing group c counts them), so a joined "12345678" splits 4+4.
+            string patternMgrs = @"^\s*(?<zone>\d+)\s*(?<band>[" + allowedBands + @"])\s*(?<grmsEast>[" + allowedMgrsCols + @"])(?<grmsNorth>[" + allowedMgrsRows + @"])\s*(?<easting>(?<c>\d){1,5})\s*(?<northing>(?<-c>\d){1,5})(?(c)(?!))(?!\d)";
             match = Regex.Match(str, patternMgrs, RegexOptions.None);
             if (match.Success)
             {
@@ -237,8 +240,10 @@ namespace FENVERIA
                 utm.ivBand = match.Groups["band"].Value[0];
                 utm.ivMgrsEastChar = match.Groups["grmsEast"].Value[0];
                 utm.ivMgrsNorthChar = match.Groups["grmsNorth"].Value[0];
-                utm.ivMgrsEasting = Double.Parse(match.Groups["easting"].Value, CultureInfo.InvariantCulture);
-                utm.ivMgrsNorthing = Double.Parse(match.Groups["northing"].Value, CultureInfo.InvariantCulture);
+                // Fewer than 5 digits are the leading digits of the metre offsets: "123" is 12300 m.
+                double scale = Math.Pow(10, 5 - match.Groups["easting"].Length);
+                utm.ivMgrsEasting = Double.Parse(match.Groups["easting"].Value, CultureInfo.InvariantCulture) * scale;
+                utm.ivMgrsNorthing = Double.Parse(match.Groups["northing"].Value, CultureInfo.InvariantCulture) * scale;
 
                 // The result depends on MgrsToUtm, which rejects zones outside 1 to 60 and unknown
                 // letters.

@@ -51,6 +51,10 @@ namespace FENVERIA.Tests
       UTM south = new UTM(-33.8568, 151.2153), back;
       Assert.True(UTM.TryParse(south.ToString(UTM.UtmFormat.MGRS_Spacy), out back));
       Assert.InRange(back.Northing - south.Northing, -1, 1);
+      // Four digits an axis are the leading digits of the offsets 34901 and 52289 (10 m)
+      Assert.Equal("56HLH34905228", south.ToString(UTM.UtmFormat.MGRS, 4));
+      Assert.True(UTM.TryParse("56HLH34905228", out back));
+      Assert.Equal(new[] { 34900.0, 52280.0 }, new[] { back.MgrsEasting, back.MgrsNorthing });
     }
 
     // SBAS settings file: settings set on the form go to a .sbs file and come back on a new form
