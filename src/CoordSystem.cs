@@ -28,7 +28,7 @@ namespace FENVERIA {
             this.valueRect = new RectangleF(valueRect.Location, valueRect.Size);
             if(setInitRect) {
                 initValueRect = new RectangleF(valueRect.Location, valueRect.Size);
-                zoomX = zoomY = 100f;
+                zoomX = zoomY = initZoomX = initZoomY = 100f;
             }
             CalcValues();
         }

@@ -333,6 +333,11 @@ namespace FENVERIA.Tests
       Assert.Equal(7, Cur.Count);
       Assert.Equal(T0.AddSeconds(30), Cur[2].dateTime);
       Assert.True(Get<bool>(form, "fileSaveNeeded"));
+      // The origin the plot starts with restores to its own size, at zoom 100
+      CoordSystem coord = new CoordSystem();
+      coord.SetOriginUL(new System.Drawing.RectangleF(0, 0, 100, 100), new System.Drawing.RectangleF(8, 47, 1, 1), true);
+      coord.Restore();
+      Assert.Equal(1f, coord.ValueRect.Width);
     }
 
     [Fact]
