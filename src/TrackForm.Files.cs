@@ -263,7 +263,7 @@ namespace FENVERIA {
 		}
 		//===============================================================================
 		private void BtnFileSave_Click(object sender, EventArgs e) {
-			int trackIdx = (int)cbTrackNo.SelectedItem - 1;
+			int trackIdx = ((int?)cbTrackNo.SelectedItem ?? 0) - 1;
 			if (ts == null || trackIdx < 0 || trackIdx >= ts.Count) { MessageBox.Show("ERROR: no track selected!"); return; }
 			// Nothing is saved without a filename and a known format; the button simply does
 			// nothing then.
@@ -308,7 +308,7 @@ namespace FENVERIA {
 		private void BtnFileSaveAs_Click(object sender, EventArgs e) {
 			bool saveAllTracksAsOne = (sender == btnFileSaveAsAllTracks);
 
-			int trackIdx = (int)cbTrackNo.SelectedItem - 1;
+			int trackIdx = ((int?)cbTrackNo.SelectedItem ?? 0) - 1;
 			if (ts == null || trackIdx < 0 || trackIdx >= ts.Count) { MessageBox.Show("ERROR: no track selected!"); return; }
 
 			string dir = OptionManager.GetVal("TrackForm", "SaveFileDir", "");
