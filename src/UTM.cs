@@ -180,15 +180,16 @@ namespace FENVERIA
                 prcStr = new String('0', precision);
                 // Fewer digits are the leading ones of the metre offsets: 3 digits give 100 m.
                 double div = Math.Pow(10, 5 - precision);
+                double mgrsEasting = Math.Truncate(ivMgrsEasting / div), mgrsNorthing = Math.Truncate(ivMgrsNorthing / div);
                 if (format == UtmFormat.MGRS_Spacy)
                 {
                     string tmp = "{0}{1} {2}{3} {4:" + prcStr + "} {5:" + prcStr + "}";
-                    return String.Format(CultureInfo.InvariantCulture, tmp, ivZone, ivBand, ivMgrsEastChar, ivMgrsNorthChar, Math.Truncate(ivMgrsEasting / div), Math.Truncate(ivMgrsNorthing / div));
+                    return String.Format(CultureInfo.InvariantCulture, tmp, ivZone, ivBand, ivMgrsEastChar, ivMgrsNorthChar, mgrsEasting, mgrsNorthing);
                 }
                 else
                 {
                     string tmp = "{0}{1}{2}{3}{4:" + prcStr + "}{5:" + prcStr + "}";
-                    return String.Format(CultureInfo.InvariantCulture, tmp, ivZone, ivBand, ivMgrsEastChar, ivMgrsNorthChar, Math.Truncate(ivMgrsEasting / div), Math.Truncate(ivMgrsNorthing / div));
+                    return String.Format(CultureInfo.InvariantCulture, tmp, ivZone, ivBand, ivMgrsEastChar, ivMgrsNorthChar, mgrsEasting, mgrsNorthing);
                 }
             }
             if (precision <= 7)
